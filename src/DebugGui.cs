@@ -1,0 +1,185 @@
+/*
+ * Immediate-mode debug widgets, each holding a label, a y position and callbacks, that do all
+ * their work inside Draw. Each Draw lays out fixed rectangles at x 20, reads the result of the
+ * widget call and runs the matching callback during that same call. DebugButton fires on a press,
+ * DebugToggle asks external state through getState and runs the opposite action, and DebugSlider
+ * keeps its own value and reports changes larger than a small threshold.
+ */
+using System;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace App.Ui
+{
+	internal class DebugGui
+	{
+		public DebugGui()
+		{
+			Bootstrap.u9bplCGrS(Bootstrap.Instance01);
+			Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+		}
+
+		internal class DebugButton
+		{
+			private string label;
+
+			private Action onClick;
+
+			/// <summary>
+			/// The button covers 200 by 25 pixels starting at x 20, so buttons stacked vertically
+			/// need y steps of at least 25.
+			/// </summary>
+			private int y;
+
+			public DebugButton(string label, Action onClick, int y)
+			{
+				Bootstrap.u9bplCGrS(Bootstrap.Instance01);
+				Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+				this.label = label;
+				this.onClick = onClick;
+				this.y = y;
+				DisposableHelper.u9bplCGrS(this, DisposableHelper.Instance17);
+			}
+
+			public void Draw()
+			{
+				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance01), Holder0532.Instance01);
+				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance02), Holder0532.Instance02);
+
+				bool pressed = Holder014.u9bplCGrS(new Rect(20f, (float)y, 200f, 25f), label, Holder014.Instance);
+				if (!pressed)
+					return;
+
+				// The callback is optional; a null onClick makes a press do nothing.
+				Action action = onClick;
+				if (action != null)
+					action();
+			}
+		}
+
+		internal class DebugToggle
+		{
+			private string label;
+
+			private Action onEnable;
+
+			private Action onDisable;
+
+			/// <summary>
+			/// It is called on every Draw with no null check, so it must be supplied; the toggle
+			/// keeps no on/off state of its own.
+			/// </summary>
+			private Func<bool> getState;
+
+			private int y;
+
+			public DebugToggle(string label, Action onEnable, Action onDisable, Func<bool> getState, int y)
+			{
+				Bootstrap.u9bplCGrS(Bootstrap.Instance01);
+				Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+				this.label = label;
+				this.onEnable = onEnable;
+				this.onDisable = onDisable;
+				this.getState = getState;
+				this.y = y;
+				DisposableHelper.u9bplCGrS(this, DisposableHelper.Instance18);
+			}
+
+			public void Draw()
+			{
+				bool enabled = getState();
+
+				Color color = enabled
+					? Holder0572.u9bplCGrS(Holder0572.Instance05)
+					: Holder0572.u9bplCGrS(Holder0572.Instance04);
+				Holder0532.u9bplCGrS(color, Holder0532.Instance01);
+				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance02), Holder0532.Instance02);
+
+				// The shown text combines the label with one of two suffixes chosen by the current
+				// state.
+				string text = Holder0032.u9bplCGrS(label,
+					enabled
+						? Strings.u9bplCGrS(677062, Strings.Instance01)
+						: Strings.u9bplCGrS(677046, Strings.Instance01),
+					Holder0032.Instance02);
+
+				bool pressed = Holder014.u9bplCGrS(new Rect(20f, (float)y, 200f, 25f), text, Holder014.Instance);
+				if (!pressed)
+					return;
+
+				// A press runs the action for the opposite state, so when getState returns true,
+				// onDisable runs.
+				if (enabled)
+				{
+					Action action = onDisable;
+					if (action != null)
+						action();
+				}
+				else
+				{
+					Action action = onEnable;
+					if (action != null)
+						action();
+				}
+			}
+		}
+
+		internal class DebugSlider
+		{
+			private string label;
+
+			private float min;
+
+			private float max;
+
+			private float value;
+
+			private int y;
+
+			private Action<float> onChanged;
+
+			public DebugSlider(string label, float value, float min, float max, int y, Action<float> onChanged)
+			{
+				Bootstrap.u9bplCGrS(Bootstrap.Instance01);
+				Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+				this.label = label;
+				this.min = min;
+				this.max = max;
+				this.value = value;
+				this.y = y;
+				this.onChanged = onChanged;
+				DisposableHelper.u9bplCGrS(this, DisposableHelper.Instance19);
+			}
+
+			public void Draw()
+			{
+				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance01), Holder0532.Instance01);
+
+				// The label row is 20 pixels tall and the slider sits 20 pixels below it at y +
+				// 20, so each slider takes 40 pixels vertically.
+				Rect labelRect = new Rect(20f, (float)y, 400f, 20f);
+				DefaultInterpolatedStringHandler handler = new DefaultInterpolatedStringHandler(2, 2);
+				Holder071.u9bplCGrS(ref handler, label, Holder071.Shared);
+				Holder071.u9bplCGrS(ref handler, Strings.u9bplCGrS(677076, Strings.Instance01), Holder071.Instance);
+				handler.AppendFormatted<float>(value, Strings.u9bplCGrS(7410, Strings.Instance01));
+				Holder076.u9bplCGrS(labelRect, Formatter.u9bplCGrS(ref handler, Formatter.Instance01), Holder076.Instance);
+
+				float newValue = StateHolder105.u9bplCGrS(new Rect(20f, (float)(y + 20), 200f, 20f), value, min, max,
+					StateHolder105.Current);
+
+				// A change is accepted only above 0.001; for example, with value 0.5 and newValue
+				// 0.5005 the difference is 0.0005, so value stays 0.5 and no callback runs.
+				bool changed = Holder052.u9bplCGrS(newValue - value, Holder052.Instance) > 0.001f;
+				if (!changed)
+					return;
+
+				value = newValue;
+
+				// The callback receives the stored value that was just updated.
+				Action<float> callback = onChanged;
+				if (callback != null)
+					callback(value);
+			}
+		}
+	}
+}

@@ -1,0 +1,67 @@
+/*
+ * Builds a UI sprite from a path. A true result from InstanceHolder08 returns null at once.
+ * Otherwise StateHolder054 supplies the bytes and InstanceHolder18 loads them into a new RGBA32
+ * texture. Only a successful load reaches Holder036 and the hide-flag update.
+ */
+using UnityEngine;
+using Il2CppInterop.Runtime.InteropTypes.Arrays;
+
+namespace App.Ui
+{
+    internal static class SpriteExtensions
+    {
+        /// <summary>
+        /// Every use casts path to string, so a non-string argument throws InvalidCastException;
+        /// width and height are used only at texture creation.
+        /// </summary>
+        public static Sprite ToSprite(this object path, int width = 512, int height = 512)
+        {
+            byte[] data = default;
+            Texture2D texture = default;
+            Sprite sprite = default;
+            bool isEmpty = default, noData = default, loadFailed = default;
+            Sprite result = default;
+
+            isEmpty = InstanceHolder08.Invoke((string)path, InstanceHolder08.Third);
+            if (isEmpty)
+            {
+                result = null;
+                return result;
+            }
+
+            data = StateHolder054.Invoke((string)path, StateHolder054.Current);
+
+            if (data != null)
+            {
+                // A null array and an empty one both count as no data, and no texture is created
+                // for either.
+                noData = data.Length == 0;
+            }
+            else
+            {
+                noData = true;
+            }
+
+            if (!noData)
+            {
+                texture = new Texture2D(width, height, TextureFormat.RGBA32, false);
+                loadFailed = !InstanceHolder18.Invoke(texture, (Il2CppStructArray<byte>)data, InstanceHolder18.Instance);
+                if (loadFailed)
+                {
+                    result = null;
+                }
+                else
+                {
+                    // The rect spans the whole texture from its origin, with its size read back
+                    // through Holder079 and a centred pivot.
+                    sprite = Holder036.Invoke(texture, new Rect(0f, 0f, (float)Holder079.Invoke(texture, Holder079.Instance), (float)Holder079.Invoke(texture, Holder079.Shared)), new Vector2(0.5f, 0.5f), 100000f, 1000u, SpriteMeshType.FullRect, Holder0542.Invoke(Holder0542.Instance01), false, Holder036.Instance);
+                    // OR-ing in DontUnloadUnusedAsset keeps every flag the sprite already has.
+                    StateHolder104.Invoke(sprite, StateHolder067.Invoke(sprite, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset, StateHolder104.Current);
+                    result = sprite;
+                }
+            }
+            
+            return result;
+        }
+    }
+}

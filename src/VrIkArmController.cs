@@ -1,0 +1,83 @@
+/*
+ * Suspends the local player's arm IK and rotates a cached bone every frame while suspended.
+ * InitializeIkController must run first, because it fills the static fields that all instances
+ * share and then sets IkSuspended. Update reads those fields, and ReleaseIkReferences undoes the
+ * setup.
+ */
+using UnityEngine;
+using VRC;
+
+namespace App.Ui
+{
+	internal class VrIkArmController : PlayerEventListener
+	{
+		public static bool AutoCalibrate = false;
+
+		public static bool RightArmEnabled = true;
+
+		public static bool HandTrackingPaused = false;
+
+		public static bool IkSuspended = false;
+
+		public static float MaxAngle = 180f;
+
+		private static Transform _armTransform;
+
+		private static VRCVrIkController _ikController;
+
+		/// <summary>
+		/// Captured before any rotation is applied, so that release can put the bone back.
+		/// </summary>
+		private static Quaternion _originalRotation;
+
+		private void Update()
+		{
+			if (WRhArrClHDFXyWAvO6s.Ph2YmjqdmQ)
+			{
+				return;
+			}
+			// Skips the frame when suspension is off or the cached transform fails the Holder117
+			// check against null, such as after a release.
+			if (!IkSuspended || Holder117.u9bplCGrS(_armTransform, null, Holder117.q9w8oPOSV))
+			{
+				return;
+			}
+			// Each enabled flag applies its own rotation with the same MaxAngle-scaled amount, so
+			// all three flags together turn the bone three times per frame.
+			if (AutoCalibrate)
+			{
+				StateHolder068.u9bplCGrS(_armTransform, Holder047.u9bplCGrS(Holder047.Default), MaxAngle * StateHolder060.u9bplCGrS(StateHolder060.Item02), StateHolder068.Second);
+			}
+			if (RightArmEnabled)
+			{
+				StateHolder068.u9bplCGrS(_armTransform, Holder047.u9bplCGrS(Holder047.Alpha), MaxAngle * StateHolder060.u9bplCGrS(StateHolder060.Item02), StateHolder068.Second);
+			}
+			if (HandTrackingPaused)
+			{
+				StateHolder068.u9bplCGrS(_armTransform, Holder047.u9bplCGrS(Holder047.Tertiary), MaxAngle * StateHolder060.u9bplCGrS(StateHolder060.Item02), StateHolder068.Second);
+			}
+		}
+
+		public static void InitializeIkController()
+		{
+			VRC.Player player = Holder068.u9bplCGrS(Holder068.Shared);
+			_ikController = ((Component)Holder0092.u9bplCGrS(Holder110.u9bplCGrS(player, Holder110.Secondary), Holder0562.u9bplCGrS(665218, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<VRCVrIkController>();
+			_armTransform = Holder0092.u9bplCGrS(Holder110.u9bplCGrS(player, Holder110.Secondary), Holder0562.u9bplCGrS(665288, Holder0562.Instance01), Holder0092.Instance01);
+			_originalRotation = Holder0502.u9bplCGrS(_armTransform, Holder0502.Instance01);
+			// Passing false here and true on release switches the controller off and back on.
+			Holder086.u9bplCGrS(_ikController, false, Holder086.Beta);
+			IkSuspended = true;
+		}
+
+		public static void ReleaseIkReferences()
+		{
+			Holder086.u9bplCGrS(_ikController, true, Holder086.Beta);
+			// The rotation is restored before the references are cleared, since this call needs
+			// _armTransform.
+			InstanceHolder01.u9bplCGrS(_armTransform, _originalRotation, InstanceHolder01.Secondary);
+			IkSuspended = false;
+			_armTransform = null;
+			_ikController = null;
+		}
+	}
+}
