@@ -33,7 +33,7 @@ namespace App.Ui
             return _panel;
         }
 
-        private void SetRootTransform(Transform value)
+        internal void SetRootTransform(Transform value)
         {
             _panel = value;
         }
@@ -43,7 +43,7 @@ namespace App.Ui
             return _title;
         }
 
-        private void SetTitle(TileCard value)
+        internal void SetTitle(TileCard value)
         {
             _title = value;
         }
@@ -53,7 +53,7 @@ namespace App.Ui
             return _confirm;
         }
 
-        private void SetConfirm(TileCard value)
+        internal void SetConfirm(TileCard value)
         {
             _confirm = value;
         }
@@ -63,7 +63,7 @@ namespace App.Ui
             return _cancel;
         }
 
-        private void SetCancel(TileCard value)
+        internal void SetCancel(TileCard value)
         {
             _cancel = value;
         }

@@ -288,7 +288,7 @@ namespace App.Ui
         /// Visits every Transform under the avatar, the root included since GetComponentsInChildren
         /// returns the object's own component as well.
         /// </summary>
-        private static void WalkTransforms(object avatar)
+        internal static void WalkTransforms(object avatar)
         {
             Transform[] transforms = (Transform[])((GameObject)avatar).GetComponentsInChildren<Transform>(true);
             for (int i = 0; i < transforms.Length; i++)
@@ -318,7 +318,7 @@ namespace App.Ui
         /// Offers two ways of disabling an object, chosen per call by DeactivateOnKill rather than
         /// by the caller.
         /// </summary>
-        private static void Kill(object go)
+        internal static void Kill(object go)
         {
             if (DeactivateOnKill)
                 StateHolder018.u9bplCGrS((UnityEngine.Object)go, StateHolder018.Third);
@@ -330,7 +330,7 @@ namespace App.Ui
         /// Returns true on the first list entry that BoolParser matches against the target's
         /// Holder0312 name; an empty list gives false.
         /// </summary>
-        private static bool ContainsProtectedName(object target)
+        internal static bool ContainsProtectedName(object target)
         {
             string name = Holder0312.u9bplCGrS(target, Holder0312.Instance01);
             foreach (string entry in ProtectedObjectNames)
@@ -346,7 +346,7 @@ namespace App.Ui
         /// shader-derived name matching a ProtectedMaterialNames entry, and false only after every
         /// renderer has been checked.
         /// </summary>
-        private static bool UsesProtectedMaterial(object avatar)
+        internal static bool UsesProtectedMaterial(object avatar)
         {
             Renderer[] renderers = (Renderer[])((GameObject)avatar).GetComponentsInChildren<Renderer>(true);
             for (int i = 0; i < renderers.Length; i++)
@@ -419,7 +419,7 @@ namespace App.Ui
         /// Walks renderers in hierarchy order while keeping running totals, so which renderers are
         /// removed depends on their order as well as their own counts.
         /// </summary>
-        private static void RemoveHeavyRenderers(object avatar)
+        internal static void RemoveHeavyRenderers(object avatar)
         {
             Renderer[] renderers = (Renderer[])((GameObject)avatar).GetComponentsInChildren<Renderer>(true);
             // Sums the value Holder0622 gives for every renderer, including those already removed,
@@ -457,7 +457,7 @@ namespace App.Ui
         /// Returns zero for any renderer that is neither a usable SkinnedMeshRenderer nor a
         /// MeshRenderer with a valid MeshFilter.
         /// </summary>
-        private static int CountTriangles(object renderer)
+        internal static int CountTriangles(object renderer)
         {
             int triangles = 0;
 

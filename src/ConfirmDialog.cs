@@ -40,7 +40,7 @@ namespace App.Ui
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetContainer(UnityEngine.Transform value)
+        internal void SetContainer(UnityEngine.Transform value)
         {
             container = value;
         }
@@ -52,7 +52,7 @@ namespace App.Ui
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetOkButton(TileCard value)
+        internal void SetOkButton(TileCard value)
         {
             okButton = value;
         }
@@ -64,7 +64,7 @@ namespace App.Ui
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetCancelButton(TileCard value)
+        internal void SetCancelButton(TileCard value)
         {
             cancelButton = value;
         }

@@ -11,8 +11,20 @@ using UnityEngine;
 
 namespace App.Ui
 {
-	internal class DebugGui
+	internal class DebugGui : PlayerEventListener
 	{
+		internal static readonly System.Collections.Generic.List<DebugButton> Buttons = new();
+		internal static readonly System.Collections.Generic.List<DebugToggle> Toggles = new();
+		internal static readonly System.Collections.Generic.List<DebugSlider> Sliders = new();
+
+		/// <summary>Draws every registered widget on each GUI pass.</summary>
+		public void OnGUI()
+		{
+			Buttons.ForEach(b => b.Draw());
+			Toggles.ForEach(t => t.Draw());
+			Sliders.ForEach(s => s.Draw());
+		}
+
 		public DebugGui()
 		{
 			Bootstrap.u9bplCGrS(Bootstrap.Instance01);

@@ -36,7 +36,7 @@ internal class LogExporter
     /// result, so every listed character is swapped for the same looked-up string; an empty array
     /// returns the name unchanged.
     /// </summary>
-    private static string SanitizeFileName(object name)
+    internal static string SanitizeFileName(object name)
     {
         char[] invalidChars = Holder034.u9bplCGrS(Holder034.Instance);
         for (int i = 0; i < invalidChars.Length; i++)

@@ -64,6 +64,18 @@ namespace App.Ui
         /// </summary>
         internal GameObject buttonRoot;
 
+        public bool IsRoot { get => GetIsShown(); private set => SetIsShown(value); }
+
+        public UIPage UiPage { get => Page(); set => SetPage(value); }
+
+        public new Transform Container { get => base.Container(); set => SetContainer(value); }
+
+        public new string Title => base.Title();
+
+        public Action OnOpen { get => OnClose(); set => SetOnClose(value); }
+
+        public void Open() => RefreshPages();
+
         public bool GetIsShown()
         {
             return isShown;
@@ -98,7 +110,7 @@ namespace App.Ui
         {
             // Throws when MenuBinder is not ready, but returns with nothing built when
             // DescriptionLabel is null.
-            if (!MenuBinder.IsReady())
+            if (!MenuBinder.IsReady)
                 throw new Exception();
 
             if (MenuBinder.DescriptionLabel == null)
@@ -108,6 +120,7 @@ namespace App.Ui
             // same string is the dictionary key below and the value RefreshPages searches for.
             Name = $"{Strings.Get(5206)}{name}{Strings.Get(5220)}{Guid.NewGuid()}";
             IsRoot = isRoot;
+            SetTitle(pageTitle);
 
             try
             {

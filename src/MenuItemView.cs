@@ -41,6 +41,8 @@ namespace App.Ui
         /// </summary>
         internal TileCard selection;
 
+        public Action Callback { get => GetClicked(); set => SetClicked(value); }
+
         public Button GetTargetButton()
         {
             return targetButton;

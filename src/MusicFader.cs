@@ -13,7 +13,7 @@ namespace App.Ui;
 
 internal class MusicFader
 {
-    private static void ApplyClip(object source, object clip)
+    internal static void ApplyClip(object source, object clip)
     {
         DisposableHelper.Invoke(source, DisposableHelper.Alternate);
         InstanceHolder02.Invoke(source, (AudioClip)clip, InstanceHolder02.Instance);

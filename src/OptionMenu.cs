@@ -29,7 +29,7 @@ namespace App.Ui
         /// Holds one option; Callback may be null, and then choosing the option only refreshes the
         /// text and tooltip.
         /// </summary>
-        private class MenuItem
+        internal class MenuItem
         {
             public string Title { get; set; }
 
@@ -122,7 +122,7 @@ namespace App.Ui
             }
         }
 
-        private void SelectPrevious()
+        internal void SelectPrevious()
         {
             if (items.Count == 0)
             {
@@ -135,7 +135,7 @@ namespace App.Ui
             Holder0552.u9bplCGrS(this, selectedIndex, Holder0552.Instance02);
         }
 
-        private void SelectNext()
+        internal void SelectNext()
         {
             if (items.Count == 0)
             {
@@ -151,7 +151,7 @@ namespace App.Ui
         /// Leaves selectedIndex unchanged; an index outside the list makes the List indexer throw
         /// ArgumentOutOfRangeException.
         /// </summary>
-        private void Select(int index)
+        internal void Select(int index)
         {
             MenuItem item = items[index];
 

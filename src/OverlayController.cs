@@ -68,7 +68,7 @@ internal class OverlayController : PlayerEventListener
     /// Any mismatch or any exception (download, parsing or conversion) ends in the same
     /// DisposableHelper call, so a failed check is handled like a wrong version.
     /// </summary>
-    private static void CheckVersion()
+    internal static void CheckVersion()
     {
         string url = Strings.Instance01(662244);
         string expectedVersion = Strings.Instance01(662316);
@@ -134,7 +134,7 @@ internal class OverlayController : PlayerEventListener
     /// and logs a warning in that case. List.Contains uses default string equality, so the match is
     /// case-sensitive. A failed download throws out of this method.
     /// </summary>
-    static bool isAllowed()
+    internal static bool isAllowed()
     {
         var methods = FetchNameList();
         bool isListed = methods.Contains(ValueExtractor.Item18(StateHolder020.Current()));
@@ -149,7 +149,7 @@ internal class OverlayController : PlayerEventListener
     /// <summary>
     /// Logs an error, then takes the same DisposableHelper path that CheckVersion uses on failure.
     /// </summary>
-    private static void ShutDown()
+    internal static void ShutDown()
     {
         Logger.Msg(Strings.Instance01(662394), LType.Error);
         DisposableHelper.Instance11(Holder0882.Instance01());
@@ -160,7 +160,7 @@ internal class OverlayController : PlayerEventListener
     /// checks. Otherwise it swaps the sprite, passes 0.7 to PlayerStateSetter.Item11, and applies a
     /// colour.
     /// </summary>
-    private static void ApplyIcon(Image image)
+    internal static void ApplyIcon(Image image)
     {
         if (image == null || SpriteLibrary.BackgroundIcon == null)
         {
@@ -176,7 +176,7 @@ internal class OverlayController : PlayerEventListener
     /// A missing object logs a warning and returns. A missing label component returns without
     /// logging. Any exception is caught and logged, so this method never throws.
     /// </summary>
-    private static void ResetLabel()
+    internal static void ResetLabel()
     {
         try
         {
@@ -206,7 +206,7 @@ internal class OverlayController : PlayerEventListener
     /// Resizes the grid cells to 241 by 100, then deactivates one named child under each of six
     /// toggle entries found relative to the container.
     /// </summary>
-    private static void MenuLogoPatch()
+    internal static void MenuLogoPatch()
     {
         GameObject layout = GameObject.Find(Strings.Instance01(662902));
         layout.GetComponent<GridLayoutGroup>().cellSize = new Vector2(241f, 100f);
@@ -420,7 +420,7 @@ internal class OverlayController : PlayerEventListener
     /// object. Otherwise it hides the background and its top decoration and then calls
     /// EventLogger.Instance08.
     /// </summary>
-    private static IEnumerator HidePanelsRoutine()
+    internal static IEnumerator HidePanelsRoutine()
     {
         if (!ButtonQuery.Instance(GameObject.Find("UserInterface/QuickMenu")))
         {
@@ -451,7 +451,7 @@ internal class OverlayController : PlayerEventListener
     /// until the named child appears, then passes the child's Image and a decoration's Image to
     /// Holder103.Instance.
     /// </summary>
-    private static IEnumerator AvatarRoutine()
+    internal static IEnumerator AvatarRoutine()
     {
         GameObject background = GameObject.Find(Strings.Instance01(678024));
         if (background == null)
@@ -490,7 +490,7 @@ internal class OverlayController : PlayerEventListener
     /// Polls once per frame until the background exists. Each child lookup uses null-conditional
     /// access, so a missing child is skipped instead of stopping the other recolours.
     /// </summary>
-    private static IEnumerator LabelColorRoutine()
+    internal static IEnumerator LabelColorRoutine()
     {
         while (GameObject.Find(Strings.Instance01(678024)) == null)
         {
@@ -532,7 +532,7 @@ internal class OverlayController : PlayerEventListener
     /// Waits for the notification bar, then recolours it, hides the left quick-action button and
     /// moves the right one. Errors are logged as warnings, not errors.
     /// </summary>
-    private static IEnumerator FadeGraphicsRoutine()
+    internal static IEnumerator FadeGraphicsRoutine()
     {
         while (GameObject.Find("UserInterface/QuickMenu/QuickMenu_NewElements/_Background/NotificationBar") == null)
         {
@@ -587,7 +587,7 @@ internal class OverlayController : PlayerEventListener
     /// Polls once per frame until StateHolder020.Current returns an object, then stores
     /// ValueExtractor.Item19 of it as the status that the overlay shows.
     /// </summary>
-    private static IEnumerator LogStatusRoutine()
+    internal static IEnumerator LogStatusRoutine()
     {
         while (StateHolder020.Current() == null)
         {
@@ -657,7 +657,7 @@ internal class OverlayController : PlayerEventListener
     /// Polls once per frame until both the StateHolder029 value and the named object exist, then
     /// logs a message.
     /// </summary>
-    private static IEnumerator CleanupRoutine()
+    internal static IEnumerator CleanupRoutine()
     {
         Logger.Msg("Starting Avatar UI Rainbow Coroutine...", LType.Info);
         while (StateHolder029.First() == null || GameObject.Find(Strings.Instance01(202)) == null)

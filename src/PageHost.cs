@@ -31,6 +31,8 @@ namespace App.Ui
 
     internal void SetContainer(Transform transform) => this.container = transform;
 
+    public static implicit operator Transform(PageHost page) => page?.Container();
+
     /// <summary>
     /// The constructor sets nothing, so all four fields stay null until their setters are called.
     /// </summary>

@@ -26,6 +26,23 @@ namespace App.Ui
         public Button Button { get; private set; }
         public MenuButtonPage PageData { get; private set; }
         private StyleElement styleElement;
+        public GameObject ContentObject { get; private set; }
+
+        /// <summary>Shows the sprite on the image in place of its own; no sprite leaves it as it is.</summary>
+        private static void OverrideImage(Image image, Sprite sprite)
+        {
+            if (sprite == null) return;
+            image.overrideSprite = sprite;
+            image.sprite = sprite;
+        }
+
+        /// <summary>While the override is on, the style element no longer sets the look, so a colour set by hand stays.</summary>
+        private static void SetStyleOverrideEnabled(StyleElement style, bool enabled) => style.enabled = !enabled;
+
+        /// <summary>Gives the style element the look of the button's current state.</summary>
+        private static void UpdateStyle(StyleElement style, Button button) => style.Method_Public_Void_Boolean_0(!button.interactable);
+
+        private void RenameButton(string text) => TitleText.text = text;
 
         public PageWidget(MenuButtonPage page, string text, Sprite icon = null, Transform parent = null, bool opensPage = true, bool highlighted = false)
         {

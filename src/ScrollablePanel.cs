@@ -29,6 +29,8 @@ namespace App.Ui
 
     internal void SetRoot(Transform transform) => this.root = transform;
 
+    public static implicit operator Transform(ScrollablePanel panel) => panel?.Root();
+
     public ScrollablePanel(Transform origin, string title, TextAnchor anchor = TextAnchor.UpperLeft)
     {
       // The check runs before anything is instantiated, so when it fails the constructor throws
@@ -44,6 +46,7 @@ namespace App.Ui
       Holder0142.Invoke(titleText.GetComponent<TMPro.TextMeshProUGUI>(), title, Holder0142.Instance05);
       Transform content = Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Strings.Invoke(6776, Strings.Instance01), Holder0092.Instance01);
       StateHolder135.Invoke(content, null, StateHolder135.Instance01);
+      SetRoot(content);
       // Parenting the copy to the content transform places it inside the panel's layout.
       GameObject text = UnityEngine.Object.Instantiate<GameObject>(textTemplate, content);
       Holder0142.Invoke(text, Strings.Invoke(6854, Strings.Instance01), Holder0142.Instance01);

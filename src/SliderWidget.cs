@@ -36,7 +36,7 @@ namespace App.Ui
 			return rootObject;
 		}
 
-		private void SetRootObject(GameObject value)
+		internal void SetRootObject(GameObject value)
 		{
 			rootObject = value;
 		}
@@ -46,7 +46,7 @@ namespace App.Ui
 			return label;
 		}
 
-		private void SetLabel(TextMeshProUGUI value)
+		internal void SetLabel(TextMeshProUGUI value)
 		{
 			label = value;
 		}
@@ -56,7 +56,7 @@ namespace App.Ui
 			return rectTransform;
 		}
 
-		private void SetRectTransform(Transform value)
+		internal void SetRectTransform(Transform value)
 		{
 			rectTransform = value;
 		}
@@ -66,7 +66,7 @@ namespace App.Ui
 			return contentTransform;
 		}
 
-		private void SetContentTransform(Transform value)
+		internal void SetContentTransform(Transform value)
 		{
 			contentTransform = value;
 		}
@@ -76,7 +76,7 @@ namespace App.Ui
 			return sliderCallbacks;
 		}
 
-		private void SetSliderCallbacks(SnapSliderExtendedCallbacks value)
+		internal void SetSliderCallbacks(SnapSliderExtendedCallbacks value)
 		{
 			sliderCallbacks = value;
 		}

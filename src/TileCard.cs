@@ -13,6 +13,17 @@ namespace App.Ui {
   internal class TileCard : MenuItemView {
     internal static TileCard Instance28;
 
+    public Button button => GetTargetButton();
+
+    public GameObject Icon => GetIcon()?.gameObject;
+
+    public TMPro.TextMeshProUGUI Text => Caption();
+
+    public Transform rectTransform2 => Anchor();
+
+    public TileCard(Transform parent, string text, string tooltip, Action onClick, bool isHalf = false, bool stateFlag = false, Sprite icon = null, MenuItemView.HalfType halfType = HalfType.Normal, bool halfOption = false)
+      : this(parent, text, tooltip, onClick == null ? null : new Action<TileCard>(_ => onClick()), isHalf, stateFlag, icon, halfType, halfOption) { }
+
     public TileCard(Transform parent, string text, string tooltip, Action<TileCard> onClick, bool isHalf = false, bool stateFlag = false, Sprite icon = null, MenuItemView.HalfType halfType = HalfType.Normal, bool halfOption = false) {
 			if (!StateHolder065.Invoke(StateHolder065.Ready)) throw new NullReferenceException(Holder0562.Invoke(6432, Holder0562.Instance01));
 			// An explicit null icon behaves the same as omitting it, because both become

@@ -37,7 +37,7 @@ namespace App.Ui
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetContainer(UnityEngine.Transform value)
+        internal void SetContainer(UnityEngine.Transform value)
         {
             container = value;
         }
@@ -49,7 +49,7 @@ namespace App.Ui
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetPrimaryToggle(ToggleRow2 value)
+        internal void SetPrimaryToggle(ToggleRow2 value)
         {
             primaryToggle = value;
         }
@@ -61,7 +61,7 @@ namespace App.Ui
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetSecondaryToggle(ToggleRow2 value)
+        internal void SetSecondaryToggle(ToggleRow2 value)
         {
             secondaryToggle = value;
         }

@@ -22,6 +22,8 @@ namespace App.Ui
 
 		public Toggle Toggle { get; internal set; }
 
+		internal Toggle ToggleComponent { get => Toggle; set => Toggle = value; }
+
 		public UiToggleTooltip Tooltip { get; internal set; }
 
 		internal Action<bool, ToggleRow2> ValueChangedHandler { get; set; }

@@ -31,13 +31,13 @@ namespace App.Ui
         public Button Button
         {
             get => button;
-            private set => button = value;
+            internal set => button = value;
         }
 
         public Image Icon
         {
             get => icon;
-            private set => icon = value;
+            internal set => icon = value;
         }
 
         public MenuButtonPage GetTarget()
@@ -45,7 +45,7 @@ namespace App.Ui
             return target;
         }
 
-        private void SetTarget(MenuButtonPage value)
+        internal void SetTarget(MenuButtonPage value)
         {
             target = value;
         }

@@ -38,6 +38,6 @@ namespace App.Ui
 
     public static UnityEngine.UI.Button Button() => TooltipButton.button;
 
-    private static void SetButton(UnityEngine.UI.Button value) => TooltipButton.button = value;
+    internal static void SetButton(UnityEngine.UI.Button value) => TooltipButton.button = value;
   }
 }

@@ -27,6 +27,16 @@ namespace App.Ui
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private TextMeshProUGUI caption;
 
+		public GameObject GameObject { get => Target(); internal set => SetTarget(value); }
+
+		public GameObject gameObject { get => Target(); internal set => SetTarget(value); }
+
+		public Transform Transform { get => Anchor(); internal set => SetAnchor(value); }
+
+		public TextMeshProUGUI TextComponent { get => Caption(); internal set => SetCaption(value); }
+
+		public string Name { get => Message(); set => SetMessage(value); }
+
 		public TooltipController()
 		{
 			Bootstrap.Invoke(Bootstrap.Instance01);

@@ -1,0 +1,2 @@
+global using Logger = Obsatia.SDK.Logger;
+global using VRC.Localization;

@@ -1,0 +1,198 @@
+/*
+ * Proxies for strings, formatting, files, settings, notices and logging. Strings stands for the
+ * build's hidden string table, which is not part of this project: it hands back a placeholder
+ * made from the number alone, never the text.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using Obsatia.SDK;
+
+namespace App.Ui
+{
+    internal class Strings : Proxy
+    {
+        public static Func<int, string> Instance01 = id => "s" + id;
+
+        public static string Get(int id) => Instance01(id);
+    }
+
+    internal class Holder0562 : Strings { }
+
+    internal class Formatter : Proxy
+    {
+        public delegate string FormatHandler(ref DefaultInterpolatedStringHandler handler);
+
+        public static FormatHandler Instance01 = (ref DefaultInterpolatedStringHandler h) => h.ToStringAndClear();
+
+        public static string Format(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
+
+        public static string Invoke(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
+
+        public static string u9bplCGrS(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
+    }
+
+    internal class Holder0952 : Formatter { }
+
+    internal class Holder071 : Proxy
+    {
+        public delegate void HandlerAppend(ref DefaultInterpolatedStringHandler handler, string value);
+
+        public static HandlerAppend Instance = (ref DefaultInterpolatedStringHandler h, string s) => h.AppendLiteral(s);
+        public static HandlerAppend Shared = (ref DefaultInterpolatedStringHandler h, string s) => h.AppendFormatted(s);
+
+        public static void Invoke(ref DefaultInterpolatedStringHandler h, string s, HandlerAppend f) => f(ref h, s);
+
+        public static void u9bplCGrS(ref DefaultInterpolatedStringHandler h, string s, HandlerAppend f) => f(ref h, s);
+    }
+
+    internal class StateHolder120 : Proxy
+    {
+        public delegate string RefFloatFormat(ref float value, string format);
+
+        public static RefFloatFormat Current = (ref float v, string f) => v.ToString(f);
+
+        public static string Invoke(ref float v, string format, RefFloatFormat f) => f(ref v, format);
+    }
+
+    internal class StateHolder090 : Proxy
+    {
+        public delegate string RefCharToString(ref char c);
+
+        public static RefCharToString Current = (ref char c) => c.ToString();
+
+        public static string u9bplCGrS(ref char c, RefCharToString f) => f(ref c);
+    }
+
+    internal class FieldAccess : Proxy
+    {
+        public delegate bool TryReadBool(string text, ref bool value);
+
+        public static TryReadBool Instance01 = (string s, ref bool v) => bool.TryParse(s, out v);
+
+        public static bool TryRead(string text, ref bool value, TryReadBool f) => f(text, ref value);
+    }
+
+    internal class Holder0032 : Proxy
+    {
+        public static Func<string, string, string> Instance01 = Path.Combine;
+        public static Func<string, string, string> Instance02 = string.Concat;
+    }
+
+    internal class StateHolder035 : Proxy
+    {
+        public static Func<string, string, string, string> Current = string.Concat;
+    }
+
+    internal class uOXpre1P5PmyWYAlXgt : Proxy
+    {
+        public static Func<string, string, string, string, string> Instance01 = string.Concat;
+    }
+
+    internal class StateHolder053 : Proxy
+    {
+        public static Func<object, string, string, string> Current = (s, a, b) => ((string)s).Replace(a, b);
+    }
+
+    internal class StateHolder136 : Proxy
+    {
+        public static Func<string, string, bool> Fourth = (s, p) => s.StartsWith(p);
+    }
+
+    internal class BoolParser : Proxy
+    {
+        public static Func<string, string, bool> Second = (s, e) => s.Contains(e);
+    }
+
+    internal class Holder0312 : Proxy
+    {
+        public static Func<object, string> Instance01 = s => ((string)s).ToLower();
+        public static Func<object, string> Instance02 = s => ((string)s).Trim();
+        public static Func<object, string> Instance03 = e => e.ToString();
+        public static Func<object, string> Instance08 = w => ((UnityEngine.Networking.UnityWebRequest)w).url;
+        public static Func<object, string> Instance09 = w => ((VRC.Core.ApiWorld)w).name;
+    }
+
+    internal class ValueExtractor : Proxy
+    {
+        public static Func<object, string> Item01 = o => o.ToString();
+        public static Func<object, string> Item02 = o => ((UnityEngine.Object)o).name;
+        public static Func<object, string> Item03 = p => ((PageHost)p).Title();
+        public static Func<object, string> Item08 = c => ((TooltipController)c).Message();
+        public static Func<object, string> Item09 = i => ((OptionMenu.MenuItem)i).Title;
+        public static Func<object, string> Item10 = i => ((OptionMenu.MenuItem)i).Description;
+        public static Func<object, string> Item18 = u => ((VRC.Core.APIUser)u).id;
+        public static Func<object, string> Item19 = u => ((VRC.Core.APIUser)u).rank;
+    }
+
+    internal class StateHolder086 : ValueExtractor { }
+
+    internal class Holder1042 : Proxy
+    {
+        public static Func<byte[], string> Instance01 = System.Text.Encoding.UTF8.GetString;
+    }
+
+    internal class InstanceHolder08 : Proxy
+    {
+        public static Func<string, bool> Third = string.IsNullOrEmpty;
+        public static Func<string, bool> Fifth = ComponentStripper.ContainsProtectedName;
+    }
+
+    internal class StateHolder019 : Proxy
+    {
+        public static Func<string, string> Fourth = LogExporter.SanitizeFileName;
+    }
+
+    internal class Holder034 : Proxy
+    {
+        public static Func<char[]> Instance = Path.GetInvalidFileNameChars;
+    }
+
+    internal class StateHolder008 : Proxy
+    {
+        public static Func<DateTime> Current = () => DateTime.Now;
+    }
+
+    internal class StateHolder054 : Proxy
+    {
+        public static Func<string, byte[]> Current = path => File.Exists(path) ? File.ReadAllBytes(path) : null;
+    }
+
+    internal class InstanceHolder11 : Proxy
+    {
+        public static Action<string, List<string>> Instance = File.WriteAllLines;
+    }
+
+    internal class InstanceHolder17 : Proxy
+    {
+        public static Func<object, string> Instance = LogExporter.GetHierarchyPath;
+    }
+
+    internal class ConfigLoader : Proxy
+    {
+        public static Func<LogChannel> Instance01 = LogChannel.Load;
+    }
+
+    internal class FieldLookup : Proxy
+    {
+        public static Func<LogChannel, string, string> Fourth = (h, k) => h.Read(k);
+    }
+
+    internal class ChatSender : Proxy
+    {
+        public static Action<LogChannel, string, string> Instance01 = (h, k, v) => h.Write(k, v);
+    }
+
+    internal class ChatWriter : Proxy
+    {
+        public static Action<string, string, float> Instance01 = Notifier.Show;
+    }
+
+    internal class Holder1102 : ChatWriter { }
+
+    internal class StateHolder024 : Proxy
+    {
+        public static Action<string, Exception> Current = (message, e) => Logger.Msg(message + Environment.NewLine + e, LType.Error);
+    }
+}
