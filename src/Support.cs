@@ -39,6 +39,7 @@ namespace App.Ui
         /// <summary>Takes the templates from the active quick menu; false while the menu or a template is missing.</summary>
         internal static bool Capture()
         {
+            IsReady = false;
             Transform menu = GameObject.Find("UserInterface/QuickMenu")?.transform;
             if (menu == null)
                 return false;
