@@ -101,9 +101,8 @@ public class StandInGame
         GameObject page = Make("Menu_Description", pages, typeof(MonoBehaviour1PublicBuExTaBuToEnIcBuEnGaUnique), typeof(Canvas), typeof(CanvasGroup), typeof(GraphicRaycaster));
         page.SetActive(false);
         GameObject header = Make(S(676976), page);
-        Make("Button", Make(S(5396), header), typeof(Button));
-        GameObject extra = Make(S(5458), header, typeof(ToolTip));
-        Make("Button", extra, typeof(Button));
+        Make(S(5396), header, typeof(Button));
+        GameObject extra = Make(S(5458), header, typeof(ToolTip), typeof(Button));
         Image(S(5194), extra).AddComponent<StyleElement>();
         Text(S(5308), page, "Description");
         Make(S(5532), page, typeof(VRCScrollRect));
@@ -115,8 +114,6 @@ public class StandInGame
 
     private static void BuildTemplates(GameObject templates)
     {
-        templates.SetActive(false);
-
         GameObject tile = Make("Button_Tile", templates, typeof(RectTransform), typeof(Button), typeof(ToolTip), typeof(LayoutElement));
         Text("Text", tile, "Tile");
         Image(S(8572), tile);
@@ -147,7 +144,7 @@ public class StandInGame
         Text(S(6590), slider, "0");
         Image(S(5194), Make(S(6614), slider, typeof(Button), typeof(ToolTip)));
 
-        Text("Title", Make("Sidebar", templates));
+        Make("Sidebar", templates, typeof(RectTransform), typeof(TextMeshProUGUI));
         GameObject footer = Make("Footer", templates, typeof(GridLayoutGroup));
         Make("Entry", footer);
 

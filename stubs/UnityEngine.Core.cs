@@ -175,11 +175,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class => components.FirstOrDefault(c => c is T && !c.destroyed) as T;
 
+        /// <summary>Searches this object, then its children depth first; inactive children only when asked.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : class
-            => transform.Walk(includeInactive).Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
+            => transform.Walk(includeInactive, true).Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
 
         public Il2CppArrayBase<T> GetComponentsInChildren<T>(bool includeInactive = false) where T : class
-            => new Il2CppArrayBase<T>(transform.Walk(includeInactive)
+            => new Il2CppArrayBase<T>(transform.Walk(includeInactive, true)
                 .SelectMany(t => t.gameObject.components.Where(c => !c.destroyed).OfType<T>()).ToArray());
 
         /// <summary>Finds an active object by name, or by a path of names whose first part may be any object.</summary>
@@ -326,9 +327,9 @@ namespace UnityEngine
             return rect;
         }
 
-        internal IEnumerable<Transform> Walk(bool includeInactive = true)
+        internal IEnumerable<Transform> Walk(bool includeInactive = true, bool self = false)
         {
-            if (!includeInactive && !gameObject.activeInHierarchy)
+            if (!includeInactive && !self && !gameObject.activeSelf)
                 yield break;
             yield return this;
             foreach (Transform child in children.ToList())

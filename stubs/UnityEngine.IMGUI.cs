@@ -7,7 +7,7 @@ namespace UnityEngine
 
     public class Event
     {
-        public static Event current { get; internal set; }
+        public static Event current { get; set; }
 
         public EventType type { get; set; }
 

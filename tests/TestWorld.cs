@@ -32,6 +32,19 @@ public static class TestWorld
         return game;
     }
 
+    private static bool patched;
+
+    /// <summary>Applies the plug-in's two Harmony patches once for the whole test run.</summary>
+    public static void Patch()
+    {
+        if (patched)
+            return;
+        var harmony = new HarmonyLib.Harmony("tests");
+        LoadingScreenPatch.Initialize(harmony);
+        Obsatia.SDK.Patching.SceneManagerPatch.Apply(harmony);
+        patched = true;
+    }
+
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
