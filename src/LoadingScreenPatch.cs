@@ -172,7 +172,7 @@ namespace App.Ui
             Material heatMaterial = new Material(Shader.Find("Sprites/Default"));
             heatMaterial.color = new Color(1f, 1f, 1f, 0.7f);
             heatRenderer.material = heatMaterial;
-            heatRenderer.material = renderer.material;
+            heatRenderer.material = heatRenderer.material;
 
             // Turning each GameObject off and back on makes both systems begin again with the
             // settings changed above.

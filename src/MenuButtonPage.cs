@@ -354,6 +354,8 @@ namespace App.Ui
                 // at a time.
                 MenuButtonPage previousPage = pageStack.Pop();
                 previousPage.Open();
+                // Open records the page being left as where the user came from; going back drops that record.
+                if (pageStack.Count > 0 && pageStack.Peek() == this) pageStack.Pop();
             }
             else if (!string.IsNullOrEmpty(previousPageName))
             {

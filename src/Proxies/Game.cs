@@ -17,10 +17,10 @@ namespace App.Ui
         public static Func<IEnumerator> Primary = OverlayController.LogStatusRoutine;
         public static Func<IEnumerator> Secondary = OverlayController.CleanupRoutine;
         public static Func<IEnumerator> Tertiary = MusicFader.LoadClip;
-        public static Func<IEnumerator> Alpha = OverlayController.HidePanelsRoutine;
+        public static Func<IEnumerator> Alpha = OverlayController.FadeGraphicsRoutine;
         public static Func<IEnumerator> Beta = OverlayController.AvatarRoutine;
         public static Func<IEnumerator> Gamma = OverlayController.LabelColorRoutine;
-        public static Func<IEnumerator> Delta = OverlayController.FadeGraphicsRoutine;
+        public static Func<IEnumerator> Delta = OverlayController.HidePanelsRoutine;
     }
 
     internal class Holder0732 : Proxy

@@ -13,7 +13,7 @@ namespace App.Ui
 {
     internal class Strings : Proxy
     {
-        public static Func<int, string> Instance01 = id => "s" + id;
+        public static Func<int, string> Instance01 = id => "s_" + id;
 
         public static string Get(int id) => Instance01(id);
     }

@@ -1,0 +1,30 @@
+using System;
+using App.Ui;
+using Obsatia.SDK;
+using Xunit;
+using Logger = Obsatia.SDK.Logger;
+
+public class LoggingTests
+{
+    [Fact]
+    public void EveryLoggerReachesTheLoaderLogWithItsLevel()
+    {
+        TestWorld.Fresh();
+
+        Logger.Log("a", LType.Warning);
+        Logger.Msg("b", LType.Error);
+        Logger.Invoke("c", LType.Info, Logger.Msg);
+        Logger.u9bplCGrS("d", LType.Warning, Logger.Instance);
+        Logger2.LogInfo("e");
+        Logger2.LogError("f");
+        Logger2.LogError("g", new Exception("x"));
+        Logger2.LogException(new Exception("y"), "h");
+        ObjectLogger.LogMessage("i", LType.Error);
+
+        Assert.Equal(new[]
+        {
+            "[Warning] a", "[Error] b", "[Info] c", "[Warning] d", "[Info] e", "[Error] f",
+            "[Error] gSystem.Exception: x", "[Error] h" + Environment.NewLine + "System.Exception: y", "[Error] i"
+        }, TestWorld.Log);
+    }
+}
