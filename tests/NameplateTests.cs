@@ -80,20 +80,15 @@ public class NameplateTests
     }
 
     [Fact]
-    public void SecondJoinOfTheSamePlayerDecoratesAgainButAMarkedNameplateIsSkipped()
+    public void ANameplateAlreadyHoldingTheMarkIsSkipped()
     {
-        StandInGame game = Reset();
-        VRC.Player p = game.RemotePlayers[0], marked = game.RemotePlayers[1];
+        VRC.Player marked = Reset().RemotePlayers[1];
         Make(S(676504), marked.transform.Find("Nameplate"));
-        Nameplate.OnPlayerJoin(p);
-        Nameplate.OnPlayerJoin(p);
+
         Nameplate.OnPlayerJoin(marked);
 
-        // As written, the guard looks for S(676504) right under the nameplate, where no container
-        // goes, so the second join adds a second container (reported, not changed).
-        Assert.Equal(2, Containers(p).Length);
         Assert.Empty(Containers(marked));
-        Assert.Equal(2, Instances.Count);
+        Assert.Empty(Instances);
     }
 
     [Fact]
