@@ -172,9 +172,10 @@ namespace App.Ui
 
         private static void SetAll(bool on)
         {
+            VRC.Player local = VRC.Player.prop_Player_0;
             foreach (VRC.Player player in PlayerManager.prop_PlayerManager_0?.field_Private_List_1_Player_0.ToArray() ?? new VRC.Player[0])
             {
-                GameObject avatar = player == null || player == VRC.Player.prop_Player_0 ? null : player.prop_VRCPlayer_0?.prop_VRCAvatarManager_0?.prop_GameObject_0;
+                GameObject avatar = player == null || player == local ? null : player.prop_VRCPlayer_0?.prop_VRCAvatarManager_0?.prop_GameObject_0;
                 if (avatar != null)
                     foreach (Renderer renderer in avatar.GetComponentsInChildren<Renderer>(true))
                         HighlightsFX.EnableObjectHighlight(renderer, on);
