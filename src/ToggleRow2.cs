@@ -19,10 +19,10 @@ namespace App.Ui {
     private static Transform template;
     internal static ToggleRow2 Instance5;
 
-    public ToggleRow2 (Transform parent, string text, Action<bool> onValueChanged, bool isOn = false, string tooltipOff = null, string tooltipOn = null, Sprite icon = null, Sprite altIcon = null, bool adjustSize = false)
-      : this(parent, text, onValueChanged == null ? null : new Action<bool, ToggleRow2>((b, _) => onValueChanged(b)), isOn, tooltipOff, tooltipOn, icon, altIcon, adjustSize) { }
+    public ToggleRow2 (Transform parent, string text, Action<bool> onValueChanged, bool isOn = false, string tooltipOn = null, string tooltipOff = null, Sprite icon = null, Sprite altIcon = null, bool adjustSize = false)
+      : this(parent, text, onValueChanged == null ? null : new Action<bool, ToggleRow2>((b, _) => onValueChanged(b)), isOn, tooltipOn, tooltipOff, icon, altIcon, adjustSize) { }
 
-    public ToggleRow2 (Transform parent, string text, Action<bool, ToggleRow2> onValueChanged, bool isOn = false, string tooltipOff = null, string tooltipOn = null, Sprite icon = null, Sprite altIcon = null, bool adjustSize = false) {
+    public ToggleRow2 (Transform parent, string text, Action<bool, ToggleRow2> onValueChanged, bool isOn = false, string tooltipOn = null, string tooltipOff = null, Sprite icon = null, Sprite altIcon = null, bool adjustSize = false) {
 			if (!StateHolder065.Invoke(StateHolder065.Ready)) throw new NullReferenceException(Holder0562.Invoke(6432, Holder0562.Instance01));
 
 			// Supplied tooltips are used as given. Otherwise a default is made from text, after a

@@ -44,18 +44,29 @@ public class ToggleTests
     {
         Transform parent = Parent();
         var a = new ToggleRow2(parent, "A" + S(8674), (Action<bool>)null);
-        var b = new ToggleRow2(parent, "B", (Action<bool>)null, true, "off", "on");
+        var b = new ToggleRow2(parent, "B", (Action<bool>)null, true);
         Transform footer = MenuBinder.FooterPanel.transform;
 
         Assert.Equal(2, footer.childCount);
         Assert.False(footer.GetChild(1).gameObject.activeSelf);
         Assert.Equal(S(8654) + "A", a.Target().GetComponent<ToolTip>().localizableString.ToString());
-        Assert.Equal("on", b.Target().GetComponent<ToolTip>().localizableString.ToString());
+        Assert.Equal(S(8680) + "B", b.Target().GetComponent<ToolTip>().localizableString.ToString());
         Assert.True(b.Target().activeSelf);
         parent = Parent();
         new ToggleRow2(parent, "C", (Action<bool>)null);
         Assert.Equal(2, MenuBinder.FooterPanel.transform.childCount);
         Assert.Equal(1, parent.childCount);
+    }
+
+    [Fact]
+    public void BuilderTogglesShowTheTooltipOfTheStateTheyStartIn()
+    {
+        var grid = new LabelGrid(Parent(), "G", true);
+        ToggleRow2 on = grid.AddToggle("On", _ => { }, true, "is on", "is off");
+        ToggleRow2 off = grid.AddToggle("Off", _ => { }, false, "is on", "is off");
+
+        Assert.Equal("is on", on.Target().GetComponent<ToolTip>().localizableString.ToString());
+        Assert.Equal("is off", off.Target().GetComponent<ToolTip>().localizableString.ToString());
     }
 
     [Fact]
