@@ -17,8 +17,7 @@ namespace App.Ui
     internal class DialogBuilder : TooltipController
     {
         /// <summary>
-        /// Read by GetVisibleButtons and cleared by Refresh, but no Add method in this class
-        /// appends to it.
+        /// Filled by the button Add methods, read by GetVisibleButtons and cleared by Refresh.
         /// </summary>
         internal List<TileCard> Buttons;
 
@@ -61,7 +60,9 @@ namespace App.Ui
 
         public TileCard AddButton(string text, string tooltip, System.Action onClick, bool optionA = false, bool optionB = false, Sprite icon = null)
         {
-            return new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false);
+            TileCard button = new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false);
+            Buttons.Add(button);
+            return button;
         }
 
         /// <summary>
@@ -70,7 +71,9 @@ namespace App.Ui
         /// </summary>
         public TileCard AddButtonWithArgument(string text, string tooltip, System.Action<TileCard> onClick, bool optionA = false, bool optionB = false, Sprite icon = null)
         {
-            return new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false);
+            TileCard button = new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false);
+            Buttons.Add(button);
+            return button;
         }
 
         /// <summary>
@@ -80,24 +83,26 @@ namespace App.Ui
         /// </summary>
         public DialogBuilder AddButtonFluent(string text, string tooltip, System.Action onClick, bool optionA = false, bool optionB = false, Sprite icon = null)
         {
-            new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false);
+            Buttons.Add(new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false));
             return this;
         }
 
         public DialogBuilder AddButtonWithArgumentFluent(string text, string tooltip, System.Action<TileCard> onClick, bool optionA = false, bool optionB = false, Sprite icon = null)
         {
-            new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false);
+            Buttons.Add(new TileCard(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, tooltip, onClick, optionA, optionB, icon, MenuItemView.HalfType.Normal, false));
             return this;
         }
 
         public ToggleRow2 AddToggle(string text, System.Action<bool> onChanged, bool initialState = false, string onTooltip = null, string offTooltip = null, Sprite onIcon = null, Sprite offIcon = null, bool optionA = false)
         {
-            return new ToggleRow2(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, onChanged, initialState, onTooltip, offTooltip, onIcon, offIcon, optionA);
+            ToggleRow2 toggle = new ToggleRow2(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, onChanged, initialState, onTooltip, offTooltip, onIcon, offIcon, optionA);
+            Toggles.Add(toggle);
+            return toggle;
         }
 
         public DialogBuilder AddToggleFluent(string text, System.Action<bool> onChanged, bool initialState = false, string onTooltip = null, string offTooltip = null, Sprite onIcon = null, Sprite offIcon = null, bool optionA = false)
         {
-            new ToggleRow2(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, onChanged, initialState, onTooltip, offTooltip, onIcon, offIcon, optionA);
+            Toggles.Add(new ToggleRow2(Holder110.Call(Holder089.Call(this, Holder089.Default), Holder110.Primary), text, onChanged, initialState, onTooltip, offTooltip, onIcon, offIcon, optionA));
             return this;
         }
 

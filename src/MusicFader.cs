@@ -2,8 +2,8 @@
  * Coroutine that requests an audio file from a path built around the plugin's folder, waits for
  * the request, and builds an AudioClip that survives unused-asset unloads. It then polls for scene
  * objects each frame before handing the clip to an existing AudioSource. Every wait is a
- * yield-null loop, so the code needs a coroutine runner that advances it once per frame. ApplyClip
- * is private, and LoadClip never calls it.
+ * yield-null loop, so the code needs a coroutine runner that advances it once per frame. LoadClip
+ * hands the clip to ApplyClip.
  */
 using System.Collections;
 using UnityEngine;

@@ -15,8 +15,7 @@ namespace App.Ui
   internal class ScrollablePanel : DialogBuilder
   {
     /// <summary>
-    /// Within this class, root is written only by SetRoot; the constructor never sets it, so Root
-    /// returns null until SetRoot is called.
+    /// Written only by SetRoot, which the constructor calls with the panel's content transform.
     /// </summary>
     private Transform root;
     /// <summary>
@@ -47,6 +46,7 @@ namespace App.Ui
       Transform content = Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Strings.Invoke(6776, Strings.Instance01), Holder0092.Instance01);
       StateHolder135.Invoke(content, null, StateHolder135.Instance01);
       SetRoot(content);
+      StateHolder022.Invoke(this, ObjectFinder.Invoke(content, ObjectFinder.Shared), StateHolder022.Item05);
       // Parenting the copy to the content transform places it inside the panel's layout.
       GameObject text = UnityEngine.Object.Instantiate<GameObject>(textTemplate, content);
       Holder0142.Invoke(text, Strings.Invoke(6854, Strings.Instance01), Holder0142.Instance01);

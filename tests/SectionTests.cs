@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using App.Ui;
 using TMPro;
 using UnityEngine;
@@ -48,19 +49,19 @@ public class SectionTests
     }
 
     [Fact]
-    public void VisibleQueriesSkipDestroyedEntriesAndRefreshEmptiesContentAndLists()
+    public void AddMethodsFillTheVisibleQueriesWhichSkipDestroyedEntriesAndRefreshEmptiesContentAndLists()
     {
         var grid = new LabelGrid(Tab(), "G", true);
-        TileCard a = grid.AddButton("A", "t", null), b = grid.AddButton("B", "t", null);
+        TileCard a = grid.AddButton("A", "t", null), b = grid.AddButtonWithArgument("B", "t", null);
+        grid.AddButtonFluent("C", "t", null).AddButtonWithArgumentFluent("D", "t", null).AddToggleFluent("E", _ => { });
         ToggleRow2 row = grid.AddToggle("T", _ => { });
-        // Nothing in the code adds to Buttons or Toggles; the test fills them.
-        grid.Buttons.AddRange(new[] { a, b });
-        grid.Toggles.Add(row);
         Object.Destroy(a.Target());
         TestWorld.Frames(1);
 
-        Assert.Equal(new[] { b }, grid.GetVisibleButtons());
-        Assert.Equal(new[] { row }, grid.GetVisibleToggles());
+        Assert.Equal(new[] { "B", "C", "D" }.Select(n => S(8434) + n), grid.GetVisibleButtons().Select(x => x.Target().name));
+        Assert.Same(b, grid.GetVisibleButtons()[0]);
+        Assert.Equal(2, grid.GetVisibleToggles().Count);
+        Assert.Same(row, grid.GetVisibleToggles()[1]);
         grid.Refresh();
         TestWorld.Frames(1);
         Assert.Equal(0, grid.Content.transform.childCount);
@@ -113,6 +114,10 @@ public class SectionTests
         Assert.NotNull(content.Find("D").GetComponent<UiToggleTooltip>());
         Assert.NotNull(content.Find("S/InputSlider"));
         Assert.NotNull(content.Find("N/" + S(7086)));
+
+        panel.Refresh();
+        TestWorld.Frames(1);
+        Assert.Equal(0, content.childCount);
     }
 
     [Fact]
