@@ -26,8 +26,8 @@ namespace App.Ui
         private bool isShown;
 
         /// <summary>
-        /// Set only at the end of RefreshPages, where it decides whether the user arrived from
-        /// another MenuButtonPage.
+        /// Set only at the end of RefreshPages, where, while its page is still shown, it tells that
+        /// the user arrived from another MenuButtonPage.
         /// </summary>
         private static MenuButtonPage activePage;
 
@@ -249,12 +249,12 @@ namespace App.Ui
                     pageIndex = i;
             }
 
-            // Coming from another custom page pushes it and clears previousPageName. Otherwise the
-            // controller's current page name is recorded unless it is this page. Example: opening
-            // X from a built-in page stores that page's name; opening Y from X pushes X, so Y's
-            // back button reopens X.
+            // Coming from another custom page that is still shown pushes it and clears
+            // previousPageName. Otherwise the controller's current page name is recorded unless it
+            // is this page. Example: opening X from a built-in page stores that page's name;
+            // opening Y from X pushes X, so Y's back button reopens X.
             MenuButtonPage currentActivePage = GetActivePage();
-            if (currentActivePage != null && currentActivePage != this)
+            if (currentActivePage != null && currentActivePage != this && controller.GetCurrentPage() == currentActivePage.UiPage)
             {
                 pageStack.Push(currentActivePage);
                 previousPageName = null;

@@ -104,6 +104,26 @@ public class MenuButtonPageTests
     }
 
     [Fact]
+    public void PageOpenedFromABuiltInPageGoesBackThereEvenAfterAnotherCustomPage()
+    {
+        StandInGame game = TestWorld.Fresh();
+        ResetHistory();
+        MenuStateController controller = game.StateController;
+        MenuButtonPage a = Page("A"), b = Page("B");
+
+        a.Open();
+        Back(a);
+        b.Open();
+        Back(b);
+        Assert.Same(game.MainPage, controller.GetCurrentPage());
+
+        a.Open();
+        b.Open();
+        Back(b);
+        Assert.Same(a.UiPage, controller.GetCurrentPage());
+    }
+
+    [Fact]
     public void ConstructorStopsWhenTheMenuIsNotReadyOrTheTemplateIsMissing()
     {
         for (int i = 0; i < 2; i++)
