@@ -110,17 +110,7 @@ namespace App.Ui
 
     internal static class ActionHelper
     {
-        public static void SafeInvoke(bool value, Action<bool> action, string name)
-        {
-            try
-            {
-                action?.Invoke(value);
-            }
-            catch (Exception e)
-            {
-                Logger.Msg($"{name}: {e}", LType.Error);
-            }
-        }
+        public static void SafeInvoke(bool value, Action<bool> action, string name) => SafeInvoke(() => action?.Invoke(value), name);
 
         public static void SafeInvoke(Action action, string name)
         {
