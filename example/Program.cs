@@ -24,7 +24,7 @@ public static class Program
         Console.WriteLine($"[loader] loading {pluginType.GetCustomAttribute<BepInPlugin>().Name}");
         plugin.Load();
 
-        SceneManager.LoadScene(SceneManager.CreateScene("Stand-in World"), LoadSceneMode.Single);
+        SceneManager.LoadScene("Stand-in World", LoadSceneMode.Single);
         game.BuildWorld();
 
         game.LoadingPage.Method_Public_Void_Boolean_Boolean_PDM_0(true, false);

@@ -32,22 +32,26 @@ namespace UnityEngine.SceneManagement
         public override int GetHashCode() => handle;
     }
 
+    /// <summary>LoadScene and UnloadSceneAsync each have a second overload, as in the engine.</summary>
     public static class SceneManager
     {
         private static int handles;
         internal static Scene active = new("Init", 0, ++handles);
 
-        public static Scene CreateScene(string sceneName) => new(sceneName, -1, ++handles);
+        public static Scene GetActiveScene() => active;
 
-        /// <summary>Makes the scene the active one; alone, it first unloads every other scene's objects.</summary>
+        /// <summary>Makes the scene of that name the active one; alone, it first unloads every other scene's objects.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void LoadScene(Scene scene, LoadSceneMode mode)
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
+            var scene = new Scene(sceneName, SceneUtility.GetBuildIndexByScenePath(sceneName), ++handles);
             if (mode == LoadSceneMode.Single)
-                foreach (GameObject root in GameObject.all.Where(g => g.transform.parent is null && g.scene != Scene.DontDestroyOnLoad && g.scene != scene).ToList())
+                foreach (GameObject root in GameObject.all.Where(g => g.transform.parent is null && g.scene != Scene.DontDestroyOnLoad).ToList())
                     root.DestroyNow();
             active = scene;
         }
+
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(SceneUtility.InBuild[sceneBuildIndex], mode);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static AsyncOperation UnloadSceneAsync(Scene scene)
@@ -56,6 +60,16 @@ namespace UnityEngine.SceneManagement
                 root.DestroyNow();
             return new AsyncOperation { isDone = true };
         }
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(active.name == sceneName ? active : default);
+    }
+
+    public static class SceneUtility
+    {
+        /// <summary>The scenes built into the stand-in game, by build index.</summary>
+        internal static readonly string[] InBuild = { "Init" };
+
+        public static int GetBuildIndexByScenePath(string scenePath) => Array.IndexOf(InBuild, scenePath);
     }
 }
 

@@ -13,14 +13,14 @@ public class SceneLoggingTests
         GameObject resident = GameObject.Find("Udon");
         var seen = new List<string>();
         Obsatia.Main.Log.LogEvent += (_, e) => seen.Add(e.Data + " " + (resident != null));
-        Scene scene = SceneManager.CreateScene("Level");
 
-        SceneManager.LoadScene(scene, LoadSceneMode.Single);
+        SceneManager.LoadScene("Level", LoadSceneMode.Single);
         Assert.True(resident == null);
         resident = new GameObject("InLevel");
-        SceneManager.UnloadSceneAsync(scene);
-
+        SceneManager.UnloadSceneAsync(SceneManager.GetActiveScene());
         Assert.True(resident == null);
-        Assert.Equal(new[] { "[Info] Scene Loaded Level | -1 True", "[Info] Scene UNLoaded Level | -1 True" }, seen);
+        SceneManager.LoadScene("Init", LoadSceneMode.Additive);
+
+        Assert.Equal(new[] { "[Info] Scene Loaded Level | -1 True", "[Info] Scene UNLoaded Level | -1 True", "[Info] Scene Loaded Init | 0 False" }, seen);
     }
 }

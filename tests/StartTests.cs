@@ -28,7 +28,7 @@ public class StartTests
         plugin.Log.LogEvent += (_, e) => Console.WriteLine(e.Data);
         plugin.Load();
 
-        SceneManager.LoadScene(SceneManager.CreateScene("Loaded World"), LoadSceneMode.Single);
+        SceneManager.LoadScene("Loaded World", LoadSceneMode.Single);
         var game = new StandInGame();
         game.BuildWorld();
         game.Players.AddPlayer(game.RemotePlayers[0]);

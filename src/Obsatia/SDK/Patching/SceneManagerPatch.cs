@@ -1,7 +1,7 @@
 /*
- * Hooks SceneManager's LoadScene and UnloadSceneAsync through Harmony so each call first runs a
- * static method that logs the scene's name and build index; Apply installs both hooks and must be
- * called with a Harmony instance before any logging happens.
+ * Hooks SceneManager's LoadScene (by name) and UnloadSceneAsync (by scene) through Harmony so each
+ * call first runs a static method that logs the scene's name and build index; Apply installs both
+ * hooks and must be called with a Harmony instance before any logging happens.
  */
 using System.Reflection;
 using HarmonyLib;
@@ -16,15 +16,15 @@ namespace Obsatia.SDK.Patching
         {
             // OnSceneLoaded is passed in the prefix slot, so it runs before LoadScene's body and
             // Harmony fills its parameters from the original's arguments by name.
-            harmony.Patch(typeof(SceneManager).GetMethod("LoadScene"), new HarmonyLib.HarmonyMethod(typeof(SceneManagerPatch), nameof(OnSceneLoaded), null));
-            harmony.Patch(typeof(SceneManager).GetMethod("UnloadSceneAsync"), new HarmonyLib.HarmonyMethod(typeof(SceneManagerPatch), nameof(OnSceneUnLoaded), null));
+            harmony.Patch(typeof(SceneManager).GetMethod("LoadScene", new[] { typeof(string), typeof(LoadSceneMode) }), new HarmonyLib.HarmonyMethod(typeof(SceneManagerPatch), nameof(OnSceneLoaded), null));
+            harmony.Patch(typeof(SceneManager).GetMethod("UnloadSceneAsync", new[] { typeof(Scene) }), new HarmonyLib.HarmonyMethod(typeof(SceneManagerPatch), nameof(OnSceneUnLoaded), null));
             Logger.Log("PATCHING SceneManager", LType.Info);
             Logger.Log("PATCHED SceneManager", LType.Info);
         }
 
-        private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        private static void OnSceneLoaded(string sceneName, LoadSceneMode mode)
         {
-            Logger.Log($"Scene Loaded {scene.name} | {scene.buildIndex}", LType.Info);
+            Logger.Log($"Scene Loaded {sceneName} | {SceneUtility.GetBuildIndexByScenePath(sceneName)}", LType.Info);
         }
 
         /// <summary>
