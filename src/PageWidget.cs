@@ -55,7 +55,7 @@ namespace App.Ui
             GameObject clone;
             PageObject = clone = UnityEngine.Object.Instantiate(MenuBinder.Template.gameObject, parent);
             // The object name comes from page.Title, while the visible label comes from text.
-            clone.name = page.Title + "<Placeholder>";
+            clone.name = page?.Title + "<Placeholder>";
             Background = PageObject.transform.Find("ActionButton_Borders").GetComponent<Image>();
             OverrideImage(Background, icon);
             // Highlighting only touches the border image, after OverrideImage has already applied
@@ -69,7 +69,7 @@ namespace App.Ui
             Button button = Button = PageObject.GetComponent<Button>();
             UpdateStyle(style, button);
             Button1PublicObSt_c_sSt_cBoStStStUnique tooltip = Button.GetComponent<Button1PublicObSt_c_sSt_cBoStStStUnique>();
-            tooltip.field_Public_String_0 = page.Title;
+            tooltip.field_Public_String_0 = page?.Title;
             // A fresh event replaces any listeners copied from the template, so only this handler
             // runs.
             Button.onClick = new Button.ButtonClickedEvent();

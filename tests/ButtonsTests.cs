@@ -125,8 +125,7 @@ public class ButtonsTests
         Assert.Equal("Label", widget.TitleText.text);
         widget.Button.onClick.Invoke();
         game.StateController.SwitchToRootPage(0, null, false, false);
-        typeof(PageWidget).GetProperty("PageData").SetValue(widget, null);
-        widget.Button.onClick.Invoke();
+        new PageWidget(null, "No page") { Callback = record }.Button.onClick.Invoke();
 
         var toolbar = new ToolbarButton(page, "tip", MenuBinder.IconSprite) { Callback = record };
         Assert.Same(game.QuickMenu.transform.Find(S(9084)), toolbar.Target().transform.parent);
