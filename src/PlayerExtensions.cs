@@ -34,10 +34,9 @@ internal static class PlayerExtensions
         /// </summary>
         private static readonly List<Nameplate> Instances = new();
         /// <summary>
-        /// Counts every container created across all nameplates and is never decremented, so each
-        /// new container is placed 30 units higher than the one before.
+        /// Counts the containers this nameplate created, which sets the height of the next one.
         /// </summary>
-        private static int _count;
+        private int _count;
 
         private Player _player;
         private Transform _anchor;
@@ -122,8 +121,8 @@ internal static class PlayerExtensions
             target.name = $"{Strings.u9bplCGrS(676600, Strings.Instance01)}{Guid.NewGuid()}";
             StateHolder135.u9bplCGrS(GetTarget(), null, StateHolder135.qmOAIG7BJg);
 
-            // Only the first container created in the process has these three children zeroed
-            // through TransformSetter with Item01.
+            // Only the first container of this nameplate has these three children zeroed through
+            // TransformSetter with Item01.
             if (_count == 0)
             {
                 TransformSetter.u9bplCGrS(TransformFactory.u9bplCGrS(GetTarget(), TransformFactory.Default).Find(Strings.u9bplCGrS(676628, Strings.Instance01)), new Vector3(0f, 0f, 0f), TransformSetter.Item01);
@@ -133,8 +132,7 @@ internal static class PlayerExtensions
 
             _count = _count + 1;
 
-            // Worked example: the first container gives 87 + (1 - 2) * 30 = 57, the second gives
-            // 87 and the third gives 117.
+            // Worked example: the first container gives 87 + (1 - 2) * 30 = 57.
             var offset = 87f + (_count - 2) * 30f;
             TransformSetter.u9bplCGrS(GetTarget(), new Vector3(0f, offset, 0f), TransformSetter.Item02);
 

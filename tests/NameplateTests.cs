@@ -18,7 +18,6 @@ public class NameplateTests
     static StandInGame Reset()
     {
         StandInGame game = TestWorld.Fresh();
-        typeof(Nameplate).GetField("_count", Statics).SetValue(null, 0);
         Instances.Clear();
         return game;
     }
@@ -35,7 +34,7 @@ public class NameplateTests
     }
 
     [Fact]
-    public void JoiningPlayersGetContainersThirtyUnitsApart()
+    public void EachJoiningPlayerGetsOneContainerAtTheSameHeight()
     {
         StandInGame game = Reset();
         VRC.Player[] players = { game.LocalPlayer, game.RemotePlayers[0], game.RemotePlayers[1] };
@@ -44,10 +43,9 @@ public class NameplateTests
         finally { PlayerManager.OnPlayerJoined -= Nameplate.OnPlayerJoin; }
         TestWorld.Frames(1);
 
-        Assert.Equal(new[] { 57f, 87f, 117f }, players.Select(p => Containers(p).Single().localPosition.y));
+        Assert.Equal(new[] { 57f, 57f, 57f }, players.Select(p => Containers(p).Single().localPosition.y));
         Assert.All(players, p => Assert.True(Containers(p)[0].gameObject.activeSelf && Containers(p)[0].childCount == 0));
-        Assert.All(Kids(Contents(players[0])).Take(3), t => Assert.Equal(Vector3.zero, t.localScale));
-        Assert.All(Kids(Contents(players[1])).Take(3), t => Assert.Equal(Vector3.one, t.localScale));
+        Assert.All(players.SelectMany(p => Kids(Contents(p)).Take(3)), t => Assert.Equal(Vector3.zero, t.localScale));
         Assert.Equal(3, Instances.Count);
     }
 
