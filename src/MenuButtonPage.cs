@@ -278,7 +278,7 @@ namespace App.Ui
 
         public GameObject GetContentRoot()
         {
-            return backButton;
+            return Container.gameObject;
         }
 
         public void SetLabelText(string a)

@@ -24,7 +24,9 @@ public class MenuButtonPageTests
 
     static MenuButtonPage Page(string name, bool root = false) => new(name, root) { OnActivate = () => activations++ };
 
-    static void Back(MenuButtonPage page) => page.GetContentRoot().GetComponentInChildren<Button>().onClick.Invoke();
+    static GameObject BackButton(MenuButtonPage page) => page.UiPage.transform.GetChild(0).Find(StandInGame.S(5396)).gameObject;
+
+    static void Back(MenuButtonPage page) => BackButton(page).GetComponent<Button>().onClick.Invoke();
 
     [Fact]
     public void OpenedPageIsRegisteredAndItsBackButtonReturnsToThePageLeft()
@@ -44,7 +46,8 @@ public class MenuButtonPageTests
         Assert.Equal(page.Name, ui.field_Public_String_0);
         Assert.NotEqual(page.Name, Page("Page").Name);
         Assert.Equal("Page", page.Label.text);
-        Assert.True(page.GetContentRoot().activeSelf);
+        Assert.True(BackButton(page).activeSelf);
+        Assert.Same(page.Container.gameObject, page.GetContentRoot());
         Assert.False(ui.gameObject.activeSelf);
         Transform copied = page.Container.GetChild(0);
         TestWorld.Frames(1);
@@ -157,7 +160,7 @@ public class MenuButtonPageTests
         MenuButtonPage page = new("P", false, false, true, () => ran += "e", "", sprite, true);
         GameObject extra = page.buttonRoot;
         Image icon = extra.GetComponentInChildren<Image>();
-        Assert.False(page.GetContentRoot().activeSelf);
+        Assert.False(BackButton(page).activeSelf);
         Assert.True(extra.activeSelf);
         Assert.Same(sprite, icon.sprite);
         Assert.Equal(Color.clear, icon.color);
