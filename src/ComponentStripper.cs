@@ -233,9 +233,9 @@ namespace App.Ui
             if (ObjectValidator.u9bplCGrS((UnityEngine.Object)avatar, null, ObjectValidator.q9w8oPOSV))
                 return;
 
-            // A second early exit, decided by a KeyInputs check on a value built from the player,
-            // so such players' avatars are neither trimmed nor logged.
-            if (KeyInputs.u9bplCGrS(ComponentTarget.u9bplCGrS(Holder0272.u9bplCGrS((VRCPlayer)player, Holder0272.Instance01), ComponentTarget.Shared), KeyInputs.Zeta))
+            // A second early exit, decided by a KeyInputs check on a value built from the player
+            // when one is given, so such players' avatars are neither trimmed nor logged.
+            if (player != null && KeyInputs.u9bplCGrS(ComponentTarget.u9bplCGrS(Holder0272.u9bplCGrS((VRCPlayer)player, Holder0272.Instance01), ComponentTarget.Shared), KeyInputs.Zeta))
                 return;
 
             // Falls back to a fixed string both when apiAvatar is null and when its name is null,

@@ -24,7 +24,8 @@ namespace App.Ui
             // Failures, such as a missing Icon child, are swallowed so the button is still wired.
             try
             {
-                n.transform.Find("Icon").gameObject.GetComponent<Image>().sprite = k;
+                if (k != null)
+                    n.transform.Find("Icon").gameObject.GetComponent<Image>().sprite = k;
             }
             catch {}
             var p = n.GetComponent<Button>();

@@ -25,7 +25,7 @@ internal class MusicFader
 
     public static IEnumerator LoadClip()
     {
-        UnityWebRequest www = StateHolder049.Invoke(
+        using UnityWebRequest www = StateHolder049.Invoke(
             StateHolder035.Invoke(
                 Strings.Invoke(680160, Strings.Instance01),
                 Obsatia.Main.folderPath,

@@ -110,7 +110,7 @@ namespace App.Ui
             Holder095.u9bplCGrS(secondBody, false, Holder095.Omega);
             Holder095.u9bplCGrS(secondCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
             secondCameraObject.AddComponent<Camera>();
-            Holder116.u9bplCGrS(firstCameraObject.GetComponent<BoxCollider>(), false, Holder116.Instance);
+            Holder116.u9bplCGrS(secondCameraObject.GetComponent<BoxCollider>(), false, Holder116.Instance);
             Holder0122.u9bplCGrS(
                 TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary),
                 TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), Holder0122.Instance02);

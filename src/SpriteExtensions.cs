@@ -48,6 +48,7 @@ namespace App.Ui
                 loadFailed = !InstanceHolder18.Invoke(texture, (Il2CppStructArray<byte>)data, InstanceHolder18.Instance);
                 if (loadFailed)
                 {
+                    StateHolder018.Invoke(texture, StateHolder018.Third);
                     result = null;
                 }
                 else

@@ -101,7 +101,7 @@ namespace UnityEngine.Networking
     }
 
     /// <summary>Fetches the address (a URL, or a path relative to the working folder) on a background task.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
@@ -122,6 +122,9 @@ namespace UnityEngine.Networking
         }
 
         public static UnityWebRequest Get(string uri) => new() { url = uri };
+
+        /// <summary>Lets go of the download.</summary>
+        public void Dispose() => task = null;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
