@@ -36,7 +36,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         private static int handles;
-        internal static Scene active = new("Init", 0, ++handles);
+        internal static Scene active = new(SceneUtility.InBuild[0], 0, ++handles);
 
         public static Scene GetActiveScene() => active;
 
