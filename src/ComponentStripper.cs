@@ -57,57 +57,57 @@ namespace App.Ui
         /// </summary>
         public static readonly List<string> ProtectedObjectNames = new List<string>
         {
-            Strings.u9bplCGrS(13854, Strings.Instance01),
-            Strings.u9bplCGrS(13868, Strings.Instance01),
-            Strings.u9bplCGrS(13878, Strings.Instance01),
-            Strings.u9bplCGrS(13894, Strings.Instance01),
-            Strings.u9bplCGrS(13906, Strings.Instance01),
-            Strings.u9bplCGrS(13918, Strings.Instance01),
-            Strings.u9bplCGrS(13934, Strings.Instance01),
-            Strings.u9bplCGrS(13952, Strings.Instance01),
-            Strings.u9bplCGrS(13966, Strings.Instance01),
-            Strings.u9bplCGrS(13980, Strings.Instance01),
-            Strings.u9bplCGrS(14004, Strings.Instance01),
-            Strings.u9bplCGrS(14022, Strings.Instance01),
-            Strings.u9bplCGrS(14046, Strings.Instance01),
-            Strings.u9bplCGrS(14058, Strings.Instance01),
-            Strings.u9bplCGrS(14070, Strings.Instance01),
-            Strings.u9bplCGrS(14086, Strings.Instance01),
-            Strings.u9bplCGrS(14112, Strings.Instance01),
-            Strings.u9bplCGrS(14128, Strings.Instance01),
-            Strings.u9bplCGrS(14148, Strings.Instance01),
-            Strings.u9bplCGrS(14170, Strings.Instance01),
-            Strings.u9bplCGrS(14194, Strings.Instance01),
-            Strings.u9bplCGrS(14206, Strings.Instance01),
-            Strings.u9bplCGrS(14226, Strings.Instance01),
-            Strings.u9bplCGrS(14248, Strings.Instance01),
-            Strings.u9bplCGrS(14260, Strings.Instance01),
-            Strings.u9bplCGrS(14274, Strings.Instance01),
-            Strings.u9bplCGrS(14288, Strings.Instance01),
-            Strings.u9bplCGrS(14312, Strings.Instance01),
-            Strings.u9bplCGrS(14330, Strings.Instance01),
-            Strings.u9bplCGrS(14352, Strings.Instance01),
-            Strings.u9bplCGrS(14370, Strings.Instance01),
-            Strings.u9bplCGrS(14384, Strings.Instance01),
-            Strings.u9bplCGrS(14404, Strings.Instance01),
-            Strings.u9bplCGrS(14426, Strings.Instance01),
-            Strings.u9bplCGrS(14438, Strings.Instance01),
-            Strings.u9bplCGrS(14454, Strings.Instance01),
-            Strings.u9bplCGrS(14480, Strings.Instance01),
-            Strings.u9bplCGrS(14492, Strings.Instance01),
-            Strings.u9bplCGrS(14510, Strings.Instance01),
-            Strings.u9bplCGrS(14528, Strings.Instance01),
-            Strings.u9bplCGrS(14540, Strings.Instance01),
-            Strings.u9bplCGrS(14556, Strings.Instance01),
-            Strings.u9bplCGrS(14574, Strings.Instance01),
-            Strings.u9bplCGrS(14596, Strings.Instance01),
-            Strings.u9bplCGrS(14614, Strings.Instance01),
-            Strings.u9bplCGrS(14634, Strings.Instance01),
-            Strings.u9bplCGrS(14646, Strings.Instance01),
-            Strings.u9bplCGrS(14660, Strings.Instance01),
-            Strings.u9bplCGrS(9478, Strings.Instance01),
-            Strings.u9bplCGrS(14672, Strings.Instance01),
-            Strings.u9bplCGrS(14686, Strings.Instance01)
+            Strings.Invoke(13854, Strings.Instance01),
+            Strings.Invoke(13868, Strings.Instance01),
+            Strings.Invoke(13878, Strings.Instance01),
+            Strings.Invoke(13894, Strings.Instance01),
+            Strings.Invoke(13906, Strings.Instance01),
+            Strings.Invoke(13918, Strings.Instance01),
+            Strings.Invoke(13934, Strings.Instance01),
+            Strings.Invoke(13952, Strings.Instance01),
+            Strings.Invoke(13966, Strings.Instance01),
+            Strings.Invoke(13980, Strings.Instance01),
+            Strings.Invoke(14004, Strings.Instance01),
+            Strings.Invoke(14022, Strings.Instance01),
+            Strings.Invoke(14046, Strings.Instance01),
+            Strings.Invoke(14058, Strings.Instance01),
+            Strings.Invoke(14070, Strings.Instance01),
+            Strings.Invoke(14086, Strings.Instance01),
+            Strings.Invoke(14112, Strings.Instance01),
+            Strings.Invoke(14128, Strings.Instance01),
+            Strings.Invoke(14148, Strings.Instance01),
+            Strings.Invoke(14170, Strings.Instance01),
+            Strings.Invoke(14194, Strings.Instance01),
+            Strings.Invoke(14206, Strings.Instance01),
+            Strings.Invoke(14226, Strings.Instance01),
+            Strings.Invoke(14248, Strings.Instance01),
+            Strings.Invoke(14260, Strings.Instance01),
+            Strings.Invoke(14274, Strings.Instance01),
+            Strings.Invoke(14288, Strings.Instance01),
+            Strings.Invoke(14312, Strings.Instance01),
+            Strings.Invoke(14330, Strings.Instance01),
+            Strings.Invoke(14352, Strings.Instance01),
+            Strings.Invoke(14370, Strings.Instance01),
+            Strings.Invoke(14384, Strings.Instance01),
+            Strings.Invoke(14404, Strings.Instance01),
+            Strings.Invoke(14426, Strings.Instance01),
+            Strings.Invoke(14438, Strings.Instance01),
+            Strings.Invoke(14454, Strings.Instance01),
+            Strings.Invoke(14480, Strings.Instance01),
+            Strings.Invoke(14492, Strings.Instance01),
+            Strings.Invoke(14510, Strings.Instance01),
+            Strings.Invoke(14528, Strings.Instance01),
+            Strings.Invoke(14540, Strings.Instance01),
+            Strings.Invoke(14556, Strings.Instance01),
+            Strings.Invoke(14574, Strings.Instance01),
+            Strings.Invoke(14596, Strings.Instance01),
+            Strings.Invoke(14614, Strings.Instance01),
+            Strings.Invoke(14634, Strings.Instance01),
+            Strings.Invoke(14646, Strings.Instance01),
+            Strings.Invoke(14660, Strings.Instance01),
+            Strings.Invoke(9478, Strings.Instance01),
+            Strings.Invoke(14672, Strings.Instance01),
+            Strings.Invoke(14686, Strings.Instance01)
         };
 
         /// <summary>
@@ -116,110 +116,110 @@ namespace App.Ui
         /// </summary>
         public static readonly List<string> ProtectedMaterialNames = new List<string>
         {
-            Strings.u9bplCGrS(14702, Strings.Instance01),
-            Strings.u9bplCGrS(14718, Strings.Instance01),
-            Strings.u9bplCGrS(14742, Strings.Instance01),
-            Strings.u9bplCGrS(14768, Strings.Instance01),
-            Strings.u9bplCGrS(14792, Strings.Instance01),
-            Strings.u9bplCGrS(14810, Strings.Instance01),
-            Strings.u9bplCGrS(14860, Strings.Instance01),
-            Strings.u9bplCGrS(14882, Strings.Instance01),
-            Strings.u9bplCGrS(14910, Strings.Instance01),
-            Strings.u9bplCGrS(14936, Strings.Instance01),
-            Strings.u9bplCGrS(14950, Strings.Instance01),
-            Strings.u9bplCGrS(14960, Strings.Instance01),
-            Strings.u9bplCGrS(14972, Strings.Instance01),
-            Strings.u9bplCGrS(14986, Strings.Instance01),
-            Strings.u9bplCGrS(15016, Strings.Instance01),
-            Strings.u9bplCGrS(15038, Strings.Instance01),
-            Strings.u9bplCGrS(15052, Strings.Instance01),
-            Strings.u9bplCGrS(15072, Strings.Instance01),
-            Strings.u9bplCGrS(15102, Strings.Instance01),
-            Strings.u9bplCGrS(15134, Strings.Instance01),
-            Strings.u9bplCGrS(15152, Strings.Instance01),
-            Strings.u9bplCGrS(15172, Strings.Instance01),
-            Strings.u9bplCGrS(15190, Strings.Instance01),
-            Strings.u9bplCGrS(15222, Strings.Instance01),
-            Strings.u9bplCGrS(15260, Strings.Instance01),
-            Strings.u9bplCGrS(15292, Strings.Instance01),
-            Strings.u9bplCGrS(15310, Strings.Instance01),
-            Strings.u9bplCGrS(15348, Strings.Instance01),
-            Strings.u9bplCGrS(15386, Strings.Instance01),
-            Strings.u9bplCGrS(15476, Strings.Instance01),
-            Strings.u9bplCGrS(15500, Strings.Instance01),
-            Strings.u9bplCGrS(15524, Strings.Instance01),
-            Strings.u9bplCGrS(15554, Strings.Instance01),
-            Strings.u9bplCGrS(15588, Strings.Instance01),
-            Strings.u9bplCGrS(15620, Strings.Instance01),
-            Strings.u9bplCGrS(15646, Strings.Instance01),
-            Strings.u9bplCGrS(15714, Strings.Instance01),
-            Strings.u9bplCGrS(15754, Strings.Instance01),
-            Strings.u9bplCGrS(15792, Strings.Instance01),
-            Strings.u9bplCGrS(15986, Strings.Instance01),
-            Strings.u9bplCGrS(16060, Strings.Instance01),
-            Strings.u9bplCGrS(16084, Strings.Instance01),
-            Strings.u9bplCGrS(16124, Strings.Instance01),
-            Strings.u9bplCGrS(16246, Strings.Instance01),
-            Strings.u9bplCGrS(16296, Strings.Instance01),
-            Strings.u9bplCGrS(16338, Strings.Instance01),
-            Strings.u9bplCGrS(16610, Strings.Instance01),
-            Strings.u9bplCGrS(16638, Strings.Instance01),
-            Strings.u9bplCGrS(16684, Strings.Instance01),
-            Strings.u9bplCGrS(16714, Strings.Instance01),
-            Strings.u9bplCGrS(16742, Strings.Instance01),
-            Strings.u9bplCGrS(16768, Strings.Instance01),
-            Strings.u9bplCGrS(16782, Strings.Instance01),
-            Strings.u9bplCGrS(16814, Strings.Instance01),
-            Strings.u9bplCGrS(16836, Strings.Instance01),
-            Strings.u9bplCGrS(16878, Strings.Instance01),
-            Strings.u9bplCGrS(16924, Strings.Instance01),
-            Strings.u9bplCGrS(16954, Strings.Instance01),
-            Strings.u9bplCGrS(16970, Strings.Instance01),
-            Strings.u9bplCGrS(16984, Strings.Instance01),
-            Strings.u9bplCGrS(17008, Strings.Instance01),
-            Strings.u9bplCGrS(17024, Strings.Instance01),
-            Strings.u9bplCGrS(17040, Strings.Instance01),
-            Strings.u9bplCGrS(17054, Strings.Instance01),
-            Strings.u9bplCGrS(17082, Strings.Instance01),
-            Strings.u9bplCGrS(17138, Strings.Instance01),
-            Strings.u9bplCGrS(17180, Strings.Instance01),
-            Strings.u9bplCGrS(17204, Strings.Instance01),
-            Strings.u9bplCGrS(17224, Strings.Instance01),
-            Strings.u9bplCGrS(17232, Strings.Instance01),
-            Strings.u9bplCGrS(17252, Strings.Instance01),
-            Strings.u9bplCGrS(17270, Strings.Instance01),
-            Strings.u9bplCGrS(17306, Strings.Instance01),
-            Strings.u9bplCGrS(17362, Strings.Instance01),
-            Strings.u9bplCGrS(17390, Strings.Instance01),
-            Strings.u9bplCGrS(17444, Strings.Instance01),
-            Strings.u9bplCGrS(17494, Strings.Instance01),
-            Strings.u9bplCGrS(17520, Strings.Instance01),
-            Strings.u9bplCGrS(17620, Strings.Instance01),
-            Strings.u9bplCGrS(17650, Strings.Instance01),
-            Strings.u9bplCGrS(17704, Strings.Instance01),
-            Strings.u9bplCGrS(17744, Strings.Instance01),
-            Strings.u9bplCGrS(17816, Strings.Instance01),
-            Strings.u9bplCGrS(17874, Strings.Instance01),
-            Strings.u9bplCGrS(17902, Strings.Instance01),
-            Strings.u9bplCGrS(17948, Strings.Instance01),
-            Strings.u9bplCGrS(18016, Strings.Instance01),
-            Strings.u9bplCGrS(18050, Strings.Instance01),
-            Strings.u9bplCGrS(18082, Strings.Instance01),
-            Strings.u9bplCGrS(18124, Strings.Instance01),
-            Strings.u9bplCGrS(18180, Strings.Instance01),
-            Strings.u9bplCGrS(18220, Strings.Instance01),
-            Strings.u9bplCGrS(18226, Strings.Instance01),
-            Strings.u9bplCGrS(18248, Strings.Instance01),
-            Strings.u9bplCGrS(18290, Strings.Instance01),
-            Strings.u9bplCGrS(18354, Strings.Instance01),
-            Strings.u9bplCGrS(18418, Strings.Instance01),
-            Strings.u9bplCGrS(18448, Strings.Instance01),
-            Strings.u9bplCGrS(18484, Strings.Instance01),
-            Strings.u9bplCGrS(18560, Strings.Instance01),
-            Strings.u9bplCGrS(18610, Strings.Instance01),
-            Strings.u9bplCGrS(18662, Strings.Instance01),
-            Strings.u9bplCGrS(18694, Strings.Instance01),
-            Strings.u9bplCGrS(18732, Strings.Instance01)
+            Strings.Invoke(14702, Strings.Instance01),
+            Strings.Invoke(14718, Strings.Instance01),
+            Strings.Invoke(14742, Strings.Instance01),
+            Strings.Invoke(14768, Strings.Instance01),
+            Strings.Invoke(14792, Strings.Instance01),
+            Strings.Invoke(14810, Strings.Instance01),
+            Strings.Invoke(14860, Strings.Instance01),
+            Strings.Invoke(14882, Strings.Instance01),
+            Strings.Invoke(14910, Strings.Instance01),
+            Strings.Invoke(14936, Strings.Instance01),
+            Strings.Invoke(14950, Strings.Instance01),
+            Strings.Invoke(14960, Strings.Instance01),
+            Strings.Invoke(14972, Strings.Instance01),
+            Strings.Invoke(14986, Strings.Instance01),
+            Strings.Invoke(15016, Strings.Instance01),
+            Strings.Invoke(15038, Strings.Instance01),
+            Strings.Invoke(15052, Strings.Instance01),
+            Strings.Invoke(15072, Strings.Instance01),
+            Strings.Invoke(15102, Strings.Instance01),
+            Strings.Invoke(15134, Strings.Instance01),
+            Strings.Invoke(15152, Strings.Instance01),
+            Strings.Invoke(15172, Strings.Instance01),
+            Strings.Invoke(15190, Strings.Instance01),
+            Strings.Invoke(15222, Strings.Instance01),
+            Strings.Invoke(15260, Strings.Instance01),
+            Strings.Invoke(15292, Strings.Instance01),
+            Strings.Invoke(15310, Strings.Instance01),
+            Strings.Invoke(15348, Strings.Instance01),
+            Strings.Invoke(15386, Strings.Instance01),
+            Strings.Invoke(15476, Strings.Instance01),
+            Strings.Invoke(15500, Strings.Instance01),
+            Strings.Invoke(15524, Strings.Instance01),
+            Strings.Invoke(15554, Strings.Instance01),
+            Strings.Invoke(15588, Strings.Instance01),
+            Strings.Invoke(15620, Strings.Instance01),
+            Strings.Invoke(15646, Strings.Instance01),
+            Strings.Invoke(15714, Strings.Instance01),
+            Strings.Invoke(15754, Strings.Instance01),
+            Strings.Invoke(15792, Strings.Instance01),
+            Strings.Invoke(15986, Strings.Instance01),
+            Strings.Invoke(16060, Strings.Instance01),
+            Strings.Invoke(16084, Strings.Instance01),
+            Strings.Invoke(16124, Strings.Instance01),
+            Strings.Invoke(16246, Strings.Instance01),
+            Strings.Invoke(16296, Strings.Instance01),
+            Strings.Invoke(16338, Strings.Instance01),
+            Strings.Invoke(16610, Strings.Instance01),
+            Strings.Invoke(16638, Strings.Instance01),
+            Strings.Invoke(16684, Strings.Instance01),
+            Strings.Invoke(16714, Strings.Instance01),
+            Strings.Invoke(16742, Strings.Instance01),
+            Strings.Invoke(16768, Strings.Instance01),
+            Strings.Invoke(16782, Strings.Instance01),
+            Strings.Invoke(16814, Strings.Instance01),
+            Strings.Invoke(16836, Strings.Instance01),
+            Strings.Invoke(16878, Strings.Instance01),
+            Strings.Invoke(16924, Strings.Instance01),
+            Strings.Invoke(16954, Strings.Instance01),
+            Strings.Invoke(16970, Strings.Instance01),
+            Strings.Invoke(16984, Strings.Instance01),
+            Strings.Invoke(17008, Strings.Instance01),
+            Strings.Invoke(17024, Strings.Instance01),
+            Strings.Invoke(17040, Strings.Instance01),
+            Strings.Invoke(17054, Strings.Instance01),
+            Strings.Invoke(17082, Strings.Instance01),
+            Strings.Invoke(17138, Strings.Instance01),
+            Strings.Invoke(17180, Strings.Instance01),
+            Strings.Invoke(17204, Strings.Instance01),
+            Strings.Invoke(17224, Strings.Instance01),
+            Strings.Invoke(17232, Strings.Instance01),
+            Strings.Invoke(17252, Strings.Instance01),
+            Strings.Invoke(17270, Strings.Instance01),
+            Strings.Invoke(17306, Strings.Instance01),
+            Strings.Invoke(17362, Strings.Instance01),
+            Strings.Invoke(17390, Strings.Instance01),
+            Strings.Invoke(17444, Strings.Instance01),
+            Strings.Invoke(17494, Strings.Instance01),
+            Strings.Invoke(17520, Strings.Instance01),
+            Strings.Invoke(17620, Strings.Instance01),
+            Strings.Invoke(17650, Strings.Instance01),
+            Strings.Invoke(17704, Strings.Instance01),
+            Strings.Invoke(17744, Strings.Instance01),
+            Strings.Invoke(17816, Strings.Instance01),
+            Strings.Invoke(17874, Strings.Instance01),
+            Strings.Invoke(17902, Strings.Instance01),
+            Strings.Invoke(17948, Strings.Instance01),
+            Strings.Invoke(18016, Strings.Instance01),
+            Strings.Invoke(18050, Strings.Instance01),
+            Strings.Invoke(18082, Strings.Instance01),
+            Strings.Invoke(18124, Strings.Instance01),
+            Strings.Invoke(18180, Strings.Instance01),
+            Strings.Invoke(18220, Strings.Instance01),
+            Strings.Invoke(18226, Strings.Instance01),
+            Strings.Invoke(18248, Strings.Instance01),
+            Strings.Invoke(18290, Strings.Instance01),
+            Strings.Invoke(18354, Strings.Instance01),
+            Strings.Invoke(18418, Strings.Instance01),
+            Strings.Invoke(18448, Strings.Instance01),
+            Strings.Invoke(18484, Strings.Instance01),
+            Strings.Invoke(18560, Strings.Instance01),
+            Strings.Invoke(18610, Strings.Instance01),
+            Strings.Invoke(18662, Strings.Instance01),
+            Strings.Invoke(18694, Strings.Instance01),
+            Strings.Invoke(18732, Strings.Instance01)
         };
 
         /// <summary>
@@ -230,23 +230,23 @@ namespace App.Ui
         {
             // Leaves before any work when ObjectValidator reports true for the avatar against null
             // with the q9w8oPOSV selector.
-            if (ObjectValidator.u9bplCGrS((UnityEngine.Object)avatar, null, ObjectValidator.q9w8oPOSV))
+            if (ObjectValidator.Invoke((UnityEngine.Object)avatar, null, ObjectValidator.q9w8oPOSV))
                 return;
 
             // A second early exit, decided by a KeyInputs check on a value built from the player
             // when one is given, so such players' avatars are neither trimmed nor logged.
-            if (player != null && KeyInputs.u9bplCGrS(ComponentTarget.u9bplCGrS(Holder0272.u9bplCGrS((VRCPlayer)player, Holder0272.Instance01), ComponentTarget.Shared), KeyInputs.Zeta))
+            if (player != null && KeyInputs.Invoke(ComponentTarget.Invoke(Holder0272.Invoke((VRCPlayer)player, Holder0272.Instance01), ComponentTarget.Shared), KeyInputs.Zeta))
                 return;
 
             // Falls back to a fixed string both when apiAvatar is null and when its name is null,
             // so avatarName always has a value for the log line.
             string avatarName = (apiAvatar == null ? null : ((ApiContentModel<ApiAvatar>)apiAvatar).name)
-                ?? Strings.u9bplCGrS(13704, Strings.Instance01);
+                ?? Strings.Invoke(13704, Strings.Instance01);
 
             // Same pattern for the player: a null player or a null Holder1062 result both give the
             // fixed fallback.
-            string playerName = (player == null ? null : Holder1062.u9bplCGrS((VRCPlayer)player, Holder1062.Instance01))
-                ?? Strings.u9bplCGrS(13736, Strings.Instance01);
+            string playerName = (player == null ? null : Holder1062.Invoke((VRCPlayer)player, Holder1062.Instance01))
+                ?? Strings.Invoke(13736, Strings.Instance01);
 
             // Each enabled pass keeps the first N components found and removes the rest; the caps
             // are 20 audio sources, 40 lights, 150 particle systems, 80 animators, 50 colliders,
@@ -273,15 +273,15 @@ namespace App.Ui
                 RemoveExcess<Cloth>(avatar, 30);
 
             if (DestroyGameObjects)
-                StateHolder079.u9bplCGrS((GameObject)avatar, StateHolder079.First);
+                StateHolder079.Invoke((GameObject)avatar, StateHolder079.First);
 
             // Runs whatever the switches say, and after all removal passes, so it sees the trimmed
             // hierarchy.
-            StateHolder079.u9bplCGrS((GameObject)avatar, StateHolder079.Second);
+            StateHolder079.Invoke((GameObject)avatar, StateHolder079.Second);
 
             // Always logs at Warning level, joining avatarName and playerName with two fixed
             // strings, so every avatar that gets past the early exits produces one log entry.
-            Logger.u9bplCGrS(uOXpre1P5PmyWYAlXgt.u9bplCGrS(Strings.u9bplCGrS(13768, Strings.Instance01), avatarName, Strings.u9bplCGrS(13826, Strings.Instance01), playerName, uOXpre1P5PmyWYAlXgt.Instance01), Obsatia.SDK.LType.Warning, Logger.Instance);
+            Logger.Invoke(uOXpre1P5PmyWYAlXgt.Invoke(Strings.Invoke(13768, Strings.Instance01), avatarName, Strings.Invoke(13826, Strings.Instance01), playerName, uOXpre1P5PmyWYAlXgt.Instance01), Obsatia.SDK.LType.Warning, Logger.Instance);
         }
 
         /// <summary>
@@ -293,23 +293,23 @@ namespace App.Ui
             Transform[] transforms = (Transform[])((GameObject)avatar).GetComponentsInChildren<Transform>(true);
             for (int i = 0; i < transforms.Length; i++)
             {
-                GameObject child = ObjectFinder.u9bplCGrS(transforms[i], ObjectFinder.Shared);
+                GameObject child = ObjectFinder.Invoke(transforms[i], ObjectFinder.Shared);
 
                 // The first check is skipped entirely when SkipMeshFilterCheck is false, so the
                 // decision then rests only on the second branch.
                 bool matchesFilter = SkipMeshFilterCheck
-                    && InstanceHolder08.u9bplCGrS(ValueExtractor.u9bplCGrS(child, ValueExtractor.Item02), InstanceHolder08.Fifth);
+                    && InstanceHolder08.Invoke(ValueExtractor.Invoke(child, ValueExtractor.Item02), InstanceHolder08.Fifth);
 
                 // Both branches make the same StateHolder079 call with Third; they differ only in
                 // which check selects the child, and the second is tried only when the first did
                 // not match.
                 if (matchesFilter)
                 {
-                    StateHolder079.u9bplCGrS(child, StateHolder079.Third);
+                    StateHolder079.Invoke(child, StateHolder079.Third);
                 }
-                else if (EnableTransformWalk && Holder0152.u9bplCGrS(child, Holder0152.Instance01))
+                else if (EnableTransformWalk && Holder0152.Invoke(child, Holder0152.Instance01))
                 {
-                    StateHolder079.u9bplCGrS(child, StateHolder079.Third);
+                    StateHolder079.Invoke(child, StateHolder079.Third);
                 }
             }
         }
@@ -321,9 +321,9 @@ namespace App.Ui
         internal static void Kill(object go)
         {
             if (DeactivateOnKill)
-                StateHolder018.u9bplCGrS((UnityEngine.Object)go, StateHolder018.Third);
+                StateHolder018.Invoke((UnityEngine.Object)go, StateHolder018.Third);
             else
-                SerializerToggle.u9bplCGrS(go, false, SerializerToggle.Alpha);
+                SerializerToggle.Invoke(go, false, SerializerToggle.Alpha);
         }
 
         /// <summary>
@@ -332,10 +332,10 @@ namespace App.Ui
         /// </summary>
         internal static bool ContainsProtectedName(object target)
         {
-            string name = Holder0312.u9bplCGrS(target, Holder0312.Instance01);
+            string name = Holder0312.Invoke(target, Holder0312.Instance01);
             foreach (string entry in ProtectedObjectNames)
             {
-                if (BoolParser.u9bplCGrS(name, entry, BoolParser.Second))
+                if (BoolParser.Invoke(name, entry, BoolParser.Second))
                     return true;
             }
             return false;
@@ -355,32 +355,32 @@ namespace App.Ui
 
                 // Renderers that fail the validator check, or whose StateHolder083 value is null,
                 // are skipped before the enumerator is built.
-                if (ObjectValidator.u9bplCGrS(renderer, null, ObjectValidator.q9w8oPOSV)
-                    || StateHolder083.u9bplCGrS(renderer, StateHolder083.Current) is null)
+                if (ObjectValidator.Invoke(renderer, null, ObjectValidator.q9w8oPOSV)
+                    || StateHolder083.Invoke(renderer, StateHolder083.Current) is null)
                     continue;
 
                 // The enumerator is created per renderer, so each one is disposed in the finally
                 // block before the next renderer is taken.
-                IEnumerator<Material> materials = ((Il2CppArrayBase<Material>)StateHolder083.u9bplCGrS(renderer, StateHolder083.Current)).GetEnumerator();
+                IEnumerator<Material> materials = ((Il2CppArrayBase<Material>)StateHolder083.Invoke(renderer, StateHolder083.Current)).GetEnumerator();
                 try
                 {
-                    while (KeyInputs.u9bplCGrS(materials, KeyInputs.Shared))
+                    while (KeyInputs.Invoke(materials, KeyInputs.Shared))
                     {
                         Material material = materials.Current;
 
                         // Skips materials that fail the validator or whose Holder0372 value fails
                         // it, since the name read on the next lines comes from that value.
-                        if (ObjectValidator.u9bplCGrS(material, null, ObjectValidator.q9w8oPOSV)
-                            || ObjectValidator.u9bplCGrS(Holder0372.u9bplCGrS(material, Holder0372.Instance01), null, ObjectValidator.q9w8oPOSV))
+                        if (ObjectValidator.Invoke(material, null, ObjectValidator.q9w8oPOSV)
+                            || ObjectValidator.Invoke(Holder0372.Invoke(material, Holder0372.Instance01), null, ObjectValidator.q9w8oPOSV))
                             continue;
 
-                        string shaderName = Holder0312.u9bplCGrS(ValueExtractor.u9bplCGrS(Holder0372.u9bplCGrS(material, Holder0372.Instance01), ValueExtractor.Item02), Holder0312.Instance01);
+                        string shaderName = Holder0312.Invoke(ValueExtractor.Invoke(Holder0372.Invoke(material, Holder0372.Instance01), ValueExtractor.Item02), Holder0312.Instance01);
 
                         foreach (string entry in ProtectedMaterialNames)
                         {
                             // Returning from inside the try still runs the finally block, so the
                             // enumerator is disposed on an early match too.
-                            if (BoolParser.u9bplCGrS(shaderName, entry, BoolParser.Second))
+                            if (BoolParser.Invoke(shaderName, entry, BoolParser.Second))
                                 return true;
                         }
                     }
@@ -388,7 +388,7 @@ namespace App.Ui
                 finally
                 {
                     if (materials != null)
-                        DisposableHelper.u9bplCGrS(materials, DisposableHelper.Instance04);
+                        DisposableHelper.Invoke(materials, DisposableHelper.Instance04);
                 }
             }
             return false;
@@ -411,7 +411,7 @@ namespace App.Ui
             // 20 send indices 20 to 24, five components.
             for (int i = limit; i < components.Length; i++)
             {
-                StateHolder018.u9bplCGrS((UnityEngine.Object)components[i], StateHolder018.Third);
+                StateHolder018.Invoke((UnityEngine.Object)components[i], StateHolder018.Third);
             }
         }
 
@@ -434,13 +434,13 @@ namespace App.Ui
                 // decides.
                 rendererCount++;
 
-                int polygons = Holder0622.u9bplCGrS(renderer, Holder0622.Instance01);
+                int polygons = Holder0622.Invoke(renderer, Holder0622.Instance01);
                 totalPolygons += polygons;
 
                 // A single renderer above 200000 is removed whatever the totals are.
                 if (polygons > 200000)
                 {
-                    StateHolder018.u9bplCGrS(renderer, StateHolder018.Third);
+                    StateHolder018.Invoke(renderer, StateHolder018.Third);
                 }
                 else if (rendererCount > 400 || totalPolygons > 600000)
                 {
@@ -448,7 +448,7 @@ namespace App.Ui
                     // too. Values 150000, 150000, 150000, 150000, 100000 give totals 150000,
                     // 300000, 450000, 600000, 700000: the first four stay (600000 is not above the
                     // cap) and the fifth is removed.
-                    StateHolder018.u9bplCGrS(renderer, StateHolder018.Third);
+                    StateHolder018.Invoke(renderer, StateHolder018.Third);
                 }
             }
         }
@@ -464,11 +464,11 @@ namespace App.Ui
             // The skinned branch is tried first; a SkinnedMeshRenderer whose Holder0172 value
             // fails the check falls through to the MeshRenderer test, which it does not pass.
             SkinnedMeshRenderer skinned = renderer as SkinnedMeshRenderer;
-            if (skinned is not null && ObjectValidator.u9bplCGrS(Holder0172.u9bplCGrS(skinned, Holder0172.Instance01), null, ObjectValidator.Instance))
+            if (skinned is not null && ObjectValidator.Invoke(Holder0172.Invoke(skinned, Holder0172.Instance01), null, ObjectValidator.Instance))
             {
                 // Integer division of the index array length by three, so 36 entries give 12
                 // triangles and a stray remainder is dropped.
-                triangles += ((Il2CppArrayBase<int>)StateHolder076.u9bplCGrS(Holder0172.u9bplCGrS(skinned, Holder0172.Instance01), StateHolder076.Current)).Length / 3;
+                triangles += ((Il2CppArrayBase<int>)StateHolder076.Invoke(Holder0172.Invoke(skinned, Holder0172.Instance01), StateHolder076.Current)).Length / 3;
             }
             else if (renderer is MeshRenderer)
             {
@@ -476,10 +476,10 @@ namespace App.Ui
                 // looked up, and both the filter and its Holder0172 value must pass before any
                 // count is added.
                 MeshFilter filter = ((Component)renderer).GetComponent<MeshFilter>();
-                if (ObjectValidator.u9bplCGrS(filter, null, ObjectValidator.Instance)
-                    && ObjectValidator.u9bplCGrS(Holder0172.u9bplCGrS(filter, Holder0172.Instance02), null, ObjectValidator.Instance))
+                if (ObjectValidator.Invoke(filter, null, ObjectValidator.Instance)
+                    && ObjectValidator.Invoke(Holder0172.Invoke(filter, Holder0172.Instance02), null, ObjectValidator.Instance))
                 {
-                    triangles += ((Il2CppArrayBase<int>)StateHolder076.u9bplCGrS(Holder0172.u9bplCGrS(filter, Holder0172.Instance02), StateHolder076.Current)).Length / 3;
+                    triangles += ((Il2CppArrayBase<int>)StateHolder076.Invoke(Holder0172.Invoke(filter, Holder0172.Instance02), StateHolder076.Current)).Length / 3;
                 }
             }
 

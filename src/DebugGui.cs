@@ -27,8 +27,8 @@ namespace App.Ui
 
 		public DebugGui()
 		{
-			Bootstrap.u9bplCGrS(Bootstrap.Instance01);
-			Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+			Bootstrap.Invoke(Bootstrap.Instance01);
+			Bootstrap.Invoke(Bootstrap.Instance02);
 		}
 
 		internal class DebugButton
@@ -45,20 +45,20 @@ namespace App.Ui
 
 			public DebugButton(string label, Action onClick, int y)
 			{
-				Bootstrap.u9bplCGrS(Bootstrap.Instance01);
-				Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+				Bootstrap.Invoke(Bootstrap.Instance01);
+				Bootstrap.Invoke(Bootstrap.Instance02);
 				this.label = label;
 				this.onClick = onClick;
 				this.y = y;
-				DisposableHelper.u9bplCGrS(this, DisposableHelper.Instance17);
+				DisposableHelper.Invoke(this, DisposableHelper.Instance17);
 			}
 
 			public void Draw()
 			{
-				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance01), Holder0532.Instance01);
-				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance02), Holder0532.Instance02);
+				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance01), Holder0532.Instance01);
+				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance02), Holder0532.Instance02);
 
-				bool pressed = Holder014.u9bplCGrS(new Rect(20f, (float)y, 200f, 25f), label, Holder014.Instance);
+				bool pressed = Holder014.Invoke(new Rect(20f, (float)y, 200f, 25f), label, Holder014.Instance);
 				if (!pressed)
 					return;
 
@@ -87,14 +87,14 @@ namespace App.Ui
 
 			public DebugToggle(string label, Action onEnable, Action onDisable, Func<bool> getState, int y)
 			{
-				Bootstrap.u9bplCGrS(Bootstrap.Instance01);
-				Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+				Bootstrap.Invoke(Bootstrap.Instance01);
+				Bootstrap.Invoke(Bootstrap.Instance02);
 				this.label = label;
 				this.onEnable = onEnable;
 				this.onDisable = onDisable;
 				this.getState = getState;
 				this.y = y;
-				DisposableHelper.u9bplCGrS(this, DisposableHelper.Instance18);
+				DisposableHelper.Invoke(this, DisposableHelper.Instance18);
 			}
 
 			public void Draw()
@@ -102,20 +102,20 @@ namespace App.Ui
 				bool enabled = getState();
 
 				Color color = enabled
-					? Holder0572.u9bplCGrS(Holder0572.Instance05)
-					: Holder0572.u9bplCGrS(Holder0572.Instance04);
-				Holder0532.u9bplCGrS(color, Holder0532.Instance01);
-				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance02), Holder0532.Instance02);
+					? Holder0572.Invoke(Holder0572.Instance05)
+					: Holder0572.Invoke(Holder0572.Instance04);
+				Holder0532.Invoke(color, Holder0532.Instance01);
+				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance02), Holder0532.Instance02);
 
 				// The shown text combines the label with one of two suffixes chosen by the current
 				// state.
-				string text = Holder0032.u9bplCGrS(label,
+				string text = Holder0032.Invoke(label,
 					enabled
-						? Strings.u9bplCGrS(677062, Strings.Instance01)
-						: Strings.u9bplCGrS(677046, Strings.Instance01),
+						? Strings.Invoke(677062, Strings.Instance01)
+						: Strings.Invoke(677046, Strings.Instance01),
 					Holder0032.Instance02);
 
-				bool pressed = Holder014.u9bplCGrS(new Rect(20f, (float)y, 200f, 25f), text, Holder014.Instance);
+				bool pressed = Holder014.Invoke(new Rect(20f, (float)y, 200f, 25f), text, Holder014.Instance);
 				if (!pressed)
 					return;
 
@@ -152,36 +152,36 @@ namespace App.Ui
 
 			public DebugSlider(string label, float value, float min, float max, int y, Action<float> onChanged)
 			{
-				Bootstrap.u9bplCGrS(Bootstrap.Instance01);
-				Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+				Bootstrap.Invoke(Bootstrap.Instance01);
+				Bootstrap.Invoke(Bootstrap.Instance02);
 				this.label = label;
 				this.min = min;
 				this.max = max;
 				this.value = value;
 				this.y = y;
 				this.onChanged = onChanged;
-				DisposableHelper.u9bplCGrS(this, DisposableHelper.Instance19);
+				DisposableHelper.Invoke(this, DisposableHelper.Instance19);
 			}
 
 			public void Draw()
 			{
-				Holder0532.u9bplCGrS(Holder0572.u9bplCGrS(Holder0572.Instance01), Holder0532.Instance01);
+				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance01), Holder0532.Instance01);
 
 				// The label row is 20 pixels tall and the slider sits 20 pixels below it at y +
 				// 20, so each slider takes 40 pixels vertically.
 				Rect labelRect = new Rect(20f, (float)y, 400f, 20f);
 				DefaultInterpolatedStringHandler handler = new DefaultInterpolatedStringHandler(2, 2);
-				Holder071.u9bplCGrS(ref handler, label, Holder071.Shared);
-				Holder071.u9bplCGrS(ref handler, Strings.u9bplCGrS(677076, Strings.Instance01), Holder071.Instance);
-				handler.AppendFormatted<float>(value, Strings.u9bplCGrS(7410, Strings.Instance01));
-				Holder076.u9bplCGrS(labelRect, Formatter.u9bplCGrS(ref handler, Formatter.Instance01), Holder076.Instance);
+				Holder071.Invoke(ref handler, label, Holder071.Shared);
+				Holder071.Invoke(ref handler, Strings.Invoke(677076, Strings.Instance01), Holder071.Instance);
+				handler.AppendFormatted<float>(value, Strings.Invoke(7410, Strings.Instance01));
+				Holder076.Invoke(labelRect, Formatter.Invoke(ref handler, Formatter.Instance01), Holder076.Instance);
 
-				float newValue = StateHolder105.u9bplCGrS(new Rect(20f, (float)(y + 20), 200f, 20f), value, min, max,
+				float newValue = StateHolder105.Invoke(new Rect(20f, (float)(y + 20), 200f, 20f), value, min, max,
 					StateHolder105.Current);
 
 				// A change is accepted only above 0.001; for example, with value 0.5 and newValue
 				// 0.5005 the difference is 0.0005, so value stays 0.5 and no callback runs.
-				bool changed = Holder052.u9bplCGrS(newValue - value, Holder052.Instance) > 0.001f;
+				bool changed = Holder052.Invoke(newValue - value, Holder052.Instance) > 0.001f;
 				if (!changed)
 					return;
 

@@ -21,11 +21,11 @@ namespace App.Ui
 			// The first delegate runs when the toggle turns on, the second when it turns off, and
 			// the third reports the current state. Here they set OverlayHidden to true or false
 			// and read it back.
-			new DebugGui.DebugToggle(Strings.u9bplCGrS(672428, Holder0562.Instance01), JobRunner.Callbacks.ActivateAction ?? (JobRunner.Callbacks.ActivateAction = new Action(JobRunner.Callbacks.Instance.Activate)), JobRunner.Callbacks.DeactivateAction ?? (JobRunner.Callbacks.DeactivateAction = new Action(JobRunner.Callbacks.Instance.Deactivate)), JobRunner.Callbacks.IsActiveFunc ?? (JobRunner.Callbacks.IsActiveFunc = new Func<bool>(JobRunner.Callbacks.Instance.IsActive)), JobRunner.togglePosition);
+			new DebugGui.DebugToggle(Strings.Invoke(672428, Holder0562.Instance01), JobRunner.Callbacks.ActivateAction ?? (JobRunner.Callbacks.ActivateAction = new Action(JobRunner.Callbacks.Instance.Activate)), JobRunner.Callbacks.DeactivateAction ?? (JobRunner.Callbacks.DeactivateAction = new Action(JobRunner.Callbacks.Instance.Deactivate)), JobRunner.Callbacks.IsActiveFunc ?? (JobRunner.Callbacks.IsActiveFunc = new Func<bool>(JobRunner.Callbacks.Instance.IsActive)), JobRunner.togglePosition);
 			JobRunner.togglePosition += 35;
 			// Pause sets ShowPlayerNames to true and Resume sets it to false, so this toggle is on
 			// while names are shown.
-			new DebugGui.DebugToggle(Strings.u9bplCGrS(675828, Holder0562.Instance01), JobRunner.Callbacks.PauseAction ?? (JobRunner.Callbacks.PauseAction = new Action(JobRunner.Callbacks.Instance.Pause)), JobRunner.Callbacks.ResumeAction ?? (JobRunner.Callbacks.ResumeAction = new Action(JobRunner.Callbacks.Instance.Resume)), JobRunner.Callbacks.IsPausedFunc ?? (JobRunner.Callbacks.IsPausedFunc = new Func<bool>(JobRunner.Callbacks.Instance.IsPaused)), JobRunner.togglePosition);
+			new DebugGui.DebugToggle(Strings.Invoke(675828, Holder0562.Instance01), JobRunner.Callbacks.PauseAction ?? (JobRunner.Callbacks.PauseAction = new Action(JobRunner.Callbacks.Instance.Pause)), JobRunner.Callbacks.ResumeAction ?? (JobRunner.Callbacks.ResumeAction = new Action(JobRunner.Callbacks.Instance.Resume)), JobRunner.Callbacks.IsPausedFunc ?? (JobRunner.Callbacks.IsPausedFunc = new Func<bool>(JobRunner.Callbacks.Instance.IsPaused)), JobRunner.togglePosition);
 			// After both toggles are placed, togglePosition is left at 150.
 			JobRunner.togglePosition += 35;
 		}
@@ -53,13 +53,13 @@ namespace App.Ui
 				// String id 672428 serves as both this toggle's label and the notice title. Id
 				// 665122 is the message sent whenever a flag becomes true, and 665096 is sent when
 				// it becomes false.
-				ChatWriter.u9bplCGrS(Strings.u9bplCGrS(672428, Holder0562.Instance01), Strings.u9bplCGrS(665122, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(672428, Holder0562.Instance01), Strings.Invoke(665122, Holder0562.Instance01), 3f, Holder1102.Instance01);
 			}
 
 			internal void Deactivate()
 			{
 				PlayerNameOverlay.OverlayHidden = false;
-				ChatWriter.u9bplCGrS(Strings.u9bplCGrS(672428, Holder0562.Instance01), Strings.u9bplCGrS(665096, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(672428, Holder0562.Instance01), Strings.Invoke(665096, Holder0562.Instance01), 3f, Holder1102.Instance01);
 			}
 
 			internal bool IsActive()
@@ -70,13 +70,13 @@ namespace App.Ui
 			internal void Pause()
 			{
 				PlayerNameOverlay.ShowPlayerNames = true;
-				ChatWriter.u9bplCGrS(Strings.u9bplCGrS(684016, Holder0562.Instance01), Strings.u9bplCGrS(665122, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(684016, Holder0562.Instance01), Strings.Invoke(665122, Holder0562.Instance01), 3f, Holder1102.Instance01);
 			}
 
 			internal void Resume()
 			{
 				PlayerNameOverlay.ShowPlayerNames = false;
-				ChatWriter.u9bplCGrS(Strings.u9bplCGrS(684016, Holder0562.Instance01), Strings.u9bplCGrS(665096, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(684016, Holder0562.Instance01), Strings.Invoke(665096, Holder0562.Instance01), 3f, Holder1102.Instance01);
 			}
 
 			internal bool IsPaused()

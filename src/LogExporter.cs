@@ -38,11 +38,11 @@ internal class LogExporter
     /// </summary>
     internal static string SanitizeFileName(object name)
     {
-        char[] invalidChars = Holder034.u9bplCGrS(Holder034.Instance);
+        char[] invalidChars = Holder034.Invoke(Holder034.Instance);
         for (int i = 0; i < invalidChars.Length; i++)
         {
             char invalid = invalidChars[i];
-            name = StateHolder053.u9bplCGrS(name, StateHolder090.u9bplCGrS(ref invalid, StateHolder090.Current), Holder0562.u9bplCGrS(5220, Holder0562.Instance01), StateHolder053.Current);
+            name = StateHolder053.Invoke(name, StateHolder090.Invoke(ref invalid, StateHolder090.Current), Holder0562.Invoke(5220, Holder0562.Instance01), StateHolder053.Current);
         }
 
         // The name comes in as object, and this cast relies on the replace calls having left a
@@ -52,8 +52,8 @@ internal class LogExporter
 
     public LogExporter()
     {
-        Holder0712.u9bplCGrS(Holder0712.Instance01);
-        Holder0712.u9bplCGrS(Holder0712.Instance02);
+        Holder0712.Invoke(Holder0712.Instance01);
+        Holder0712.Invoke(Holder0712.Instance02);
     }
 
     /// <summary>
@@ -63,12 +63,12 @@ internal class LogExporter
     /// </summary>
     internal static string GetHierarchyPath(object target)
     {
-        string path = StateHolder086.u9bplCGrS(target, StateHolder086.Item02);
-        UnityEngine.Transform parent = Holder110.u9bplCGrS(target, Holder110.Default);
-        while (Holder117.u9bplCGrS(parent, null, Holder117.Instance))
+        string path = StateHolder086.Invoke(target, StateHolder086.Item02);
+        UnityEngine.Transform parent = Holder110.Invoke(target, Holder110.Default);
+        while (Holder117.Invoke(parent, null, Holder117.Instance))
         {
-            path = StateHolder035.u9bplCGrS(StateHolder086.u9bplCGrS(parent, StateHolder086.Item02), Holder0562.u9bplCGrS(676434, Holder0562.Instance01), path, StateHolder035.Current);
-            parent = Holder110.u9bplCGrS(parent, Holder110.Default);
+            path = StateHolder035.Invoke(StateHolder086.Invoke(parent, StateHolder086.Item02), Holder0562.Invoke(676434, Holder0562.Instance01), path, StateHolder035.Current);
+            parent = Holder110.Invoke(parent, Holder110.Default);
         }
 
         return path;
@@ -84,10 +84,10 @@ internal class LogExporter
         // holes (one, the DateTime below); the handler still grows if the literals turn out
         // longer.
         DefaultInterpolatedStringHandler header = new DefaultInterpolatedStringHandler(28, 1);
-        Holder071.u9bplCGrS(ref header, Holder0562.u9bplCGrS(684298, Holder0562.Instance01), Holder071.Instance);
-        header.AppendFormatted<System.DateTime>(StateHolder008.u9bplCGrS(StateHolder008.Current));
-        Holder071.u9bplCGrS(ref header, Holder0562.u9bplCGrS(684344, Holder0562.Instance01), Holder071.Instance);
-        return Holder0952.u9bplCGrS(ref header, Holder0952.Instance01);
+        Holder071.Invoke(ref header, Holder0562.Invoke(684298, Holder0562.Instance01), Holder071.Instance);
+        header.AppendFormatted<System.DateTime>(StateHolder008.Invoke(StateHolder008.Current));
+        Holder071.Invoke(ref header, Holder0562.Invoke(684344, Holder0562.Instance01), Holder071.Instance);
+        return Holder0952.Invoke(ref header, Holder0952.Instance01);
     }
 
     /// <summary>
@@ -97,14 +97,14 @@ internal class LogExporter
     public static System.Collections.IEnumerator ExportLogs()
     {
         // Fallback world name, kept when the check below yields null.
-        string worldName = Holder0562.u9bplCGrS(684238, Holder0562.Instance01);
-        if ((object)Holder0052.u9bplCGrS(Holder0052.Instance01) != null)
+        string worldName = Holder0562.Invoke(684238, Holder0562.Instance01);
+        if ((object)Holder0052.Invoke(Holder0052.Instance01) != null)
         {
-            worldName = Holder0312.u9bplCGrS(Holder0052.u9bplCGrS(Holder0052.Instance01), Holder0312.Instance09);
-            worldName = StateHolder019.u9bplCGrS(worldName, StateHolder019.Fourth);
+            worldName = Holder0312.Invoke(Holder0052.Invoke(Holder0052.Instance01), Holder0312.Instance09);
+            worldName = StateHolder019.Invoke(worldName, StateHolder019.Fourth);
         }
 
-        logFilePath = Holder0032.u9bplCGrS(Obsatia.Main.logFolderPath, StateHolder035.u9bplCGrS(Holder0562.u9bplCGrS(684266, Holder0562.Instance01), worldName, Holder0562.u9bplCGrS(684286, Holder0562.Instance01), StateHolder035.Current), Holder0032.Instance01);
+        logFilePath = Holder0032.Invoke(Obsatia.Main.logFolderPath, StateHolder035.Invoke(Holder0562.Invoke(684266, Holder0562.Instance01), worldName, Holder0562.Invoke(684286, Holder0562.Instance01), StateHolder035.Current), Holder0032.Instance01);
 
         System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
         lines.Add(BuildHeader());
@@ -113,22 +113,22 @@ internal class LogExporter
         System.Collections.Generic.IEnumerator<VRC.Udon.UdonBehaviour> behaviours = UnityEngine.Object.FindObjectsOfType<VRC.Udon.UdonBehaviour>().GetEnumerator();
         try
         {
-            while (Holder038.u9bplCGrS(behaviours, Holder038.Shared))
+            while (Holder038.Invoke(behaviours, Holder038.Shared))
             {
                 VRC.Udon.UdonBehaviour behaviour = behaviours.Current;
-                lines.Add(Holder0032.u9bplCGrS(Holder0562.u9bplCGrS(684362, Holder0562.Instance01), InstanceHolder17.u9bplCGrS(Holder110.u9bplCGrS(behaviour, Holder110.Secondary), InstanceHolder17.Instance), Holder0032.Instance02));
+                lines.Add(Holder0032.Invoke(Holder0562.Invoke(684362, Holder0562.Instance01), InstanceHolder17.Invoke(Holder110.Invoke(behaviour, Holder110.Secondary), InstanceHolder17.Instance), Holder0032.Instance02));
 
                 // Struct enumerator stepped with MoveNext; each key is one symbol name of the
                 // behaviour.
-                Il2CppSystem.Collections.Generic.Dictionary<string, Il2CppSystem.Collections.Generic.List<uint>>.Enumerator symbols = Holder0772.u9bplCGrS(behaviour, Holder0772.Instance01).GetEnumerator();
+                Il2CppSystem.Collections.Generic.Dictionary<string, Il2CppSystem.Collections.Generic.List<uint>>.Enumerator symbols = Holder0772.Invoke(behaviour, Holder0772.Instance01).GetEnumerator();
                 while (symbols.MoveNext())
                 {
                     Il2CppSystem.Collections.Generic.KeyValuePair<string, Il2CppSystem.Collections.Generic.List<uint>> entry = symbols.Current;
                     // Keys for which this test against the looked-up string returns true are left
                     // out.
-                    if (!StateHolder136.u9bplCGrS(entry.Key, Holder0562.u9bplCGrS(5220, Holder0562.Instance01), StateHolder136.Fourth))
+                    if (!StateHolder136.Invoke(entry.Key, Holder0562.Invoke(5220, Holder0562.Instance01), StateHolder136.Fourth))
                     {
-                        lines.Add(Holder0032.u9bplCGrS(Holder0562.u9bplCGrS(684398, Holder0562.Instance01), entry.Key, Holder0032.Instance02));
+                        lines.Add(Holder0032.Invoke(Holder0562.Invoke(684398, Holder0562.Instance01), entry.Key, Holder0032.Instance02));
                     }
                 }
 
@@ -142,15 +142,15 @@ internal class LogExporter
             // Runs both on normal completion and when the iterator is disposed before it finishes.
             if (behaviours != null)
             {
-                Holder0132.u9bplCGrS(behaviours, Holder0132.Instance04);
+                Holder0132.Invoke(behaviours, Holder0132.Instance04);
             }
         }
 
         // Adds a closing line; the whole list is then passed with the path in one call, only after
         // the scan.
-        lines.Add(Holder0562.u9bplCGrS(684424, Holder0562.Instance01));
-        InstanceHolder11.u9bplCGrS(logFilePath, lines, InstanceHolder11.Instance);
+        lines.Add(Holder0562.Invoke(684424, Holder0562.Instance01));
+        InstanceHolder11.Invoke(logFilePath, lines, InstanceHolder11.Instance);
         // The message shown includes logFilePath.
-        Holder1102.u9bplCGrS(Holder0562.u9bplCGrS(684472, Holder0562.Instance01), Holder0032.u9bplCGrS(Holder0562.u9bplCGrS(684490, Holder0562.Instance01), logFilePath, Holder0032.Instance02), 3f, Holder1102.Instance01);
+        Holder1102.Invoke(Holder0562.Invoke(684472, Holder0562.Instance01), Holder0032.Invoke(Holder0562.Invoke(684490, Holder0562.Instance01), logFilePath, Holder0032.Instance02), 3f, Holder1102.Instance01);
     }
 }

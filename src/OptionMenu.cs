@@ -39,8 +39,8 @@ namespace App.Ui
 
             public MenuItem()
             {
-                Holder0712.u9bplCGrS(Holder0712.Instance01);
-                Holder0712.u9bplCGrS(Holder0712.Instance02);
+                Holder0712.Invoke(Holder0712.Instance01);
+                Holder0712.Invoke(Holder0712.Instance02);
             }
         }
 
@@ -64,61 +64,61 @@ namespace App.Ui
         /// </summary>
         public OptionMenu(Transform parent, string text, string tooltip, bool addCancelButton = false)
         {
-            Holder0712.u9bplCGrS(Holder0712.Instance01);
-            Holder0712.u9bplCGrS(Holder0712.Instance02);
+            Holder0712.Invoke(Holder0712.Instance01);
+            Holder0712.Invoke(Holder0712.Instance02);
             items = new List<MenuItem>();
             selectedIndex = 0;
 
             // Construction stops with a NullReferenceException when this check fails, before any
             // GameObject has been instantiated under parent.
-            if (!StateHolder065.u9bplCGrS(StateHolder065.RV2phhrenE))
+            if (!StateHolder065.Invoke(StateHolder065.RV2phhrenE))
             {
-                throw new NullReferenceException(Holder0562.u9bplCGrS(6432, Holder0562.Instance01));
+                throw new NullReferenceException(Holder0562.Invoke(6432, Holder0562.Instance01));
             }
 
             // The clone is made before the child lookups below, which all start from this
             // instance.
-            StateHolder022.u9bplCGrS(this, UnityEngine.Object.Instantiate<GameObject>(MenuBinder.ToggleButton, parent), StateHolder022.Item01);
-            Holder0122.u9bplCGrS(this, Holder110.u9bplCGrS(Holder089.u9bplCGrS(this, Holder089.Default), Holder110.Primary), Holder0122.Instance05);
-            Holder0142.u9bplCGrS(Holder089.u9bplCGrS(this, Holder089.Default), text, Holder0142.Instance01);
-            Holder0382.u9bplCGrS(this, ((Component)Holder0092.u9bplCGrS(Holder110.u9bplCGrS(this, Holder110.Zeta), Holder0562.u9bplCGrS(6486, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.Instance03);
-            Holder0142.u9bplCGrS(InstanceHolder05.u9bplCGrS(this, InstanceHolder05.First), text, Holder0142.Instance05);
-            Holder086.u9bplCGrS(InstanceHolder05.u9bplCGrS(this, InstanceHolder05.First), true, Holder086.Tertiary);
-            Holder0142.u9bplCGrS(this, text, Holder0142.Instance07);
+            StateHolder022.Invoke(this, UnityEngine.Object.Instantiate<GameObject>(MenuBinder.ToggleButton, parent), StateHolder022.Item01);
+            Holder0122.Invoke(this, Holder110.Invoke(Holder089.Invoke(this, Holder089.Default), Holder110.Primary), Holder0122.Instance05);
+            Holder0142.Invoke(Holder089.Invoke(this, Holder089.Default), text, Holder0142.Instance01);
+            Holder0382.Invoke(this, ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6486, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.Instance03);
+            Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), text, Holder0142.Instance05);
+            Holder086.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), true, Holder086.Tertiary);
+            Holder0142.Invoke(this, text, Holder0142.Instance07);
 
             if (addCancelButton)
             {
                 // The cancel clone sits under the same parent and is not kept in a field.
                 GameObject cancelButton = UnityEngine.Object.Instantiate<GameObject>(MenuBinder.CancelButton, parent);
-                Holder0142.u9bplCGrS(cancelButton, Holder0562.u9bplCGrS(7064, Holder0562.Instance01), Holder0142.Instance01);
+                Holder0142.Invoke(cancelButton, Holder0562.Invoke(7064, Holder0562.Instance01), Holder0142.Instance01);
             }
 
             ToolTip tip;
-            Holder1152.u9bplCGrS(this, tip = ((Component)Holder0092.u9bplCGrS(Holder110.u9bplCGrS(this, Holder110.Zeta), Holder0562.u9bplCGrS(6926, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), Holder1152.Instance01);
-            Holder087.u9bplCGrS(tip, Holder051.u9bplCGrS(tooltip, null, null, null, Holder051.o5xA38Kkde), Holder087.Instance);
+            Holder1152.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6926, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), Holder1152.Instance01);
+            Holder087.Invoke(tip, Holder051.Invoke(tooltip, null, null, null, Holder051.o5xA38Kkde), Holder087.Instance);
 
             // The previous and next buttons are found by the same lookup chain with different
             // names; each onClick gets a delegate bound to this instance.
-            Button previousButton = ((Component)Holder110.u9bplCGrS(Holder0092.u9bplCGrS(Holder110.u9bplCGrS(this, Holder110.Zeta), Holder0562.u9bplCGrS(7086, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary)).GetComponent<Button>();
-            Holder0252.u9bplCGrS(previousButton.onClick, Holder118.u9bplCGrS(new Action(OnPreviousClick), Holder118.Instance01), Holder0252.Instance01);
+            Button previousButton = ((Component)Holder110.Invoke(Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7086, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary)).GetComponent<Button>();
+            Holder0252.Invoke(previousButton.onClick, Holder118.Invoke(new Action(OnPreviousClick), Holder118.Instance01), Holder0252.Instance01);
 
-            Button nextButton = ((Component)Holder110.u9bplCGrS(Holder0092.u9bplCGrS(Holder110.u9bplCGrS(this, Holder110.Zeta), Holder0562.u9bplCGrS(7148, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary)).GetComponent<Button>();
-            Holder0252.u9bplCGrS(nextButton.onClick, Holder118.u9bplCGrS(new Action(OnNextClick), Holder118.Instance01), Holder0252.Instance01);
+            Button nextButton = ((Component)Holder110.Invoke(Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7148, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary)).GetComponent<Button>();
+            Holder0252.Invoke(nextButton.onClick, Holder118.Invoke(new Action(OnNextClick), Holder118.Instance01), Holder0252.Instance01);
         }
 
         public void AddItem(string title, string description, Action callback)
         {
             MenuItem item = new MenuItem();
-            Holder0142.u9bplCGrS(item, title, Holder0142.Instance08);
-            Holder0142.u9bplCGrS(item, description, Holder0142.Instance09);
-            StateHolder132.u9bplCGrS(item, callback, StateHolder132.Second);
+            Holder0142.Invoke(item, title, Holder0142.Instance08);
+            Holder0142.Invoke(item, description, Holder0142.Instance09);
+            StateHolder132.Invoke(item, callback, StateHolder132.Second);
             items.Add(item);
 
             // Only the first added item triggers this call with index 0, so adding later items
             // leaves the current choice and its callback untouched.
             if (items.Count == 1)
             {
-                Holder0552.u9bplCGrS(this, 0, Holder0552.Instance02);
+                Holder0552.Invoke(this, 0, Holder0552.Instance02);
             }
         }
 
@@ -132,7 +132,7 @@ namespace App.Ui
             // Adding items.Count before the modulo keeps the result non-negative: with 3 items and
             // index 0, (0 - 1 + 3) % 3 = 2, the last entry.
             selectedIndex = (selectedIndex - 1 + items.Count) % items.Count;
-            Holder0552.u9bplCGrS(this, selectedIndex, Holder0552.Instance02);
+            Holder0552.Invoke(this, selectedIndex, Holder0552.Instance02);
         }
 
         internal void SelectNext()
@@ -144,7 +144,7 @@ namespace App.Ui
 
             // With 3 items and index 2, (2 + 1) % 3 = 0, wrapping back to the first entry.
             selectedIndex = (selectedIndex + 1) % items.Count;
-            Holder0552.u9bplCGrS(this, selectedIndex, Holder0552.Instance02);
+            Holder0552.Invoke(this, selectedIndex, Holder0552.Instance02);
         }
 
         /// <summary>
@@ -155,14 +155,14 @@ namespace App.Ui
         {
             MenuItem item = items[index];
 
-            Holder0382.u9bplCGrS(this, ((Component)Holder0092.u9bplCGrS(Holder110.u9bplCGrS(this, Holder110.Zeta), Holder0562.u9bplCGrS(7212, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.Instance04);
-            Holder0142.u9bplCGrS(InstanceHolder05.u9bplCGrS(this, InstanceHolder05.Fourth), StateHolder086.u9bplCGrS(item, StateHolder086.Item09), Holder0142.Instance05);
+            Holder0382.Invoke(this, ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7212, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.Instance04);
+            Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.Fourth), StateHolder086.Invoke(item, StateHolder086.Item09), Holder0142.Instance05);
 
             ToolTip tip;
-            Holder1152.u9bplCGrS(this, tip = ((Component)Holder0092.u9bplCGrS(Holder110.u9bplCGrS(this, Holder110.Zeta), Holder0562.u9bplCGrS(7312, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), Holder1152.Instance02);
-            Holder087.u9bplCGrS(tip, Holder051.u9bplCGrS(StateHolder086.u9bplCGrS(item, StateHolder086.Item10), null, null, null, Holder051.o5xA38Kkde), Holder087.Instance);
+            Holder1152.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7312, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), Holder1152.Instance02);
+            Holder087.Invoke(tip, Holder051.Invoke(StateHolder086.Invoke(item, StateHolder086.Item10), null, null, null, Holder051.o5xA38Kkde), Holder087.Instance);
 
-            Action callback = Holder1052.u9bplCGrS(item, Holder1052.Instance02);
+            Action callback = Holder1052.Invoke(item, Holder1052.Instance02);
             // The null check lets entries be added without an action.
             if (callback != null)
             {
@@ -175,12 +175,12 @@ namespace App.Ui
         /// </summary>
         private void OnPreviousClick()
         {
-            Holder0132.u9bplCGrS(this, Holder0132.Instance07);
+            Holder0132.Invoke(this, Holder0132.Instance07);
         }
 
         private void OnNextClick()
         {
-            Holder0132.u9bplCGrS(this, Holder0132.Instance08);
+            Holder0132.Invoke(this, Holder0132.Instance08);
         }
     }
 }

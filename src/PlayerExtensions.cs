@@ -76,7 +76,7 @@ internal static class PlayerExtensions
             // Casting to UnityEngine.Object uses Unity's overloaded equality, so destroyed players
             // count as null too; players whose InstanceResolver result is null are skipped because
             // the constructor depends on that value.
-            if ((Object)player == null || InstanceResolver.u9bplCGrS(player, InstanceResolver.Instance04) == null)
+            if ((Object)player == null || InstanceResolver.Invoke(player, InstanceResolver.Instance04) == null)
                 return;
 
             var nameplate = new Nameplate((Player)player);
@@ -91,17 +91,17 @@ internal static class PlayerExtensions
         {
             _player = player;
 
-            var playerNameplate = Holder0752.u9bplCGrS(InstanceResolver.u9bplCGrS(player, InstanceResolver.Instance04), Holder0752.Instance01);
+            var playerNameplate = Holder0752.Invoke(InstanceResolver.Invoke(player, InstanceResolver.Instance04), Holder0752.Instance01);
             var nameplateObject = playerNameplate.gameObject;
 
             // Already decorated: nothing to add.
-            if (nameplateObject.transform.Find(Strings.u9bplCGrS(676504, Strings.Instance01)) != null)
+            if (nameplateObject.transform.Find(Strings.Invoke(676504, Strings.Instance01)) != null)
             {
                 _isVisible = false;
                 return;
             }
 
-            Holder1112.u9bplCGrS(player, Holder1112.Instance04);
+            Holder1112.Invoke(player, Holder1112.Instance04);
 
             var anchor = playerNameplate.transform;
             SetAnchor(anchor);
@@ -109,8 +109,8 @@ internal static class PlayerExtensions
             // Clones one child of the anchor and parents the clone under another child; if either
             // Find returns null, this line throws NullReferenceException.
             var container = Object.Instantiate(
-                anchor.Find(Strings.u9bplCGrS(676536, Strings.Instance01)).gameObject,
-                playerNameplate.transform.Find(Strings.u9bplCGrS(676580, Strings.Instance01)));
+                anchor.Find(Strings.Invoke(676536, Strings.Instance01)).gameObject,
+                playerNameplate.transform.Find(Strings.Invoke(676580, Strings.Instance01)));
             SetContainer(container);
 
             var target = container.transform;
@@ -118,23 +118,23 @@ internal static class PlayerExtensions
 
             // The Guid suffix gives every container a distinct name even when several are created
             // for the same nameplate.
-            target.name = $"{Strings.u9bplCGrS(676600, Strings.Instance01)}{Guid.NewGuid()}";
-            StateHolder135.u9bplCGrS(GetTarget(), null, StateHolder135.qmOAIG7BJg);
+            target.name = $"{Strings.Invoke(676600, Strings.Instance01)}{Guid.NewGuid()}";
+            StateHolder135.Invoke(GetTarget(), null, StateHolder135.qmOAIG7BJg);
 
             // Only the first container of this nameplate has these three children zeroed through
             // TransformSetter with Item01.
             if (_count == 0)
             {
-                TransformSetter.u9bplCGrS(TransformFactory.u9bplCGrS(GetTarget(), TransformFactory.Default).Find(Strings.u9bplCGrS(676628, Strings.Instance01)), new Vector3(0f, 0f, 0f), TransformSetter.Item01);
-                TransformSetter.u9bplCGrS(TransformFactory.u9bplCGrS(GetTarget(), TransformFactory.Default).Find(Strings.u9bplCGrS(676666, Strings.Instance01)), new Vector3(0f, 0f, 0f), TransformSetter.Item01);
-                TransformSetter.u9bplCGrS(TransformFactory.u9bplCGrS(GetTarget(), TransformFactory.Default).Find(Strings.u9bplCGrS(676722, Strings.Instance01)), new Vector3(0f, 0f, 0f), TransformSetter.Item01);
+                TransformSetter.Invoke(TransformFactory.Invoke(GetTarget(), TransformFactory.Default).Find(Strings.Invoke(676628, Strings.Instance01)), new Vector3(0f, 0f, 0f), TransformSetter.Item01);
+                TransformSetter.Invoke(TransformFactory.Invoke(GetTarget(), TransformFactory.Default).Find(Strings.Invoke(676666, Strings.Instance01)), new Vector3(0f, 0f, 0f), TransformSetter.Item01);
+                TransformSetter.Invoke(TransformFactory.Invoke(GetTarget(), TransformFactory.Default).Find(Strings.Invoke(676722, Strings.Instance01)), new Vector3(0f, 0f, 0f), TransformSetter.Item01);
             }
 
             _count = _count + 1;
 
             // Worked example: the first container gives 87 + (1 - 2) * 30 = 57.
             var offset = 87f + (_count - 2) * 30f;
-            TransformSetter.u9bplCGrS(GetTarget(), new Vector3(0f, offset, 0f), TransformSetter.Item02);
+            TransformSetter.Invoke(GetTarget(), new Vector3(0f, offset, 0f), TransformSetter.Item02);
 
             GetContainer().SetActive(true);
             _isVisible = true;
@@ -144,7 +144,7 @@ internal static class PlayerExtensions
         {
             // Returns false only when the player or its resolved instance is gone, which is the
             // signal PruneInstances uses to remove the entry.
-            if (GetPlayer() == null || InstanceResolver.u9bplCGrS(GetPlayer(), InstanceResolver.Instance04) == null)
+            if (GetPlayer() == null || InstanceResolver.Invoke(GetPlayer(), InstanceResolver.Instance04) == null)
                 return false;
 
             // Only every other call does any work.
@@ -155,9 +155,9 @@ internal static class PlayerExtensions
 
             // These three lookups run before the tick check and may each be null; the expressions
             // below guard each one with "is not null".
-            var user = StateHolder021.u9bplCGrS(GetPlayer(), StateHolder021.Third);
-            var vrcPlayer = InstanceResolver.u9bplCGrS(GetPlayer(), InstanceResolver.Instance05);
-            var playerApi = ComponentTarget.u9bplCGrS(GetPlayer(), ComponentTarget.Primary);
+            var user = StateHolder021.Invoke(GetPlayer(), StateHolder021.Third);
+            var vrcPlayer = InstanceResolver.Invoke(GetPlayer(), InstanceResolver.Instance05);
+            var playerApi = ComponentTarget.Invoke(GetPlayer(), ComponentTarget.Primary);
 
             // Random.Range with ints excludes the upper bound, so each pass draws a fresh
             // threshold from 15 to 44; a rebuild therefore happens after 16 to 45 working passes,
@@ -170,33 +170,33 @@ internal static class PlayerExtensions
 
             _ticks = 0;
 
-            var stats = Holder0362.u9bplCGrS(StateHolder073.u9bplCGrS(GetPlayer(), StateHolder073.Current), Holder0362.Instance02);
+            var stats = Holder0362.Invoke(StateHolder073.Invoke(GetPlayer(), StateHolder073.Current), Holder0362.Instance02);
 
             // A null user or a false KeyInputs check falls through to the second string.
-            var platform = user is not null && KeyInputs.u9bplCGrS(user, KeyInputs.Omicron)
-                ? Strings.u9bplCGrS(676810, Strings.Instance01)
-                : Strings.u9bplCGrS(676746, Strings.Instance01);
+            var platform = user is not null && KeyInputs.Invoke(user, KeyInputs.Omicron)
+                ? Strings.Invoke(676810, Strings.Instance01)
+                : Strings.Invoke(676746, Strings.Instance01);
 
             // Combines a base string chosen by the StateHolder130 First check with an optional
             // suffix from the Second check; a missing user or playerApi always selects the base
             // string without the suffix.
-            var rank = (user is not null && StateHolder130.u9bplCGrS(user, StateHolder130.First)
-                           ? Strings.u9bplCGrS(676886, Strings.Instance01)
-                           : Strings.u9bplCGrS(676876, Strings.Instance01))
-                       + (playerApi is not null && StateHolder130.u9bplCGrS(playerApi, StateHolder130.Second)
-                           ? Strings.u9bplCGrS(676904, Strings.Instance01)
+            var rank = (user is not null && StateHolder130.Invoke(user, StateHolder130.First)
+                           ? Strings.Invoke(676886, Strings.Instance01)
+                           : Strings.Invoke(676876, Strings.Instance01))
+                       + (playerApi is not null && StateHolder130.Invoke(playerApi, StateHolder130.Second)
+                           ? Strings.Invoke(676904, Strings.Instance01)
                            : "");
 
-            var marker = vrcPlayer is not null && Holder080.u9bplCGrS(vrcPlayer, Holder080.Instance)
-                ? Strings.u9bplCGrS(676930, Strings.Instance01)
+            var marker = vrcPlayer is not null && Holder080.Invoke(vrcPlayer, Holder080.Instance)
+                ? Strings.Invoke(676930, Strings.Instance01)
                 : "";
 
             // Wraps the stats value, the marker and the rank between three fixed strings.
-            var details = $"{Strings.u9bplCGrS(5912, Strings.Instance01)}{stats}{Strings.u9bplCGrS(5930, Strings.Instance01)}{marker}{rank}{Strings.u9bplCGrS(5936, Strings.Instance01)}";
+            var details = $"{Strings.Invoke(5912, Strings.Instance01)}{stats}{Strings.Invoke(5930, Strings.Instance01)}{marker}{rank}{Strings.Invoke(5936, Strings.Instance01)}";
 
             // The same separator string appears between the platform, the Holder039 value and the
             // details block.
-            var text = $"{Strings.u9bplCGrS(9366, Strings.Instance01)}{platform}{Strings.u9bplCGrS(676942, Strings.Instance01)}{Holder039.u9bplCGrS(GetPlayer(), Holder039.Default)}{Strings.u9bplCGrS(676942, Strings.Instance01)}{details}{Strings.u9bplCGrS(676924, Strings.Instance01)}";
+            var text = $"{Strings.Invoke(9366, Strings.Instance01)}{platform}{Strings.Invoke(676942, Strings.Instance01)}{Holder039.Invoke(GetPlayer(), Holder039.Default)}{Strings.Invoke(676942, Strings.Instance01)}{details}{Strings.Invoke(676924, Strings.Instance01)}";
 
             // The first rebuild creates the label inside this nameplate's container, and later
             // rebuilds only replace its text, so each nameplate owns one label.
@@ -274,7 +274,7 @@ internal static class PlayerExtensions
 
                 // Clones a template child of the anchor into the owner's container, so the label
                 // starts with the template's layout; its color is then forced to opaque white.
-                var labelObject = Object.Instantiate(owner.GetAnchor().Find(Strings.u9bplCGrS(684558, Strings.Instance01)), owner.GetTarget()).gameObject;
+                var labelObject = Object.Instantiate(owner.GetAnchor().Find(Strings.Invoke(684558, Strings.Instance01)), owner.GetTarget()).gameObject;
                 SetLabelObject(labelObject);
 
                 var root = labelObject.transform;
@@ -284,8 +284,8 @@ internal static class PlayerExtensions
                 SetText(textComponent);
 
                 textComponent.text = text;
-                SerializerToggle.u9bplCGrS(GetText(), true, SerializerToggle.Tertiary);
-                Holder004.u9bplCGrS(GetText(), new Color(1f, 1f, 1f, 1f), Holder004.Instance);
+                SerializerToggle.Invoke(GetText(), true, SerializerToggle.Tertiary);
+                Holder004.Invoke(GetText(), new Color(1f, 1f, 1f, 1f), Holder004.Instance);
             }
         }
 
@@ -333,7 +333,7 @@ internal static class PlayerExtensions
             {
                 // Cloned the same way as NameLabel, but from a different template child, under the
                 // owner's container.
-                var badgeObject = Object.Instantiate(owner.GetAnchor().Find(Strings.u9bplCGrS(684624, Strings.Instance01)), owner.GetTarget()).gameObject;
+                var badgeObject = Object.Instantiate(owner.GetAnchor().Find(Strings.Invoke(684624, Strings.Instance01)), owner.GetTarget()).gameObject;
                 SetBadgeObject(badgeObject);
 
                 var root = badgeObject.transform;
@@ -344,7 +344,7 @@ internal static class PlayerExtensions
 
                 // Looks up the secondary image as a named child of the cloned image; a missing
                 // child throws here.
-                _altImage = _image.transform.Find(Strings.u9bplCGrS(684702, Strings.Instance01)).GetComponent<Image>();
+                _altImage = _image.transform.Find(Strings.Invoke(684702, Strings.Instance01)).GetComponent<Image>();
 
                 // Without a second sprite, the child image is hidden instead of being left with
                 // the template's sprite.

@@ -29,125 +29,125 @@ namespace App.Ui
         {
             // The anchor is looked up once, and every placement below reads its transform, so both
             // cameras start from the same reference point.
-            var anchor = ObjectFinder.u9bplCGrS(
-                StateHolder029.u9bplCGrS(StateHolder029.First), ObjectFinder.Shared);
+            var anchor = ObjectFinder.Invoke(
+                StateHolder029.Invoke(StateHolder029.First), ObjectFinder.Shared);
 
-            firstCameraObject = Holder035.u9bplCGrS(PrimitiveType.Cube, Holder035.Instance);
+            firstCameraObject = Holder035.Invoke(PrimitiveType.Cube, Holder035.Instance);
             var first = firstCameraObject;
             // OR-ing in DontUnloadUnusedAsset keeps whatever flags the object already had and adds
             // only that one.
-            StateHolder104.u9bplCGrS(first,
-                StateHolder067.u9bplCGrS(first, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset,
+            StateHolder104.Invoke(first,
+                StateHolder067.Invoke(first, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset,
                 StateHolder104.Current);
-            Holder0142.u9bplCGrS(firstCameraObject,
-                Strings.u9bplCGrS(664924, Strings.Instance01), Holder0142.Instance01);
+            Holder0142.Invoke(firstCameraObject,
+                Strings.Invoke(664924, Strings.Instance01), Holder0142.Instance01);
             // The three mesh-related components that the cube primitive comes with each go through
             // the same call with StateHolder018.Third.
-            StateHolder018.u9bplCGrS(firstCameraObject.GetComponent<BoxCollider>(), StateHolder018.Third);
-            StateHolder018.u9bplCGrS(firstCameraObject.GetComponent<MeshRenderer>(), StateHolder018.Third);
-            StateHolder018.u9bplCGrS(firstCameraObject.GetComponent<MeshFilter>(), StateHolder018.Third);
-            TransformSetter.u9bplCGrS(
-                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
-                PositionQuery.u9bplCGrS(
-                    TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), PositionQuery.Instance03),
+            StateHolder018.Invoke(firstCameraObject.GetComponent<BoxCollider>(), StateHolder018.Third);
+            StateHolder018.Invoke(firstCameraObject.GetComponent<MeshRenderer>(), StateHolder018.Third);
+            StateHolder018.Invoke(firstCameraObject.GetComponent<MeshFilter>(), StateHolder018.Third);
+            TransformSetter.Invoke(
+                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
+                PositionQuery.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.Instance03),
                 TransformSetter.Item01);
             // A Rigidbody is added and given true, then false, through Holder095 before the Camera
             // component is attached.
             var firstBody = firstCameraObject.AddComponent<Rigidbody>();
-            Holder095.u9bplCGrS(firstBody, true, Holder095.Sigma);
-            Holder095.u9bplCGrS(firstBody, false, Holder095.Omega);
-            Holder095.u9bplCGrS(firstCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
+            Holder095.Invoke(firstBody, true, Holder095.Sigma);
+            Holder095.Invoke(firstBody, false, Holder095.Omega);
+            Holder095.Invoke(firstCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
             firstCameraObject.AddComponent<Camera>();
-            Holder0122.u9bplCGrS(
-                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
-                TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), Holder0122.Instance02);
-            InstanceHolder01.u9bplCGrS(
-                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
-                Holder0502.u9bplCGrS(
-                    TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), Holder0502.Instance01),
+            Holder0122.Invoke(
+                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
+                TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0122.Instance02);
+            InstanceHolder01.Invoke(
+                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
+                Holder0502.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0502.Instance01),
                 InstanceHolder01.Secondary);
             // Placement runs in this order: a position from the anchor, the Holder0122 call with
             // the anchor, the InstanceHolder01 call with an anchor value, and then the anchor's
             // position again. The offset below reads the result of this last step, so reordering
             // these changes the start point.
-            TransformSetter.u9bplCGrS(
-                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
-                PositionQuery.u9bplCGrS(
-                    TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), PositionQuery.Instance02),
+            TransformSetter.Invoke(
+                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
+                PositionQuery.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.Instance02),
                 TransformSetter.Item03);
-            var firstTransform = TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary);
+            var firstTransform = TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary);
             // The start position combines the camera's current position with its Instance04
             // vector, passed with 2f. The scroll code in Update uses the same shape with 0.1f, a
             // ratio of 1 to 20.
-            TransformSetter.u9bplCGrS(firstTransform,
-                Holder0802.u9bplCGrS(
-                    PositionQuery.u9bplCGrS(firstTransform, PositionQuery.Instance02),
-                    Holder0632.u9bplCGrS(
-                        PositionQuery.u9bplCGrS(
-                            TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
+            TransformSetter.Invoke(firstTransform,
+                Holder0802.Invoke(
+                    PositionQuery.Invoke(firstTransform, PositionQuery.Instance02),
+                    Holder0632.Invoke(
+                        PositionQuery.Invoke(
+                            TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
                             PositionQuery.Instance04), 2f,
                         Holder0632.Instance01), Holder0802.Instance01), TransformSetter.Item03);
             // Both cameras receive 60 through the same setter, so they stay matched.
-            PlayerStateSetter.u9bplCGrS(firstCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
+            PlayerStateSetter.Invoke(firstCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
 
-            secondCameraObject = Holder035.u9bplCGrS(PrimitiveType.Cube, Holder035.Instance);
+            secondCameraObject = Holder035.Invoke(PrimitiveType.Cube, Holder035.Instance);
             var second = secondCameraObject;
-            StateHolder104.u9bplCGrS(second,
-                StateHolder067.u9bplCGrS(second, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset,
+            StateHolder104.Invoke(second,
+                StateHolder067.Invoke(second, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset,
                 StateHolder104.Current);
-            Holder0142.u9bplCGrS(secondCameraObject,
-                Strings.u9bplCGrS(664948, Strings.Instance01), Holder0142.Instance01);
-            StateHolder018.u9bplCGrS(secondCameraObject.GetComponent<BoxCollider>(), StateHolder018.Third);
-            StateHolder018.u9bplCGrS(secondCameraObject.GetComponent<MeshRenderer>(), StateHolder018.Third);
-            StateHolder018.u9bplCGrS(secondCameraObject.GetComponent<MeshFilter>(), StateHolder018.Third);
-            TransformSetter.u9bplCGrS(
-                TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary),
-                PositionQuery.u9bplCGrS(
-                    TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), PositionQuery.Instance03),
+            Holder0142.Invoke(secondCameraObject,
+                Strings.Invoke(664948, Strings.Instance01), Holder0142.Instance01);
+            StateHolder018.Invoke(secondCameraObject.GetComponent<BoxCollider>(), StateHolder018.Third);
+            StateHolder018.Invoke(secondCameraObject.GetComponent<MeshRenderer>(), StateHolder018.Third);
+            StateHolder018.Invoke(secondCameraObject.GetComponent<MeshFilter>(), StateHolder018.Third);
+            TransformSetter.Invoke(
+                TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
+                PositionQuery.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.Instance03),
                 TransformSetter.Item01);
             var secondBody = secondCameraObject.AddComponent<Rigidbody>();
-            Holder095.u9bplCGrS(secondBody, true, Holder095.Sigma);
-            Holder095.u9bplCGrS(secondBody, false, Holder095.Omega);
-            Holder095.u9bplCGrS(secondCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
+            Holder095.Invoke(secondBody, true, Holder095.Sigma);
+            Holder095.Invoke(secondBody, false, Holder095.Omega);
+            Holder095.Invoke(secondCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
             secondCameraObject.AddComponent<Camera>();
-            Holder116.u9bplCGrS(secondCameraObject.GetComponent<BoxCollider>(), false, Holder116.Instance);
-            Holder0122.u9bplCGrS(
-                TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary),
-                TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), Holder0122.Instance02);
-            InstanceHolder01.u9bplCGrS(
-                TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary),
-                Holder0502.u9bplCGrS(
-                    TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), Holder0502.Instance01),
+            Holder116.Invoke(secondCameraObject.GetComponent<BoxCollider>(), false, Holder116.Instance);
+            Holder0122.Invoke(
+                TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
+                TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0122.Instance02);
+            InstanceHolder01.Invoke(
+                TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
+                Holder0502.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0502.Instance01),
                 InstanceHolder01.Secondary);
             // Only the second camera gets this call. It runs before the position steps, so the
             // offset below reads the direction as it stands after this call.
-            Holder065.u9bplCGrS(
-                TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary), 0f, 180f, 0f,
+            Holder065.Invoke(
+                TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary), 0f, 180f, 0f,
                 Holder065.Instance);
-            TransformSetter.u9bplCGrS(
-                TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary),
-                PositionQuery.u9bplCGrS(
-                    TransformFactory.u9bplCGrS(anchor, TransformFactory.Primary), PositionQuery.Instance02),
+            TransformSetter.Invoke(
+                TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
+                PositionQuery.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.Instance02),
                 TransformSetter.Item03);
-            var secondTransform = TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary);
+            var secondTransform = TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary);
             // Unlike the first camera, the direction here passes through StateHolder098 before the
             // 2f call. It is then combined with Instance02 instead of Instance01, which gives this
             // camera the other of the two placements.
-            TransformSetter.u9bplCGrS(secondTransform,
-                Holder0802.u9bplCGrS(
-                    PositionQuery.u9bplCGrS(secondTransform, PositionQuery.Instance02),
-                    Holder0632.u9bplCGrS(
-                        StateHolder098.u9bplCGrS(
-                            PositionQuery.u9bplCGrS(
-                                TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary),
+            TransformSetter.Invoke(secondTransform,
+                Holder0802.Invoke(
+                    PositionQuery.Invoke(secondTransform, PositionQuery.Instance02),
+                    Holder0632.Invoke(
+                        StateHolder098.Invoke(
+                            PositionQuery.Invoke(
+                                TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
                                 PositionQuery.Instance04), StateHolder098.Current), 2f,
                         Holder0632.Instance01), Holder0802.Instance02), TransformSetter.Item03);
-            PlayerStateSetter.u9bplCGrS(secondCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
+            PlayerStateSetter.Invoke(secondCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
 
             // Both cameras end disabled to match mode 0, so the normal view stays until CycleState
             // advances and Update enables one.
-            SerializerToggle.u9bplCGrS(secondCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
-            SerializerToggle.u9bplCGrS(firstCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
+            SerializerToggle.Invoke(secondCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
+            SerializerToggle.Invoke(firstCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
         }
 
         /// <summary>
@@ -158,15 +158,15 @@ namespace App.Ui
         {
             // This check with 2 runs before the null guard, so its logging call can fire even when
             // the cameras were never built.
-            if (StateHolder117.u9bplCGrS(2, StateHolder117.Current))
+            if (StateHolder117.Invoke(2, StateHolder117.Current))
             {
-                EventLogger.u9bplCGrS(EventLogger.Instance02);
+                EventLogger.Invoke(EventLogger.Instance02);
             }
 
             // If either object compares equal to null through ObjectValidator, the rest of the
             // frame is skipped, including the mode handling.
-            var missing = ObjectValidator.u9bplCGrS(firstCameraObject, null, ObjectValidator.q9w8oPOSV) ||
-                          ObjectValidator.u9bplCGrS(secondCameraObject, null, ObjectValidator.q9w8oPOSV);
+            var missing = ObjectValidator.Invoke(firstCameraObject, null, ObjectValidator.q9w8oPOSV) ||
+                          ObjectValidator.Invoke(secondCameraObject, null, ObjectValidator.q9w8oPOSV);
             if (missing)
             {
                 return;
@@ -175,16 +175,16 @@ namespace App.Ui
             switch (cameraMode)
             {
                 case 0:
-                    SerializerToggle.u9bplCGrS(firstCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
-                    SerializerToggle.u9bplCGrS(secondCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
+                    SerializerToggle.Invoke(firstCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
+                    SerializerToggle.Invoke(secondCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
                     break;
                 case 1:
-                    SerializerToggle.u9bplCGrS(firstCameraObject.GetComponent<Camera>(), true, SerializerToggle.Beta);
-                    SerializerToggle.u9bplCGrS(secondCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
+                    SerializerToggle.Invoke(firstCameraObject.GetComponent<Camera>(), true, SerializerToggle.Beta);
+                    SerializerToggle.Invoke(secondCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
                     break;
                 case 2:
-                    SerializerToggle.u9bplCGrS(firstCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
-                    SerializerToggle.u9bplCGrS(secondCameraObject.GetComponent<Camera>(), true, SerializerToggle.Beta);
+                    SerializerToggle.Invoke(firstCameraObject.GetComponent<Camera>(), false, SerializerToggle.Beta);
+                    SerializerToggle.Invoke(secondCameraObject.GetComponent<Camera>(), true, SerializerToggle.Beta);
                     break;
             }
 
@@ -197,51 +197,51 @@ namespace App.Ui
 
             // Only the sign of n is used. Any positive or negative value moves the cameras by a
             // 0.1f step per frame, whatever its size.
-            var n = StateHolder027.u9bplCGrS(
-                Strings.u9bplCGrS(664974, Strings.Instance01), StateHolder027.Current);
+            var n = StateHolder027.Invoke(
+                Strings.Invoke(664974, Strings.Instance01), StateHolder027.Current);
 
             // A positive value combines the first camera with Instance02 and the second with
             // Instance01, and a negative value swaps these. Both branches read their step vector
             // from the first camera's Instance04, not from each camera's own.
             if (n > 0f)
             {
-                var firstTransform = TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary);
-                TransformSetter.u9bplCGrS(firstTransform,
-                    Holder0802.u9bplCGrS(
-                        PositionQuery.u9bplCGrS(firstTransform, PositionQuery.Instance02),
-                        Holder0632.u9bplCGrS(
-                            PositionQuery.u9bplCGrS(
-                                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
+                var firstTransform = TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary);
+                TransformSetter.Invoke(firstTransform,
+                    Holder0802.Invoke(
+                        PositionQuery.Invoke(firstTransform, PositionQuery.Instance02),
+                        Holder0632.Invoke(
+                            PositionQuery.Invoke(
+                                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
                                 PositionQuery.Instance04),
                             0.1f, Holder0632.Instance01), Holder0802.Instance02), TransformSetter.Item03);
-                var secondTransform = TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary);
-                TransformSetter.u9bplCGrS(secondTransform,
-                    Holder0802.u9bplCGrS(
-                        PositionQuery.u9bplCGrS(secondTransform, PositionQuery.Instance02),
-                        Holder0632.u9bplCGrS(
-                            PositionQuery.u9bplCGrS(
-                                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
+                var secondTransform = TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary);
+                TransformSetter.Invoke(secondTransform,
+                    Holder0802.Invoke(
+                        PositionQuery.Invoke(secondTransform, PositionQuery.Instance02),
+                        Holder0632.Invoke(
+                            PositionQuery.Invoke(
+                                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
                                 PositionQuery.Instance04), 0.1f,
                             Holder0632.Instance01), Holder0802.Instance01), TransformSetter.Item03);
             }
             else if (n < 0f)
             {
-                var firstTransform = TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary);
-                TransformSetter.u9bplCGrS(firstTransform,
-                    Holder0802.u9bplCGrS(
-                        PositionQuery.u9bplCGrS(firstTransform, PositionQuery.Instance02),
-                        Holder0632.u9bplCGrS(
-                            PositionQuery.u9bplCGrS(
-                                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
+                var firstTransform = TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary);
+                TransformSetter.Invoke(firstTransform,
+                    Holder0802.Invoke(
+                        PositionQuery.Invoke(firstTransform, PositionQuery.Instance02),
+                        Holder0632.Invoke(
+                            PositionQuery.Invoke(
+                                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
                                 PositionQuery.Instance04),
                             0.1f, Holder0632.Instance01), Holder0802.Instance01), TransformSetter.Item03);
-                var secondTransform = TransformFactory.u9bplCGrS(secondCameraObject, TransformFactory.Primary);
-                TransformSetter.u9bplCGrS(secondTransform,
-                    Holder0802.u9bplCGrS(
-                        PositionQuery.u9bplCGrS(secondTransform, PositionQuery.Instance02),
-                        Holder0632.u9bplCGrS(
-                            PositionQuery.u9bplCGrS(
-                                TransformFactory.u9bplCGrS(firstCameraObject, TransformFactory.Primary),
+                var secondTransform = TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary);
+                TransformSetter.Invoke(secondTransform,
+                    Holder0802.Invoke(
+                        PositionQuery.Invoke(secondTransform, PositionQuery.Instance02),
+                        Holder0632.Invoke(
+                            PositionQuery.Invoke(
+                                TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
                                 PositionQuery.Instance04), 0.1f,
                             Holder0632.Instance01), Holder0802.Instance02), TransformSetter.Item03);
             }
@@ -273,8 +273,8 @@ namespace App.Ui
         /// </summary>
         public SceneBuilder()
         {
-            Bootstrap.u9bplCGrS(Bootstrap.Instance01);
-            Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+            Bootstrap.Invoke(Bootstrap.Instance01);
+            Bootstrap.Invoke(Bootstrap.Instance02);
         }
     }
 }

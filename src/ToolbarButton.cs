@@ -57,83 +57,83 @@ namespace App.Ui
         public ToolbarButton(MenuButtonPage onClicked, string tooltip, Sprite sprite, bool active = true,
             Transform parent = null)
         {
-            Bootstrap.u9bplCGrS(Bootstrap.Instance01);
-            Bootstrap.u9bplCGrS(Bootstrap.Instance02);
+            Bootstrap.Invoke(Bootstrap.Instance01);
+            Bootstrap.Invoke(Bootstrap.Instance02);
 
             // When this check fails the constructor throws before anything is instantiated, so a
             // failed construction leaves no cloned object behind.
-            if (!StateHolder065.u9bplCGrS(StateHolder065.RV2phhrenE))
-                throw new Exception(Strings.u9bplCGrS(9046, Strings.Instance01));
+            if (!StateHolder065.Invoke(StateHolder065.RV2phhrenE))
+                throw new Exception(Strings.Invoke(9046, Strings.Instance01));
 
-            InstanceHolder07.u9bplCGrS(this, onClicked, InstanceHolder07.Secondary);
+            InstanceHolder07.Invoke(this, onClicked, InstanceHolder07.Secondary);
 
             // Parent is compared against null, its default, and only in that case is it replaced
             // by a transform looked up from a fixed string.
-            if (ObjectValidator.u9bplCGrS(parent, null, ObjectValidator.q9w8oPOSV))
-                parent = TransformFactory.u9bplCGrS(
-                    VectorFactory.u9bplCGrS(Strings.u9bplCGrS(9084, Strings.Instance01), VectorFactory.Instance01),
+            if (ObjectValidator.Invoke(parent, null, ObjectValidator.q9w8oPOSV))
+                parent = TransformFactory.Invoke(
+                    VectorFactory.Invoke(Strings.Invoke(9084, Strings.Instance01), VectorFactory.Instance01),
                     TransformFactory.Primary);
 
-            var template = Holder0092.u9bplCGrS(parent, Strings.u9bplCGrS(9304, Strings.Instance01),
+            var template = Holder0092.Invoke(parent, Strings.Invoke(9304, Strings.Instance01),
                 Holder0092.Instance01);
 
             // Instantiate makes a new GameObject under parent; every later component lookup reads
             // from this stored clone through ObjectFinder, never from the template.
-            StateHolder022.u9bplCGrS(this,
-                UnityEngine.Object.Instantiate<GameObject>(ObjectFinder.u9bplCGrS(template, ObjectFinder.Shared), parent),
+            StateHolder022.Invoke(this,
+                UnityEngine.Object.Instantiate<GameObject>(ObjectFinder.Invoke(template, ObjectFinder.Shared), parent),
                 StateHolder022.Item01);
 
-            Holder0142.u9bplCGrS(ObjectFinder.u9bplCGrS(this, ObjectFinder.Default), Holder0032.u9bplCGrS(
-                    ValueExtractor.u9bplCGrS(onClicked, ValueExtractor.Item03), Strings.u9bplCGrS(9340, Strings.Instance01), Holder0032.Instance02),
+            Holder0142.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), Holder0032.Invoke(
+                    ValueExtractor.Invoke(onClicked, ValueExtractor.Item03), Strings.Invoke(9340, Strings.Instance01), Holder0032.Instance02),
                 Holder0142.Instance01);
 
             // The StyleElement is kept in a field because the next step passes it to another call
             // with false.
-            styleElement = ObjectFinder.u9bplCGrS(this, ObjectFinder.Default).GetComponent<StyleElement>();
+            styleElement = ObjectFinder.Invoke(this, ObjectFinder.Default).GetComponent<StyleElement>();
 
-            SerializerToggle.u9bplCGrS(styleElement, false, SerializerToggle.Beta);
+            SerializerToggle.Invoke(styleElement, false, SerializerToggle.Beta);
 
             // The Image comes from a child of the clone found by name, not from the clone's root
             // object.
-            Holder094.u9bplCGrS(this,
-                ((Component)Holder0092.u9bplCGrS(
-                    TransformFactory.u9bplCGrS(ObjectFinder.u9bplCGrS(this, ObjectFinder.Default), TransformFactory.Primary),
-                    Strings.u9bplCGrS(5194, Strings.Instance01), Holder0092.Instance01)).GetComponent<Image>(),
+            Holder094.Invoke(this,
+                ((Component)Holder0092.Invoke(
+                    TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary),
+                    Strings.Invoke(5194, Strings.Instance01), Holder0092.Instance01)).GetComponent<Image>(),
                 Holder094.Secondary);
 
-            Holder0652.u9bplCGrS(Holder048.u9bplCGrS(this, Holder048.Beta), sprite, Holder0652.Instance01);
+            Holder0652.Invoke(Holder048.Invoke(this, Holder048.Beta), sprite, Holder0652.Instance01);
 
-            _ = Holder0092.u9bplCGrS(
-                TransformFactory.u9bplCGrS(ObjectFinder.u9bplCGrS(this, ObjectFinder.Default), TransformFactory.Primary),
-                Strings.u9bplCGrS(5888, Strings.Instance01), Holder0092.Instance01);
+            _ = Holder0092.Invoke(
+                TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary),
+                Strings.Invoke(5888, Strings.Instance01), Holder0092.Instance01);
 
-            Holder1142.u9bplCGrS(this,
-                ObjectFinder.u9bplCGrS(this, ObjectFinder.Default).GetComponent<Button>(),
+            Holder1142.Invoke(this,
+                ObjectFinder.Invoke(this, ObjectFinder.Default).GetComponent<Button>(),
                 Holder1142.Instance04);
 
-            StateHolder018.u9bplCGrS(
-                ObjectFinder.u9bplCGrS(this, ObjectFinder.Default).GetComponent<MonoBehaviour1PublicVoVo5>(),
+            StateHolder018.Invoke(
+                ObjectFinder.Invoke(this, ObjectFinder.Default).GetComponent<MonoBehaviour1PublicVoVo5>(),
                 StateHolder018.Third);
 
             // A cloned Button keeps the template's onClick listeners, so assigning a fresh
             // ButtonClickedEvent drops them; without this, a click would also run the template's
             // original action.
-            StateHolder111.u9bplCGrS(this, StateHolder111.Fourth).onClick = new Button.ButtonClickedEvent();
+            StateHolder111.Invoke(this, StateHolder111.Fourth).onClick = new Button.ButtonClickedEvent();
             // After the reset, OnClick is the only listener added here.
-            Holder0252.u9bplCGrS(StateHolder111.u9bplCGrS(this, StateHolder111.Fourth).onClick,
-                Holder118.u9bplCGrS(new Action(OnClick), Holder118.Instance01), Holder0252.Instance01);
+            Holder0252.Invoke(StateHolder111.Invoke(this, StateHolder111.Fourth).onClick,
+                Holder118.Invoke(new Action(OnClick), Holder118.Instance01), Holder0252.Instance01);
 
             {
                 // The tooltip text is passed through a localization call before being set on the
                 // clone's ToolTip component.
-                ToolTip toolTip = ObjectFinder.u9bplCGrS(this, ObjectFinder.Default).GetComponent<ToolTip>();
-                Holder087.u9bplCGrS(toolTip,
-                    LocalizationHelper.u9bplCGrS(tooltip, null, null, null, LocalizationHelper.o5xA38Kkde),
+                ToolTip toolTip = ObjectFinder.Invoke(this, ObjectFinder.Default).GetComponent<ToolTip>();
+                Holder087.Invoke(toolTip,
+                    LocalizationHelper.Invoke(tooltip, null, null, null, LocalizationHelper.o5xA38Kkde),
                     Holder087.Instance);
             }
 
             // This call with true runs last, after every component has been set up.
-            SerializerToggle.u9bplCGrS(ObjectFinder.u9bplCGrS(this, ObjectFinder.Default), true,
+            SerializerToggle.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), true,
                 SerializerToggle.Alpha);
         }
 
@@ -143,11 +143,11 @@ namespace App.Ui
         /// </summary>
         private void OnClick()
         {
-            var page = StateHolder089.u9bplCGrS(this, StateHolder089.First);
+            var page = StateHolder089.Invoke(this, StateHolder089.First);
             if (page != null)
-                DisposableHelper.u9bplCGrS(page, DisposableHelper.Instance10);
+                DisposableHelper.Invoke(page, DisposableHelper.Instance10);
 
-            Action callback = Holder1052.u9bplCGrS(this, Holder1052.rUnjWddry5);
+            Action callback = Holder1052.Invoke(this, Holder1052.rUnjWddry5);
             if (callback != null)
                 callback();
         }

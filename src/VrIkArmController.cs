@@ -38,7 +38,7 @@ namespace App.Ui
 			}
 			// Skips the frame when suspension is off or the cached transform fails the Holder117
 			// check against null, such as after a release.
-			if (!IkSuspended || Holder117.u9bplCGrS(_armTransform, null, Holder117.q9w8oPOSV))
+			if (!IkSuspended || Holder117.Invoke(_armTransform, null, Holder117.q9w8oPOSV))
 			{
 				return;
 			}
@@ -46,35 +46,35 @@ namespace App.Ui
 			// all three flags together turn the bone three times per frame.
 			if (AutoCalibrate)
 			{
-				StateHolder068.u9bplCGrS(_armTransform, Holder047.u9bplCGrS(Holder047.Default), MaxAngle * StateHolder060.u9bplCGrS(StateHolder060.Item02), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, Holder047.Invoke(Holder047.Default), MaxAngle * StateHolder060.Invoke(StateHolder060.Item02), StateHolder068.Second);
 			}
 			if (RightArmEnabled)
 			{
-				StateHolder068.u9bplCGrS(_armTransform, Holder047.u9bplCGrS(Holder047.Alpha), MaxAngle * StateHolder060.u9bplCGrS(StateHolder060.Item02), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, Holder047.Invoke(Holder047.Alpha), MaxAngle * StateHolder060.Invoke(StateHolder060.Item02), StateHolder068.Second);
 			}
 			if (HandTrackingPaused)
 			{
-				StateHolder068.u9bplCGrS(_armTransform, Holder047.u9bplCGrS(Holder047.Tertiary), MaxAngle * StateHolder060.u9bplCGrS(StateHolder060.Item02), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, Holder047.Invoke(Holder047.Tertiary), MaxAngle * StateHolder060.Invoke(StateHolder060.Item02), StateHolder068.Second);
 			}
 		}
 
 		public static void InitializeIkController()
 		{
-			VRC.Player player = Holder068.u9bplCGrS(Holder068.Shared);
-			_ikController = ((Component)Holder0092.u9bplCGrS(Holder110.u9bplCGrS(player, Holder110.Secondary), Holder0562.u9bplCGrS(665218, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<VRCVrIkController>();
-			_armTransform = Holder0092.u9bplCGrS(Holder110.u9bplCGrS(player, Holder110.Secondary), Holder0562.u9bplCGrS(665288, Holder0562.Instance01), Holder0092.Instance01);
-			_originalRotation = Holder0502.u9bplCGrS(_armTransform, Holder0502.Instance01);
+			VRC.Player player = Holder068.Invoke(Holder068.Shared);
+			_ikController = ((Component)Holder0092.Invoke(Holder110.Invoke(player, Holder110.Secondary), Holder0562.Invoke(665218, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<VRCVrIkController>();
+			_armTransform = Holder0092.Invoke(Holder110.Invoke(player, Holder110.Secondary), Holder0562.Invoke(665288, Holder0562.Instance01), Holder0092.Instance01);
+			_originalRotation = Holder0502.Invoke(_armTransform, Holder0502.Instance01);
 			// Passing false here and true on release switches the controller off and back on.
-			Holder086.u9bplCGrS(_ikController, false, Holder086.Beta);
+			Holder086.Invoke(_ikController, false, Holder086.Beta);
 			IkSuspended = true;
 		}
 
 		public static void ReleaseIkReferences()
 		{
-			Holder086.u9bplCGrS(_ikController, true, Holder086.Beta);
+			Holder086.Invoke(_ikController, true, Holder086.Beta);
 			// The rotation is restored before the references are cleared, since this call needs
 			// _armTransform.
-			InstanceHolder01.u9bplCGrS(_armTransform, _originalRotation, InstanceHolder01.Secondary);
+			InstanceHolder01.Invoke(_armTransform, _originalRotation, InstanceHolder01.Secondary);
 			IkSuspended = false;
 			_armTransform = null;
 			_ikController = null;

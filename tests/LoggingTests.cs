@@ -14,7 +14,7 @@ public class LoggingTests
         Logger.Log("a", LType.Warning);
         Logger.Msg("b", LType.Error);
         Logger.Invoke("c", LType.Info, Logger.Msg);
-        Logger.u9bplCGrS("d", LType.Warning, Logger.Instance);
+        Logger.Invoke("d", LType.Warning, Logger.Instance);
         Logger2.LogInfo("e");
         Logger2.LogError("f");
         Logger2.LogError("g", new Exception("x"));

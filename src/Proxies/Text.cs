@@ -29,8 +29,6 @@ namespace App.Ui
         public static string Format(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
 
         public static string Invoke(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
-
-        public static string u9bplCGrS(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
     }
 
     internal class Holder0952 : Formatter { }
@@ -43,8 +41,6 @@ namespace App.Ui
         public static HandlerAppend Shared = (ref DefaultInterpolatedStringHandler h, string s) => h.AppendFormatted(s);
 
         public static void Invoke(ref DefaultInterpolatedStringHandler h, string s, HandlerAppend f) => f(ref h, s);
-
-        public static void u9bplCGrS(ref DefaultInterpolatedStringHandler h, string s, HandlerAppend f) => f(ref h, s);
     }
 
     internal class StateHolder120 : Proxy
@@ -62,7 +58,7 @@ namespace App.Ui
 
         public static RefCharToString Current = (ref char c) => c.ToString();
 
-        public static string u9bplCGrS(ref char c, RefCharToString f) => f(ref c);
+        public static string Invoke(ref char c, RefCharToString f) => f(ref c);
     }
 
     internal class FieldAccess : Proxy
