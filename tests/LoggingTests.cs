@@ -15,10 +15,10 @@ public class LoggingTests
         Logger.Msg("b", LType.Error);
         Logger.Invoke("c", LType.Info, Logger.Msg);
         Logger.Invoke("d", LType.Warning, Logger.Instance);
-        Logger2.LogInfo("e");
-        Logger2.LogError("f");
-        Logger2.LogError("g", new Exception("x"));
-        Logger2.LogException(new Exception("y"), "h");
+        LogHelper.LogInfo("e");
+        LogHelper.LogError("f");
+        LogHelper.LogError("g", new Exception("x"));
+        LogHelper.LogException(new Exception("y"), "h");
         ObjectLogger.LogMessage("i", LType.Error);
 
         Assert.Equal(new[]

@@ -10,9 +10,9 @@ using System;
 namespace App.Ui
 {
 
-    internal abstract class Logger2
+    internal abstract class LogHelper
     {
-        internal static Logger2 Instance;
+        internal static LogHelper Instance;
 
         internal static void LogInfo(object message, ConsoleColor color = ConsoleColor.White)
         {
@@ -32,7 +32,7 @@ namespace App.Ui
 		}
 
         internal static bool IsInstanceMissing() => Instance == null;
-        internal static Logger2 GetInstance() => Instance;
+        internal static LogHelper GetInstance() => Instance;
     }
 
 
