@@ -41,7 +41,7 @@ namespace App.Ui
         /// </summary>
         public static bool SkipMeshFilterCheck = true;
         /// <summary>
-        /// Read only by WalkTransforms; it gates the Holder0152 check, which is reached only when
+        /// Read only by WalkTransforms; it gates the MaterialCheck check, which is reached only when
         /// the first check did not match.
         /// </summary>
         public static bool EnableTransformWalk = true;
@@ -111,7 +111,7 @@ namespace App.Ui
         };
 
         /// <summary>
-        /// Compared against a name taken from each material's Holder0372 value in
+        /// Compared against a name taken from each material's ShaderOf value in
         /// UsesProtectedMaterial, using the same BoolParser rule as the object list.
         /// </summary>
         public static readonly List<string> ProtectedMaterialNames = new List<string>
@@ -230,12 +230,12 @@ namespace App.Ui
         {
             // Leaves before any work when ObjectValidator reports true for the avatar against null
             // with the q9w8oPOSV selector.
-            if (ObjectValidator.Invoke((UnityEngine.Object)avatar, null, ObjectValidator.q9w8oPOSV))
+            if (ObjectValidator.Invoke((UnityEngine.Object)avatar, null, ObjectValidator.Equality))
                 return;
 
             // A second early exit, decided by a KeyInputs check on a value built from the player
             // when one is given, so such players' avatars are neither trimmed nor logged.
-            if (player != null && KeyInputs.Invoke(ComponentTarget.Invoke(Holder0272.Invoke((VRCPlayer)player, Holder0272.Instance01), ComponentTarget.Shared), KeyInputs.Zeta))
+            if (player != null && KeyInputs.Invoke(ComponentTarget.Invoke(PlayerOf.Invoke((VRCPlayer)player, PlayerOf.VrcPlayer), ComponentTarget.Shared), KeyInputs.Zeta))
                 return;
 
             // Falls back to a fixed string both when apiAvatar is null and when its name is null,
@@ -243,9 +243,9 @@ namespace App.Ui
             string avatarName = (apiAvatar == null ? null : ((ApiContentModel<ApiAvatar>)apiAvatar).name)
                 ?? Strings.Invoke(13704, Strings.Instance01);
 
-            // Same pattern for the player: a null player or a null Holder1062 result both give the
+            // Same pattern for the player: a null player or a null DisplayNameOf result both give the
             // fixed fallback.
-            string playerName = (player == null ? null : Holder1062.Invoke((VRCPlayer)player, Holder1062.Instance01))
+            string playerName = (player == null ? null : DisplayNameOf.Invoke((VRCPlayer)player, DisplayNameOf.VrcPlayer))
                 ?? Strings.Invoke(13736, Strings.Instance01);
 
             // Each enabled pass keeps the first N components found and removes the rest; the caps
@@ -281,7 +281,7 @@ namespace App.Ui
 
             // Always logs at Warning level, joining avatarName and playerName with two fixed
             // strings, so every avatar that gets past the early exits produces one log entry.
-            Logger.Invoke(uOXpre1P5PmyWYAlXgt.Invoke(Strings.Invoke(13768, Strings.Instance01), avatarName, Strings.Invoke(13826, Strings.Instance01), playerName, uOXpre1P5PmyWYAlXgt.Instance01), Obsatia.SDK.LType.Warning, Logger.Instance);
+            Logger.Invoke(Concat.Invoke(Strings.Invoke(13768, Strings.Instance01), avatarName, Strings.Invoke(13826, Strings.Instance01), playerName, Concat.OfFour), Obsatia.SDK.LType.Warning, Logger.Instance);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace App.Ui
                 {
                     StateHolder079.Invoke(child, StateHolder079.Third);
                 }
-                else if (EnableTransformWalk && Holder0152.Invoke(child, Holder0152.Instance01))
+                else if (EnableTransformWalk && MaterialCheck.Invoke(child, MaterialCheck.UsesProtectedMaterial))
                 {
                     StateHolder079.Invoke(child, StateHolder079.Third);
                 }
@@ -353,28 +353,28 @@ namespace App.Ui
             {
                 Renderer renderer = renderers[i];
 
-                // Renderers that fail the validator check, or whose StateHolder083 value is null,
+                // Renderers that fail the validator check, or whose MaterialsOf value is null,
                 // are skipped before the enumerator is built.
-                if (ObjectValidator.Invoke(renderer, null, ObjectValidator.q9w8oPOSV)
-                    || StateHolder083.Invoke(renderer, StateHolder083.Current) is null)
+                if (ObjectValidator.Invoke(renderer, null, ObjectValidator.Equality)
+                    || MaterialsOf.Invoke(renderer, MaterialsOf.Renderer) is null)
                     continue;
 
                 // The enumerator is created per renderer, so each one is disposed in the finally
                 // block before the next renderer is taken.
-                IEnumerator<Material> materials = ((Il2CppArrayBase<Material>)StateHolder083.Invoke(renderer, StateHolder083.Current)).GetEnumerator();
+                IEnumerator<Material> materials = ((Il2CppArrayBase<Material>)MaterialsOf.Invoke(renderer, MaterialsOf.Renderer)).GetEnumerator();
                 try
                 {
                     while (KeyInputs.Invoke(materials, KeyInputs.Shared))
                     {
                         Material material = materials.Current;
 
-                        // Skips materials that fail the validator or whose Holder0372 value fails
+                        // Skips materials that fail the validator or whose ShaderOf value fails
                         // it, since the name read on the next lines comes from that value.
-                        if (ObjectValidator.Invoke(material, null, ObjectValidator.q9w8oPOSV)
-                            || ObjectValidator.Invoke(Holder0372.Invoke(material, Holder0372.Instance01), null, ObjectValidator.q9w8oPOSV))
+                        if (ObjectValidator.Invoke(material, null, ObjectValidator.Equality)
+                            || ObjectValidator.Invoke(ShaderOf.Invoke(material, ShaderOf.Material), null, ObjectValidator.Equality))
                             continue;
 
-                        string shaderName = Holder0312.Invoke(ValueExtractor.Invoke(Holder0372.Invoke(material, Holder0372.Instance01), ValueExtractor.Item02), Holder0312.Instance01);
+                        string shaderName = Holder0312.Invoke(ValueExtractor.Invoke(ShaderOf.Invoke(material, ShaderOf.Material), ValueExtractor.Item02), Holder0312.Instance01);
 
                         foreach (string entry in ProtectedMaterialNames)
                         {
@@ -388,7 +388,7 @@ namespace App.Ui
                 finally
                 {
                     if (materials != null)
-                        DisposableHelper.Invoke(materials, DisposableHelper.Instance04);
+                        DisposableHelper.Invoke(materials, DisposableHelper.Dispose);
                 }
             }
             return false;
@@ -422,7 +422,7 @@ namespace App.Ui
         internal static void RemoveHeavyRenderers(object avatar)
         {
             Renderer[] renderers = (Renderer[])((GameObject)avatar).GetComponentsInChildren<Renderer>(true);
-            // Sums the value Holder0622 gives for every renderer, including those already removed,
+            // Sums the value TriangleCount gives for every renderer, including those already removed,
             // so a removed renderer still pushes later ones toward the 600000 cap.
             int totalPolygons = 0;
             int rendererCount = 0;
@@ -434,7 +434,7 @@ namespace App.Ui
                 // decides.
                 rendererCount++;
 
-                int polygons = Holder0622.Invoke(renderer, Holder0622.Instance01);
+                int polygons = TriangleCount.Invoke(renderer, TriangleCount.OfAvatar);
                 totalPolygons += polygons;
 
                 // A single renderer above 200000 is removed whatever the totals are.
@@ -461,25 +461,25 @@ namespace App.Ui
         {
             int triangles = 0;
 
-            // The skinned branch is tried first; a SkinnedMeshRenderer whose Holder0172 value
+            // The skinned branch is tried first; a SkinnedMeshRenderer whose MeshOf value
             // fails the check falls through to the MeshRenderer test, which it does not pass.
             SkinnedMeshRenderer skinned = renderer as SkinnedMeshRenderer;
-            if (skinned is not null && ObjectValidator.Invoke(Holder0172.Invoke(skinned, Holder0172.Instance01), null, ObjectValidator.Instance))
+            if (skinned is not null && ObjectValidator.Invoke(MeshOf.Invoke(skinned, MeshOf.SkinnedRenderer), null, ObjectValidator.Instance))
             {
                 // Integer division of the index array length by three, so 36 entries give 12
                 // triangles and a stray remainder is dropped.
-                triangles += ((Il2CppArrayBase<int>)StateHolder076.Invoke(Holder0172.Invoke(skinned, Holder0172.Instance01), StateHolder076.Current)).Length / 3;
+                triangles += ((Il2CppArrayBase<int>)TrianglesOf.Invoke(MeshOf.Invoke(skinned, MeshOf.SkinnedRenderer), TrianglesOf.Mesh)).Length / 3;
             }
             else if (renderer is MeshRenderer)
             {
                 // A MeshRenderer holds no mesh itself, so the MeshFilter on the same GameObject is
-                // looked up, and both the filter and its Holder0172 value must pass before any
+                // looked up, and both the filter and its MeshOf value must pass before any
                 // count is added.
                 MeshFilter filter = ((Component)renderer).GetComponent<MeshFilter>();
                 if (ObjectValidator.Invoke(filter, null, ObjectValidator.Instance)
-                    && ObjectValidator.Invoke(Holder0172.Invoke(filter, Holder0172.Instance02), null, ObjectValidator.Instance))
+                    && ObjectValidator.Invoke(MeshOf.Invoke(filter, MeshOf.Filter), null, ObjectValidator.Instance))
                 {
-                    triangles += ((Il2CppArrayBase<int>)StateHolder076.Invoke(Holder0172.Invoke(filter, Holder0172.Instance02), StateHolder076.Current)).Length / 3;
+                    triangles += ((Il2CppArrayBase<int>)TrianglesOf.Invoke(MeshOf.Invoke(filter, MeshOf.Filter), TrianglesOf.Mesh)).Length / 3;
                 }
             }
 

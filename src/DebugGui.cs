@@ -50,15 +50,15 @@ namespace App.Ui
 				this.label = label;
 				this.onClick = onClick;
 				this.y = y;
-				DisposableHelper.Invoke(this, DisposableHelper.Instance17);
+				DisposableHelper.Invoke(this, DisposableHelper.AddDebugButton);
 			}
 
 			public void Draw()
 			{
-				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance01), Holder0532.Instance01);
-				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance02), Holder0532.Instance02);
+				GuiColors.Invoke(Holder0572.Invoke(Holder0572.Instance01), GuiColors.Background);
+				GuiColors.Invoke(Holder0572.Invoke(Holder0572.Instance02), GuiColors.Content);
 
-				bool pressed = Holder014.Invoke(new Rect(20f, (float)y, 200f, 25f), label, Holder014.Instance);
+				bool pressed = GuiControls.Invoke(new Rect(20f, (float)y, 200f, 25f), label, GuiControls.Button);
 				if (!pressed)
 					return;
 
@@ -94,7 +94,7 @@ namespace App.Ui
 				this.onDisable = onDisable;
 				this.getState = getState;
 				this.y = y;
-				DisposableHelper.Invoke(this, DisposableHelper.Instance18);
+				DisposableHelper.Invoke(this, DisposableHelper.AddDebugToggle);
 			}
 
 			public void Draw()
@@ -104,8 +104,8 @@ namespace App.Ui
 				Color color = enabled
 					? Holder0572.Invoke(Holder0572.Instance05)
 					: Holder0572.Invoke(Holder0572.Instance04);
-				Holder0532.Invoke(color, Holder0532.Instance01);
-				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance02), Holder0532.Instance02);
+				GuiColors.Invoke(color, GuiColors.Background);
+				GuiColors.Invoke(Holder0572.Invoke(Holder0572.Instance02), GuiColors.Content);
 
 				// The shown text combines the label with one of two suffixes chosen by the current
 				// state.
@@ -115,7 +115,7 @@ namespace App.Ui
 						: Strings.Invoke(677046, Strings.Instance01),
 					Holder0032.Instance02);
 
-				bool pressed = Holder014.Invoke(new Rect(20f, (float)y, 200f, 25f), text, Holder014.Instance);
+				bool pressed = GuiControls.Invoke(new Rect(20f, (float)y, 200f, 25f), text, GuiControls.Button);
 				if (!pressed)
 					return;
 
@@ -160,12 +160,12 @@ namespace App.Ui
 				this.value = value;
 				this.y = y;
 				this.onChanged = onChanged;
-				DisposableHelper.Invoke(this, DisposableHelper.Instance19);
+				DisposableHelper.Invoke(this, DisposableHelper.AddDebugSlider);
 			}
 
 			public void Draw()
 			{
-				Holder0532.Invoke(Holder0572.Invoke(Holder0572.Instance01), Holder0532.Instance01);
+				GuiColors.Invoke(Holder0572.Invoke(Holder0572.Instance01), GuiColors.Background);
 
 				// The label row is 20 pixels tall and the slider sits 20 pixels below it at y +
 				// 20, so each slider takes 40 pixels vertically.
@@ -174,14 +174,14 @@ namespace App.Ui
 				Holder071.Invoke(ref handler, label, Holder071.Shared);
 				Holder071.Invoke(ref handler, Strings.Invoke(677076, Strings.Instance01), Holder071.Instance);
 				handler.AppendFormatted<float>(value, Strings.Invoke(7410, Strings.Instance01));
-				Holder076.Invoke(labelRect, Formatter.Invoke(ref handler, Formatter.Instance01), Holder076.Instance);
+				GuiControls.Invoke(labelRect, Formatter.Invoke(ref handler, Formatter.ToStringAndClear), GuiControls.Label);
 
-				float newValue = StateHolder105.Invoke(new Rect(20f, (float)(y + 20), 200f, 20f), value, min, max,
-					StateHolder105.Current);
+				float newValue = GuiControls.Invoke(new Rect(20f, (float)(y + 20), 200f, 20f), value, min, max,
+					GuiControls.HorizontalSlider);
 
 				// A change is accepted only above 0.001; for example, with value 0.5 and newValue
 				// 0.5005 the difference is 0.0005, so value stays 0.5 and no callback runs.
-				bool changed = Holder052.Invoke(newValue - value, Holder052.Instance) > 0.001f;
+				bool changed = MathOps.Invoke(newValue - value, MathOps.Abs) > 0.001f;
 				if (!changed)
 					return;
 

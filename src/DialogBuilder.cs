@@ -53,7 +53,7 @@ namespace App.Ui
         /// </summary>
         public void Refresh()
         {
-            StateHolder135.Call(Holder110.Call(Holder089.Call(this, Holder089.Secondary), Holder110.Primary), null, StateHolder135.Handler);
+            ChildCleaner.Call(Holder110.Call(Holder089.Call(this, Holder089.Secondary), Holder110.Primary), null, ChildCleaner.DestroyChildren);
             Buttons.Clear();
             Toggles.Clear();
         }

@@ -53,13 +53,13 @@ namespace App.Ui
 				// String id 672428 serves as both this toggle's label and the notice title. Id
 				// 665122 is the message sent whenever a flag becomes true, and 665096 is sent when
 				// it becomes false.
-				ChatWriter.Invoke(Strings.Invoke(672428, Holder0562.Instance01), Strings.Invoke(665122, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(672428, Holder0562.Instance01), Strings.Invoke(665122, Holder0562.Instance01), 3f, ChatWriter.Instance01);
 			}
 
 			internal void Deactivate()
 			{
 				PlayerNameOverlay.OverlayHidden = false;
-				ChatWriter.Invoke(Strings.Invoke(672428, Holder0562.Instance01), Strings.Invoke(665096, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(672428, Holder0562.Instance01), Strings.Invoke(665096, Holder0562.Instance01), 3f, ChatWriter.Instance01);
 			}
 
 			internal bool IsActive()
@@ -70,13 +70,13 @@ namespace App.Ui
 			internal void Pause()
 			{
 				PlayerNameOverlay.ShowPlayerNames = true;
-				ChatWriter.Invoke(Strings.Invoke(684016, Holder0562.Instance01), Strings.Invoke(665122, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(684016, Holder0562.Instance01), Strings.Invoke(665122, Holder0562.Instance01), 3f, ChatWriter.Instance01);
 			}
 
 			internal void Resume()
 			{
 				PlayerNameOverlay.ShowPlayerNames = false;
-				ChatWriter.Invoke(Strings.Invoke(684016, Holder0562.Instance01), Strings.Invoke(665096, Holder0562.Instance01), 3f, Holder1102.Instance01);
+				ChatWriter.Invoke(Strings.Invoke(684016, Holder0562.Instance01), Strings.Invoke(665096, Holder0562.Instance01), 3f, ChatWriter.Instance01);
 			}
 
 			internal bool IsPaused()

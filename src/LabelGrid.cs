@@ -39,7 +39,7 @@ namespace App.Ui
                 // sits on an inactive child.
                 Holder0382.Invoke(this, ObjectFinder.Invoke(this, ObjectFinder.Beta).GetComponentInChildren<TextMeshProUGUI>(true), Holder0382.Instance03);
                 SerializerToggle.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), false, SerializerToggle.Kappa);
-                Holder0822.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), TextOverflowModes.Overflow, Holder0822.Instance01);
+                SetOverflow.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), TextOverflowModes.Overflow, SetOverflow.Text);
                 Holder0142.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Beta).GetComponentInChildren<TextMeshProUGUI>(), text, Holder0142.Instance05);
                 Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), text, Holder0142.Instance05);
                 SerializerToggle.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), true, SerializerToggle.Tertiary);
@@ -47,7 +47,7 @@ namespace App.Ui
             }
             StateHolder022.Invoke(this, UnityEngine.Object.Instantiate(MenuBinder.FooterPanel, tab), StateHolder022.Item01);
             Holder0142.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), text, Holder0142.Instance01);
-            StateHolder135.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), null, StateHolder135.Value);
+            ChildCleaner.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), null, ChildCleaner.DestroyChildren);
             StateHolder022.Invoke(this, ObjectFinder.Invoke(this, ObjectFinder.Default), StateHolder022.Item05);
             Holder0122.Invoke(this, TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Holder0122.Instance05);
             _grid = ObjectFinder.Invoke(this, ObjectFinder.Default).GetComponent<GridLayoutGroup>();

@@ -38,11 +38,11 @@ internal class LogExporter
     /// </summary>
     internal static string SanitizeFileName(object name)
     {
-        char[] invalidChars = Holder034.Invoke(Holder034.Instance);
+        char[] invalidChars = FileNames.Invoke(FileNames.InvalidChars);
         for (int i = 0; i < invalidChars.Length; i++)
         {
             char invalid = invalidChars[i];
-            name = StateHolder053.Invoke(name, StateHolder090.Invoke(ref invalid, StateHolder090.Current), Holder0562.Invoke(5220, Holder0562.Instance01), StateHolder053.Current);
+            name = Replace.Invoke(name, CharText.Invoke(ref invalid, CharText.Convert), Holder0562.Invoke(5220, Holder0562.Instance01), Replace.Text);
         }
 
         // The name comes in as object, and this cast relies on the replace calls having left a
@@ -63,11 +63,11 @@ internal class LogExporter
     /// </summary>
     internal static string GetHierarchyPath(object target)
     {
-        string path = StateHolder086.Invoke(target, StateHolder086.Item02);
+        string path = ValueExtractor.Invoke(target, ValueExtractor.Item02);
         UnityEngine.Transform parent = Holder110.Invoke(target, Holder110.Default);
         while (Holder117.Invoke(parent, null, Holder117.Instance))
         {
-            path = StateHolder035.Invoke(StateHolder086.Invoke(parent, StateHolder086.Item02), Holder0562.Invoke(676434, Holder0562.Instance01), path, StateHolder035.Current);
+            path = Concat.Invoke(ValueExtractor.Invoke(parent, ValueExtractor.Item02), Holder0562.Invoke(676434, Holder0562.Instance01), path, Concat.OfThree);
             parent = Holder110.Invoke(parent, Holder110.Default);
         }
 
@@ -85,9 +85,9 @@ internal class LogExporter
         // longer.
         DefaultInterpolatedStringHandler header = new DefaultInterpolatedStringHandler(28, 1);
         Holder071.Invoke(ref header, Holder0562.Invoke(684298, Holder0562.Instance01), Holder071.Instance);
-        header.AppendFormatted<System.DateTime>(StateHolder008.Invoke(StateHolder008.Current));
+        header.AppendFormatted<System.DateTime>(Clock.Invoke(Clock.Now));
         Holder071.Invoke(ref header, Holder0562.Invoke(684344, Holder0562.Instance01), Holder071.Instance);
-        return Holder0952.Invoke(ref header, Holder0952.Instance01);
+        return Formatter.Invoke(ref header, Formatter.ToStringAndClear);
     }
 
     /// <summary>
@@ -98,13 +98,13 @@ internal class LogExporter
     {
         // Fallback world name, kept when the check below yields null.
         string worldName = Holder0562.Invoke(684238, Holder0562.Instance01);
-        if ((object)Holder0052.Invoke(Holder0052.Instance01) != null)
+        if ((object)CurrentWorld.Invoke(CurrentWorld.Get) != null)
         {
-            worldName = Holder0312.Invoke(Holder0052.Invoke(Holder0052.Instance01), Holder0312.Instance09);
-            worldName = StateHolder019.Invoke(worldName, StateHolder019.Fourth);
+            worldName = Holder0312.Invoke(CurrentWorld.Invoke(CurrentWorld.Get), Holder0312.Instance09);
+            worldName = FileNames.Invoke(worldName, FileNames.Sanitize);
         }
 
-        logFilePath = Holder0032.Invoke(Obsatia.Main.logFolderPath, StateHolder035.Invoke(Holder0562.Invoke(684266, Holder0562.Instance01), worldName, Holder0562.Invoke(684286, Holder0562.Instance01), StateHolder035.Current), Holder0032.Instance01);
+        logFilePath = Holder0032.Invoke(Obsatia.Main.logFolderPath, Concat.Invoke(Holder0562.Invoke(684266, Holder0562.Instance01), worldName, Holder0562.Invoke(684286, Holder0562.Instance01), Concat.OfThree), Holder0032.Instance01);
 
         System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
         lines.Add(BuildHeader());
@@ -116,17 +116,17 @@ internal class LogExporter
             while (Holder038.Invoke(behaviours, Holder038.Shared))
             {
                 VRC.Udon.UdonBehaviour behaviour = behaviours.Current;
-                lines.Add(Holder0032.Invoke(Holder0562.Invoke(684362, Holder0562.Instance01), InstanceHolder17.Invoke(Holder110.Invoke(behaviour, Holder110.Secondary), InstanceHolder17.Instance), Holder0032.Instance02));
+                lines.Add(Holder0032.Invoke(Holder0562.Invoke(684362, Holder0562.Instance01), HierarchyPathOf.Invoke(Holder110.Invoke(behaviour, Holder110.Secondary), HierarchyPathOf.Object), Holder0032.Instance02));
 
                 // Struct enumerator stepped with MoveNext; each key is one symbol name of the
                 // behaviour.
-                Il2CppSystem.Collections.Generic.Dictionary<string, Il2CppSystem.Collections.Generic.List<uint>>.Enumerator symbols = Holder0772.Invoke(behaviour, Holder0772.Instance01).GetEnumerator();
+                Il2CppSystem.Collections.Generic.Dictionary<string, Il2CppSystem.Collections.Generic.List<uint>>.Enumerator symbols = SymbolTableOf.Invoke(behaviour, SymbolTableOf.Udon).GetEnumerator();
                 while (symbols.MoveNext())
                 {
                     Il2CppSystem.Collections.Generic.KeyValuePair<string, Il2CppSystem.Collections.Generic.List<uint>> entry = symbols.Current;
                     // Keys for which this test against the looked-up string returns true are left
                     // out.
-                    if (!StateHolder136.Invoke(entry.Key, Holder0562.Invoke(5220, Holder0562.Instance01), StateHolder136.Fourth))
+                    if (!TextMatch.Invoke(entry.Key, Holder0562.Invoke(5220, Holder0562.Instance01), TextMatch.StartsWith))
                     {
                         lines.Add(Holder0032.Invoke(Holder0562.Invoke(684398, Holder0562.Instance01), entry.Key, Holder0032.Instance02));
                     }
@@ -142,15 +142,15 @@ internal class LogExporter
             // Runs both on normal completion and when the iterator is disposed before it finishes.
             if (behaviours != null)
             {
-                Holder0132.Invoke(behaviours, Holder0132.Instance04);
+                ObjectMethods.Invoke(behaviours, ObjectMethods.Dispose);
             }
         }
 
         // Adds a closing line; the whole list is then passed with the path in one call, only after
         // the scan.
         lines.Add(Holder0562.Invoke(684424, Holder0562.Instance01));
-        InstanceHolder11.Invoke(logFilePath, lines, InstanceHolder11.Instance);
+        Files.Invoke(logFilePath, lines, Files.WriteLines);
         // The message shown includes logFilePath.
-        Holder1102.Invoke(Holder0562.Invoke(684472, Holder0562.Instance01), Holder0032.Invoke(Holder0562.Invoke(684490, Holder0562.Instance01), logFilePath, Holder0032.Instance02), 3f, Holder1102.Instance01);
+        ChatWriter.Invoke(Holder0562.Invoke(684472, Holder0562.Instance01), Holder0032.Invoke(Holder0562.Invoke(684490, Holder0562.Instance01), logFilePath, Holder0032.Instance02), 3f, ChatWriter.Instance01);
     }
 }

@@ -15,29 +15,29 @@ internal class MusicFader
 {
     internal static void ApplyClip(object source, object clip)
     {
-        DisposableHelper.Invoke(source, DisposableHelper.Alternate);
-        InstanceHolder02.Invoke(source, (AudioClip)clip, InstanceHolder02.Instance);
+        DisposableHelper.Invoke(source, DisposableHelper.StopAudio);
+        SetClip.Invoke(source, (AudioClip)clip, SetClip.AudioSource);
         Holder095.Invoke(source, true, Holder095.Kappa);
         Holder095.Invoke(source, true, Holder095.Lambda);
         PlayerStateSetter.Invoke(source, 0.3f, PlayerStateSetter.Item12);
-        DisposableHelper.Invoke(source, DisposableHelper.Instance15);
+        DisposableHelper.Invoke(source, DisposableHelper.PlayAudio);
     }
 
     public static IEnumerator LoadClip()
     {
-        using UnityWebRequest www = StateHolder049.Invoke(
-            StateHolder035.Invoke(
+        using UnityWebRequest www = WebRequests.Invoke(
+            Concat.Invoke(
                 Strings.Invoke(680160, Strings.Instance01),
                 Obsatia.Main.folderPath,
                 Strings.Invoke(680178, Strings.Instance01),
-                StateHolder035.Current),
-            StateHolder049.Current);
+                Concat.OfThree),
+            WebRequests.Get);
 
         // The loop below checks the request's completion once per frame rather than yielding the
         // request itself.
-        Holder017.Invoke(www, Holder017.Instance);
+        WebRequests.Invoke(www, WebRequests.Send);
 
-        while (!StateHolder130.Invoke(www, StateHolder130.Current))
+        while (!FlagOf.Invoke(www, FlagOf.RequestDone))
             yield return null;
 
         // Any result other than Success ends the coroutine silently, before an AudioSource is
@@ -45,14 +45,14 @@ internal class MusicFader
         if (www.result != UnityWebRequest.Result.Success)
             yield break;
 
-        AudioClip myClip = StateHolder062.Invoke(
-            StateHolder099.Invoke(www, StateHolder099.Current),
+        AudioClip myClip = AudioClips.Invoke(
+            WebRequests.Invoke(www, WebRequests.Handler),
             Holder0312.Invoke(www, Holder0312.Instance08),
-            false, false, AudioType.UNKNOWN, StateHolder062.Current);
+            false, false, AudioType.UNKNOWN, AudioClips.FromDownload);
         // The bitwise OR keeps whatever flags the clip already had and adds DontUnloadUnusedAsset,
         // so an unused-asset unload won't free the clip while nothing in a scene references it.
         StateHolder104.Invoke(myClip,
-            StateHolder067.Invoke(myClip, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset,
+            HideFlagsOf.Invoke(myClip, HideFlagsOf.Object) | HideFlags.DontUnloadUnusedAsset,
             StateHolder104.Current);
 
         // Waits for as long as the validator call on the looked-up object returns true,
@@ -66,7 +66,7 @@ internal class MusicFader
             new GameObject(Strings.Invoke(680292, Strings.Instance01)).AddComponent<AudioSource>();
         StateHolder018.Invoke(((Component)audioSource).GetComponent<VRCUiPageLoadingMusicController>(),
             StateHolder018.Third);
-        DisposableHelper.Invoke(audioSource, DisposableHelper.Alternate);
+        DisposableHelper.Invoke(audioSource, DisposableHelper.StopAudio);
 
         while (!KeyInputs.Invoke(
                    ObjectFinder.Invoke(
@@ -80,7 +80,7 @@ internal class MusicFader
             .GetComponent<AudioSource>();
         StateHolder018.Invoke(((Component)loadingSource).GetComponent<VRCUiPageLoadingMusicController>(),
             StateHolder018.Third);
-        Holder030.Invoke(loadingSource, myClip, Holder030.Instance);
+        ClipSwap.Invoke(loadingSource, myClip, ClipSwap.Apply);
 
         // Nothing follows this final wait, so the coroutine just ends once the check turns false.
         while (ObjectValidator.Invoke(

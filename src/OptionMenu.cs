@@ -71,7 +71,7 @@ namespace App.Ui
 
             // Construction stops with a NullReferenceException when this check fails, before any
             // GameObject has been instantiated under parent.
-            if (!StateHolder065.Invoke(StateHolder065.RV2phhrenE))
+            if (!StateHolder065.Invoke(StateHolder065.Ready))
             {
                 throw new NullReferenceException(Holder0562.Invoke(6432, Holder0562.Instance01));
             }
@@ -94,8 +94,8 @@ namespace App.Ui
             }
 
             ToolTip tip;
-            Holder1152.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6926, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), Holder1152.Instance01);
-            Holder087.Invoke(tip, Holder051.Invoke(tooltip, null, null, null, Holder051.o5xA38Kkde), Holder087.Instance);
+            AssignTip.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6926, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), AssignTip.Primary);
+            Holder087.Invoke(tip, LocalizationHelper.Invoke(tooltip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 
             // The previous and next buttons are found by the same lookup chain with different
             // names; each onClick gets a delegate bound to this instance.
@@ -118,7 +118,7 @@ namespace App.Ui
             // leaves the current choice and its callback untouched.
             if (items.Count == 1)
             {
-                Holder0552.Invoke(this, 0, Holder0552.Instance02);
+                SelectOption.Invoke(this, 0, SelectOption.Index);
             }
         }
 
@@ -132,7 +132,7 @@ namespace App.Ui
             // Adding items.Count before the modulo keeps the result non-negative: with 3 items and
             // index 0, (0 - 1 + 3) % 3 = 2, the last entry.
             selectedIndex = (selectedIndex - 1 + items.Count) % items.Count;
-            Holder0552.Invoke(this, selectedIndex, Holder0552.Instance02);
+            SelectOption.Invoke(this, selectedIndex, SelectOption.Index);
         }
 
         internal void SelectNext()
@@ -144,7 +144,7 @@ namespace App.Ui
 
             // With 3 items and index 2, (2 + 1) % 3 = 0, wrapping back to the first entry.
             selectedIndex = (selectedIndex + 1) % items.Count;
-            Holder0552.Invoke(this, selectedIndex, Holder0552.Instance02);
+            SelectOption.Invoke(this, selectedIndex, SelectOption.Index);
         }
 
         /// <summary>
@@ -156,13 +156,13 @@ namespace App.Ui
             MenuItem item = items[index];
 
             Holder0382.Invoke(this, ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7212, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.Instance04);
-            Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.Fourth), StateHolder086.Invoke(item, StateHolder086.Item09), Holder0142.Instance05);
+            Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.Fourth), ValueExtractor.Invoke(item, ValueExtractor.Item09), Holder0142.Instance05);
 
             ToolTip tip;
-            Holder1152.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7312, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), Holder1152.Instance02);
-            Holder087.Invoke(tip, Holder051.Invoke(StateHolder086.Invoke(item, StateHolder086.Item10), null, null, null, Holder051.o5xA38Kkde), Holder087.Instance);
+            AssignTip.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7312, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), AssignTip.Secondary);
+            Holder087.Invoke(tip, LocalizationHelper.Invoke(ValueExtractor.Invoke(item, ValueExtractor.Item10), null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 
-            Action callback = Holder1052.Invoke(item, Holder1052.Instance02);
+            Action callback = ClickActionOf.Invoke(item, ClickActionOf.MenuItem);
             // The null check lets entries be added without an action.
             if (callback != null)
             {
@@ -175,12 +175,12 @@ namespace App.Ui
         /// </summary>
         private void OnPreviousClick()
         {
-            Holder0132.Invoke(this, Holder0132.Instance07);
+            ObjectMethods.Invoke(this, ObjectMethods.SelectPrevious);
         }
 
         private void OnNextClick()
         {
-            Holder0132.Invoke(this, Holder0132.Instance08);
+            ObjectMethods.Invoke(this, ObjectMethods.SelectNext);
         }
     }
 }

@@ -54,7 +54,7 @@ internal class OverlayController : PlayerEventListener
     };
 
     /// <summary>
-    /// Exponential moving average of the value RangeConfig.Item01 returns each frame; DrawOverlay
+    /// Exponential moving average of the value FrameTime.Unscaled returns each frame; DrawOverlay
     /// shows its reciprocal.
     /// </summary>
     private static float FPS = 0f;
@@ -234,7 +234,7 @@ internal class OverlayController : PlayerEventListener
     {
         // Each frame moves the average 10% toward the new reading. For example, with a value of
         // 0.02 and a reading of 0.03, the value becomes 0.02 + 0.001 = 0.021.
-        FPS += (RangeConfig.Item01() - FPS) * 0.1f;
+        FPS += (FrameTime.Unscaled() - FPS) * 0.1f;
     }
 
     /// <summary>
@@ -255,12 +255,12 @@ internal class OverlayController : PlayerEventListener
         string status = StatusText;
 
         GUIStyle watermark = new GUIStyle(GUI.skin.label);
-        Holder1172.Instance01(watermark.normal, Holder028.Instance());
+        SetBackground.StyleState(watermark.normal, WhiteTexture.Get());
         // The current colour is saved and restored around the box, so the 60% black tint applies
         // only to the box and not to the labels.
         Color restoreColor = Holder0572.Instance03();
         GUI.color = new Color(0f, 0f, 0f, 0.6f);
-        GUI.Box(new Rect(5, 5, 320, 80), Holder099.Instance(), watermark);
+        GUI.Box(new Rect(5, 5, 320, 80), GuiControls.NoContent(), watermark);
         GUI.color = restoreColor;
 
         GUIStyle myStyle = new GUIStyle();
@@ -270,7 +270,7 @@ internal class OverlayController : PlayerEventListener
 
         // Shows the reciprocal of the smoothed value. For example, an average of 0.02 displays 50.
         int fps = Mathf.RoundToInt(1f / FPS);
-        int playerCount = Holder079.Zeta(StateHolder038.Current(Holder1162.Instance01(StateHolder121.Current())));
+        int playerCount = SizeOf.PlayerCount(PlayerArrayOf.List(PlayerListOf.Manager(CurrentPlayerManager.Get())));
 
         GUI.Label(new Rect(25, 17, 300, 30),
             $"{Strings.Instance01(663840)}{playerCount}{Strings.Instance01(663876)}{fps}{Strings.Instance01(663888)}",
@@ -324,7 +324,7 @@ internal class OverlayController : PlayerEventListener
     
     /// <summary>
     /// Draws the 15-pixel handle in the bottom-right corner, using the stripe texture when it
-    /// exists and Holder028.Instance otherwise, then handles resizing.
+    /// exists and WhiteTexture.Get otherwise, then handles resizing.
     /// </summary>
     private static void drawRedBorder()
     {
@@ -337,7 +337,7 @@ internal class OverlayController : PlayerEventListener
         }
         else
         {
-            Graphics.DrawTexture(resizeArea, Holder028.Instance());
+            Graphics.DrawTexture(resizeArea, WhiteTexture.Get());
         }
 
         if (e.type == EventType.MouseDown && resizeArea.Contains(e.mousePosition))
@@ -416,13 +416,13 @@ internal class OverlayController : PlayerEventListener
     }
 
     /// <summary>
-    /// Returns immediately, with a warning, when ButtonQuery.Instance rejects the quick-menu
+    /// Returns immediately, with a warning, when Exists.GameObject rejects the quick-menu
     /// object. Otherwise it hides the background and its top decoration and then calls
     /// EventLogger.Instance08.
     /// </summary>
     internal static IEnumerator HidePanelsRoutine()
     {
-        if (!ButtonQuery.Instance(GameObject.Find("UserInterface/QuickMenu")))
+        if (!Exists.GameObject(GameObject.Find("UserInterface/QuickMenu")))
         {
             Logger.Msg("UserInterface/QuickMenu isn't active!", LType.Warning);
             yield break;
@@ -654,13 +654,13 @@ internal class OverlayController : PlayerEventListener
     }
 
     /// <summary>
-    /// Polls once per frame until both the StateHolder029 value and the named object exist, then
+    /// Polls once per frame until both the MainCamera value and the named object exist, then
     /// logs a message.
     /// </summary>
     internal static IEnumerator CleanupRoutine()
     {
         Logger.Msg("Starting Avatar UI Rainbow Coroutine...", LType.Info);
-        while (StateHolder029.First() == null || GameObject.Find(Strings.Instance01(202)) == null)
+        while (MainCamera.Get() == null || GameObject.Find(Strings.Instance01(202)) == null)
         {
             yield return null;
         }

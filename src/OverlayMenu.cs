@@ -24,7 +24,7 @@ namespace App.Ui
 			// One handler instance is shared by all three toggles, so they all save through the
 			// same Host.
 			ViewHandlers handlers = new ViewHandlers();
-			handlers.Host = ConfigLoader.Load(ConfigLoader.Instance01);
+			handlers.Host = ConfigLoader.Load(ConfigLoader.Channel);
 
 			DefaultLabelStyle = new MenuButtonPage(Strings.Get(672222, Strings.Instance01), false, true, false, null, "", null, false);
 			ValueText = new LabelGrid((PageHost)DefaultLabelStyle, "", false, TextAnchor.UpperCenter);
@@ -67,13 +67,13 @@ namespace App.Ui
 				if (val)
 				{
 					PlayerHighlighter.highlightsEnabled = true;
-					Tracer.Run(Tracer.Instance02);
+					Tracer.Run(Tracer.HighlightAll);
 					ChatWriter.Write(Strings.Get(672342, Strings.Instance01), Strings.Get(665122, Strings.Instance01), 3f, ChatWriter.Instance01);
 				}
 				else
 				{
 					PlayerHighlighter.highlightsEnabled = false;
-					Tracer.Run(Tracer.Instance01);
+					Tracer.Run(Tracer.ClearAll);
 					ChatWriter.Write(Strings.Get(672342, Strings.Instance01), Strings.Get(665096, Strings.Instance01), 3f, ChatWriter.Instance01);
 				}
 			}
@@ -112,13 +112,13 @@ namespace App.Ui
 
 			/// <summary>
 			/// Turns val into text through an interpolated-string handler with no literal part and
-			/// one hole, then passes that text with Host and the key to ChatSender.Send.
+			/// one hole, then passes that text with Host and the key to SettingWriter.Send.
 			/// </summary>
 			private void SaveSetting(string key, bool val)
 			{
 				DefaultInterpolatedStringHandler text = new DefaultInterpolatedStringHandler(0, 1);
 				text.AppendFormatted<bool>(val);
-				ChatSender.Send(Host, key, Formatter.Format(ref text, Formatter.Instance01), ChatSender.Instance01);
+				SettingWriter.Send(Host, key, Formatter.Format(ref text, Formatter.ToStringAndClear), SettingWriter.Channel);
 			}
 		}
 	}

@@ -20,7 +20,7 @@ internal class PageSpawner
     public static void SpawnPage(object source)
     {
         var spawned = UnityEngine.Object.Instantiate<GameObject>(
-            ObjectFinder.Invoke(StateHolder048.Invoke(source, StateHolder048.Current), ObjectFinder.Epsilon));
+            ObjectFinder.Invoke(AvatarManagerOf.Invoke(source, AvatarManagerOf.VrcPlayer), ObjectFinder.Epsilon));
         var animator = spawned.GetComponent<Animator>();
         // The head step below runs only when both checks on the animator pass, so a clone without
         // a usable Animator skips it.
@@ -29,15 +29,15 @@ internal class PageSpawner
 
         if (hasAnimator)
         {
-            var head = Holder112.Invoke(animator, HumanBodyBones.Head, Holder112.Instance);
+            var head = BoneOf.Invoke(animator, HumanBodyBones.Head, BoneOf.Animator);
             if (ObjectValidator.Invoke(head, null, ObjectValidator.Instance))
-                TransformSetter.Invoke(head, Holder047.Invoke(Holder047.Shared), TransformSetter.Item01);
+                TransformSetter.Invoke(head, UnitVectors.Invoke(UnitVectors.One), TransformSetter.Item01);
         }
 
         Holder0142.Invoke(spawned,
             Holder0032.Invoke(
                 ValueExtractor.Invoke(
-                    StateHolder021.Invoke(Holder083.Invoke(source, Holder083.Shared), StateHolder021.Third),
+                    ApiUserOf.Invoke(PlayerOf.Invoke(source, PlayerOf.VrcPlayer), ApiUserOf.Player),
                     ValueExtractor.Item19),
                 Strings.Invoke(664904, Strings.Instance01),
                 Holder0032.Instance02),
@@ -54,7 +54,7 @@ internal class PageSpawner
             TransformSetter.Item03);
 
         InstanceHolder01.Invoke(TransformFactory.Invoke(spawned, TransformFactory.Primary),
-            Holder0502.Invoke(TransformFactory.Invoke(source, TransformFactory.Secondary), Holder0502.Instance01),
+            RotationOf.Invoke(TransformFactory.Invoke(source, TransformFactory.Secondary), RotationOf.Transform),
             InstanceHolder01.Secondary);
 
         SpawnedObjects.Add(spawned);

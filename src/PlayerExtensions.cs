@@ -74,9 +74,9 @@ internal static class PlayerExtensions
         public static void OnPlayerJoin(object player)
         {
             // Casting to UnityEngine.Object uses Unity's overloaded equality, so destroyed players
-            // count as null too; players whose InstanceResolver result is null are skipped because
+            // count as null too; players whose VrcPlayerOf result is null are skipped because
             // the constructor depends on that value.
-            if ((Object)player == null || InstanceResolver.Invoke(player, InstanceResolver.Instance04) == null)
+            if ((Object)player == null || VrcPlayerOf.Invoke(player, VrcPlayerOf.Player) == null)
                 return;
 
             var nameplate = new Nameplate((Player)player);
@@ -91,7 +91,7 @@ internal static class PlayerExtensions
         {
             _player = player;
 
-            var playerNameplate = Holder0752.Invoke(InstanceResolver.Invoke(player, InstanceResolver.Instance04), Holder0752.Instance01);
+            var playerNameplate = NameplateOf.Invoke(VrcPlayerOf.Invoke(player, VrcPlayerOf.Player), NameplateOf.VrcPlayer);
             var nameplateObject = playerNameplate.gameObject;
 
             // Already decorated: nothing to add.
@@ -101,7 +101,7 @@ internal static class PlayerExtensions
                 return;
             }
 
-            Holder1112.Invoke(player, Holder1112.Instance04);
+            VrcPlayerOf.Invoke(player, VrcPlayerOf.Player);
 
             var anchor = playerNameplate.transform;
             SetAnchor(anchor);
@@ -119,7 +119,7 @@ internal static class PlayerExtensions
             // The Guid suffix gives every container a distinct name even when several are created
             // for the same nameplate.
             target.name = $"{Strings.Invoke(676600, Strings.Instance01)}{Guid.NewGuid()}";
-            StateHolder135.Invoke(GetTarget(), null, StateHolder135.qmOAIG7BJg);
+            ChildCleaner.Invoke(GetTarget(), null, ChildCleaner.DestroyChildren);
 
             // Only the first container of this nameplate has these three children zeroed through
             // TransformSetter with Item01.
@@ -144,7 +144,7 @@ internal static class PlayerExtensions
         {
             // Returns false only when the player or its resolved instance is gone, which is the
             // signal PruneInstances uses to remove the entry.
-            if (GetPlayer() == null || InstanceResolver.Invoke(GetPlayer(), InstanceResolver.Instance04) == null)
+            if (GetPlayer() == null || VrcPlayerOf.Invoke(GetPlayer(), VrcPlayerOf.Player) == null)
                 return false;
 
             // Only every other call does any work.
@@ -155,8 +155,8 @@ internal static class PlayerExtensions
 
             // These three lookups run before the tick check and may each be null; the expressions
             // below guard each one with "is not null".
-            var user = StateHolder021.Invoke(GetPlayer(), StateHolder021.Third);
-            var vrcPlayer = InstanceResolver.Invoke(GetPlayer(), InstanceResolver.Instance05);
+            var user = ApiUserOf.Invoke(GetPlayer(), ApiUserOf.Player);
+            var vrcPlayer = VrcPlayerOf.Invoke(GetPlayer(), VrcPlayerOf.Player);
             var playerApi = ComponentTarget.Invoke(GetPlayer(), ComponentTarget.Primary);
 
             // Random.Range with ints excludes the upper bound, so each pass draws a fresh
@@ -170,33 +170,33 @@ internal static class PlayerExtensions
 
             _ticks = 0;
 
-            var stats = Holder0362.Invoke(StateHolder073.Invoke(GetPlayer(), StateHolder073.Current), Holder0362.Instance02);
+            var stats = HtmlColor.Invoke(RankColorOf.Invoke(GetPlayer(), RankColorOf.Player), HtmlColor.Rgb);
 
             // A null user or a false KeyInputs check falls through to the second string.
             var platform = user is not null && KeyInputs.Invoke(user, KeyInputs.Omicron)
                 ? Strings.Invoke(676810, Strings.Instance01)
                 : Strings.Invoke(676746, Strings.Instance01);
 
-            // Combines a base string chosen by the StateHolder130 First check with an optional
+            // Combines a base string chosen by the FlagOf.Friend check with an optional
             // suffix from the Second check; a missing user or playerApi always selects the base
             // string without the suffix.
-            var rank = (user is not null && StateHolder130.Invoke(user, StateHolder130.First)
+            var rank = (user is not null && FlagOf.Invoke(user, FlagOf.Friend)
                            ? Strings.Invoke(676886, Strings.Instance01)
                            : Strings.Invoke(676876, Strings.Instance01))
-                       + (playerApi is not null && StateHolder130.Invoke(playerApi, StateHolder130.Second)
+                       + (playerApi is not null && FlagOf.Invoke(playerApi, FlagOf.Master)
                            ? Strings.Invoke(676904, Strings.Instance01)
                            : "");
 
-            var marker = vrcPlayer is not null && Holder080.Invoke(vrcPlayer, Holder080.Instance)
+            var marker = vrcPlayer is not null && IsInVr.Invoke(vrcPlayer, IsInVr.VrcPlayer)
                 ? Strings.Invoke(676930, Strings.Instance01)
                 : "";
 
             // Wraps the stats value, the marker and the rank between three fixed strings.
             var details = $"{Strings.Invoke(5912, Strings.Instance01)}{stats}{Strings.Invoke(5930, Strings.Instance01)}{marker}{rank}{Strings.Invoke(5936, Strings.Instance01)}";
 
-            // The same separator string appears between the platform, the Holder039 value and the
+            // The same separator string appears between the platform, the PingOf value and the
             // details block.
-            var text = $"{Strings.Invoke(9366, Strings.Instance01)}{platform}{Strings.Invoke(676942, Strings.Instance01)}{Holder039.Invoke(GetPlayer(), Holder039.Default)}{Strings.Invoke(676942, Strings.Instance01)}{details}{Strings.Invoke(676924, Strings.Instance01)}";
+            var text = $"{Strings.Invoke(9366, Strings.Instance01)}{platform}{Strings.Invoke(676942, Strings.Instance01)}{PingOf.Invoke(GetPlayer(), PingOf.Player)}{Strings.Invoke(676942, Strings.Instance01)}{details}{Strings.Invoke(676924, Strings.Instance01)}";
 
             // The first rebuild creates the label inside this nameplate's container, and later
             // rebuilds only replace its text, so each nameplate owns one label.

@@ -30,14 +30,14 @@ namespace App.Ui
             // The anchor is looked up once, and every placement below reads its transform, so both
             // cameras start from the same reference point.
             var anchor = ObjectFinder.Invoke(
-                StateHolder029.Invoke(StateHolder029.First), ObjectFinder.Shared);
+                MainCamera.Invoke(MainCamera.Get), ObjectFinder.Shared);
 
-            firstCameraObject = Holder035.Invoke(PrimitiveType.Cube, Holder035.Instance);
+            firstCameraObject = Primitives.Invoke(PrimitiveType.Cube, Primitives.Create);
             var first = firstCameraObject;
             // OR-ing in DontUnloadUnusedAsset keeps whatever flags the object already had and adds
             // only that one.
             StateHolder104.Invoke(first,
-                StateHolder067.Invoke(first, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset,
+                HideFlagsOf.Invoke(first, HideFlagsOf.Object) | HideFlags.DontUnloadUnusedAsset,
                 StateHolder104.Current);
             Holder0142.Invoke(firstCameraObject,
                 Strings.Invoke(664924, Strings.Instance01), Holder0142.Instance01);
@@ -63,8 +63,8 @@ namespace App.Ui
                 TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0122.Instance02);
             InstanceHolder01.Invoke(
                 TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
-                Holder0502.Invoke(
-                    TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0502.Instance01),
+                RotationOf.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), RotationOf.Transform),
                 InstanceHolder01.Secondary);
             // Placement runs in this order: a position from the anchor, the Holder0122 call with
             // the anchor, the InstanceHolder01 call with an anchor value, and then the anchor's
@@ -90,10 +90,10 @@ namespace App.Ui
             // Both cameras receive 60 through the same setter, so they stay matched.
             PlayerStateSetter.Invoke(firstCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
 
-            secondCameraObject = Holder035.Invoke(PrimitiveType.Cube, Holder035.Instance);
+            secondCameraObject = Primitives.Invoke(PrimitiveType.Cube, Primitives.Create);
             var second = secondCameraObject;
             StateHolder104.Invoke(second,
-                StateHolder067.Invoke(second, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset,
+                HideFlagsOf.Invoke(second, HideFlagsOf.Object) | HideFlags.DontUnloadUnusedAsset,
                 StateHolder104.Current);
             Holder0142.Invoke(secondCameraObject,
                 Strings.Invoke(664948, Strings.Instance01), Holder0142.Instance01);
@@ -110,37 +110,37 @@ namespace App.Ui
             Holder095.Invoke(secondBody, false, Holder095.Omega);
             Holder095.Invoke(secondCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
             secondCameraObject.AddComponent<Camera>();
-            Holder116.Invoke(secondCameraObject.GetComponent<BoxCollider>(), false, Holder116.Instance);
+            SetColliderEnabled.Invoke(secondCameraObject.GetComponent<BoxCollider>(), false, SetColliderEnabled.Collider);
             Holder0122.Invoke(
                 TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
                 TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0122.Instance02);
             InstanceHolder01.Invoke(
                 TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
-                Holder0502.Invoke(
-                    TransformFactory.Invoke(anchor, TransformFactory.Primary), Holder0502.Instance01),
+                RotationOf.Invoke(
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), RotationOf.Transform),
                 InstanceHolder01.Secondary);
             // Only the second camera gets this call. It runs before the position steps, so the
             // offset below reads the direction as it stands after this call.
-            Holder065.Invoke(
+            Turn.Invoke(
                 TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary), 0f, 180f, 0f,
-                Holder065.Instance);
+                Turn.ByAngles);
             TransformSetter.Invoke(
                 TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
                 PositionQuery.Invoke(
                     TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.Instance02),
                 TransformSetter.Item03);
             var secondTransform = TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary);
-            // Unlike the first camera, the direction here passes through StateHolder098 before the
+            // Unlike the first camera, the direction here passes through Negate before the
             // 2f call. It is then combined with Instance02 instead of Instance01, which gives this
             // camera the other of the two placements.
             TransformSetter.Invoke(secondTransform,
                 Holder0802.Invoke(
                     PositionQuery.Invoke(secondTransform, PositionQuery.Instance02),
                     Holder0632.Invoke(
-                        StateHolder098.Invoke(
+                        Negate.Invoke(
                             PositionQuery.Invoke(
                                 TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
-                                PositionQuery.Instance04), StateHolder098.Current), 2f,
+                                PositionQuery.Instance04), Negate.Vector), 2f,
                         Holder0632.Instance01), Holder0802.Instance02), TransformSetter.Item03);
             PlayerStateSetter.Invoke(secondCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
 
@@ -158,15 +158,15 @@ namespace App.Ui
         {
             // This check with 2 runs before the null guard, so its logging call can fire even when
             // the cameras were never built.
-            if (StateHolder117.Invoke(2, StateHolder117.Current))
+            if (Inputs.Invoke(2, Inputs.MouseButtonDown))
             {
                 EventLogger.Invoke(EventLogger.Instance02);
             }
 
             // If either object compares equal to null through ObjectValidator, the rest of the
             // frame is skipped, including the mode handling.
-            var missing = ObjectValidator.Invoke(firstCameraObject, null, ObjectValidator.q9w8oPOSV) ||
-                          ObjectValidator.Invoke(secondCameraObject, null, ObjectValidator.q9w8oPOSV);
+            var missing = ObjectValidator.Invoke(firstCameraObject, null, ObjectValidator.Equality) ||
+                          ObjectValidator.Invoke(secondCameraObject, null, ObjectValidator.Equality);
             if (missing)
             {
                 return;
@@ -197,8 +197,8 @@ namespace App.Ui
 
             // Only the sign of n is used. Any positive or negative value moves the cameras by a
             // 0.1f step per frame, whatever its size.
-            var n = StateHolder027.Invoke(
-                Strings.Invoke(664974, Strings.Instance01), StateHolder027.Current);
+            var n = Inputs.Invoke(
+                Strings.Invoke(664974, Strings.Instance01), Inputs.Axis);
 
             // A positive value combines the first camera with Instance02 and the second with
             // Instance01, and a negative value swaps these. Both branches read their step vector

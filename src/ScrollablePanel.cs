@@ -44,7 +44,7 @@ namespace App.Ui
       Transform titleText = Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Strings.Invoke(6740, Strings.Instance01), Holder0092.Instance01);
       Holder0142.Invoke(titleText.GetComponent<TMPro.TextMeshProUGUI>(), title, Holder0142.Instance05);
       Transform content = Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Strings.Invoke(6776, Strings.Instance01), Holder0092.Instance01);
-      StateHolder135.Invoke(content, null, StateHolder135.Instance01);
+      ChildCleaner.Invoke(content, null, ChildCleaner.DestroyChildren);
       SetRoot(content);
       StateHolder022.Invoke(this, ObjectFinder.Invoke(content, ObjectFinder.Shared), StateHolder022.Item05);
       // Parenting the copy to the content transform places it inside the panel's layout.

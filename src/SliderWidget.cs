@@ -112,11 +112,11 @@ namespace App.Ui
 			// The tooltip child is located the same way, and its ToolTip component receives a
 			// value built from toolTip.
 			Holder0122.Invoke(this, toolTipTransform = Holder0092.Invoke(Holder110.Invoke(Holder089.Invoke(this, Holder089.Tertiary), Holder110.Primary), Holder0562.Invoke(6536, Holder0562.Instance01), Holder0092.Instance01), Holder0122.Instance04);
-			Holder087.Invoke(((Component)toolTipTransform).GetComponent<ToolTip>(), Holder051.Invoke(toolTip, null, null, null, Holder051.Instance), Holder087.Instance);
-			Holder027.Invoke(this, ((Component)Holder110.Invoke(this, Holder110.Gamma)).GetComponent<SnapSliderExtendedCallbacks>(), Holder027.Instance);
+			Holder087.Invoke(((Component)toolTipTransform).GetComponent<ToolTip>(), LocalizationHelper.Invoke(toolTip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
+			AssignSliderCallbacks.Invoke(this, ((Component)Holder110.Invoke(this, Holder110.Gamma)).GetComponent<SnapSliderExtendedCallbacks>(), AssignSliderCallbacks.Widget);
 			// Replacing onValueChanged with a new SliderEvent discards any listeners the cloned
 			// template carried, so only listeners added by this class fire.
-			Holder043.Invoke(StateHolder014.Invoke(this, StateHolder014.First), null, Holder043.Instance);
+			SetSliderEvent.Invoke(StateHolder014.Invoke(this, StateHolder014.First), null, SetSliderEvent.Callbacks);
 			((Slider)StateHolder014.Invoke(this, StateHolder014.First)).onValueChanged = new Slider.SliderEvent();
 			// minValue, maxValue and defaultValue are passed in that order before any listener is
 			// added, so whatever they raise on the fresh event never reaches onValueChanged.
@@ -153,7 +153,7 @@ namespace App.Ui
 		{
 			ClickRelay relay = new ClickRelay();
 			relay.onClick = onClick;
-			return Holder0972.Invoke(this, new Action<SliderWidget>(relay.InvokeClick), toolTip, Icon, Holder0972.Instance);
+			return AddSliderButton.Invoke(this, new Action<SliderWidget>(relay.InvokeClick), toolTip, Icon, AddSliderButton.Widget);
 		}
 
 		public SliderWidget Button(Action<SliderWidget> onClick, string toolTip = "", Sprite Icon = null)
@@ -164,7 +164,7 @@ namespace App.Ui
 			// The button child is found under the same container that the value label and the
 			// confirm toggle use.
 			Transform transform = Holder0092.Invoke(Holder110.Invoke(Holder110.Invoke(this, Holder110.Gamma), Holder110.Default), Holder0562.Invoke(6614, Holder0562.Instance01), Holder0092.Instance01);
-			Holder087.Invoke(((Component)transform).GetComponent<ToolTip>(), Holder051.Invoke(toolTip, null, null, null, Holder051.Instance), Holder087.Instance);
+			Holder087.Invoke(((Component)transform).GetComponent<ToolTip>(), LocalizationHelper.Invoke(toolTip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 			// onClick is reset before the new listener is added, so calling Button again replaces
 			// the earlier callback instead of stacking another one.
 			Holder0252.Invoke(((Component)transform).GetComponent<UnityEngine.UI.Button>().onClick = new UnityEngine.UI.Button.ButtonClickedEvent(), Holder118.Invoke(new Action(obj.InvokeWithOwner), Holder118.Instance01), Holder0252.Instance01);
@@ -236,7 +236,7 @@ namespace App.Ui
 				// value here is this method's own float copy, so passing it by ref to the
 				// formatting call cannot change the slider. The formatted text is combined with
 				// format and written into valueText.
-				Holder0142.Invoke(valueText, Holder0032.Invoke(StateHolder120.Invoke(ref value, Holder0562.Invoke(677006, Holder0562.Instance01), StateHolder120.Current), format, Holder0032.Instance02), Holder0142.Instance05);
+				Holder0142.Invoke(valueText, Holder0032.Invoke(FloatText.Invoke(ref value, Holder0562.Invoke(677006, Holder0562.Instance01), FloatText.Format), format, Holder0032.Instance02), Holder0142.Instance05);
 			}
 		}
 

@@ -1,7 +1,7 @@
 /*
  * Builds a UI sprite from a path. A true result from InstanceHolder08 returns null at once.
- * Otherwise StateHolder054 supplies the bytes and InstanceHolder18 loads them into a new RGBA32
- * texture. Only a successful load reaches Holder036 and the hide-flag update.
+ * Otherwise Files supplies the bytes and Images loads them into a new RGBA32
+ * texture. Only a successful load reaches Sprites and the hide-flag update.
  */
 using UnityEngine;
 using Il2CppInterop.Runtime.InteropTypes.Arrays;
@@ -29,7 +29,7 @@ namespace App.Ui
                 return result;
             }
 
-            data = StateHolder054.Invoke((string)path, StateHolder054.Current);
+            data = Files.Invoke((string)path, Files.ReadBytes);
 
             if (data != null)
             {
@@ -45,7 +45,7 @@ namespace App.Ui
             if (!noData)
             {
                 texture = new Texture2D(width, height, TextureFormat.RGBA32, false);
-                loadFailed = !InstanceHolder18.Invoke(texture, (Il2CppStructArray<byte>)data, InstanceHolder18.Instance);
+                loadFailed = !Images.Invoke(texture, (Il2CppStructArray<byte>)data, Images.Load);
                 if (loadFailed)
                 {
                     StateHolder018.Invoke(texture, StateHolder018.Third);
@@ -54,10 +54,10 @@ namespace App.Ui
                 else
                 {
                     // The rect spans the whole texture from its origin, with its size read back
-                    // through Holder079 and a centred pivot.
-                    sprite = Holder036.Invoke(texture, new Rect(0f, 0f, (float)Holder079.Invoke(texture, Holder079.Instance), (float)Holder079.Invoke(texture, Holder079.Shared)), new Vector2(0.5f, 0.5f), 100000f, 1000u, SpriteMeshType.FullRect, Holder0542.Invoke(Holder0542.Instance01), false, Holder036.Instance);
+                    // through SizeOf and a centred pivot.
+                    sprite = Sprites.Invoke(texture, new Rect(0f, 0f, (float)SizeOf.Invoke(texture, SizeOf.TextureWidth), (float)SizeOf.Invoke(texture, SizeOf.TextureHeight)), new Vector2(0.5f, 0.5f), 100000f, 1000u, SpriteMeshType.FullRect, SpriteBorder.Invoke(SpriteBorder.None), false, Sprites.Create);
                     // OR-ing in DontUnloadUnusedAsset keeps every flag the sprite already has.
-                    StateHolder104.Invoke(sprite, StateHolder067.Invoke(sprite, StateHolder067.Current) | HideFlags.DontUnloadUnusedAsset, StateHolder104.Current);
+                    StateHolder104.Invoke(sprite, HideFlagsOf.Invoke(sprite, HideFlagsOf.Object) | HideFlags.DontUnloadUnusedAsset, StateHolder104.Current);
                     result = sprite;
                 }
             }

@@ -62,14 +62,14 @@ namespace App.Ui {
 				// Without an icon, the same named child that would hold the icon image is passed
 				// false.
 				Holder086.Invoke(Holder089.Invoke(Holder0092.Invoke(Holder110.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder110.Secondary), Holder0562.Invoke(8572, Holder0562.Instance01), Holder0092.Instance01), Holder089.Shared), false, Holder086.Shared);
-				Holder0132.Invoke(this, Holder0132.Instance09);
+				ObjectMethods.Invoke(this, ObjectMethods.ResetPosition);
 			}
 
 			//MISC
 			Holder095.Invoke(this, stateFlag, Holder095.Default);
 			StateHolder051.Invoke(this, tooltip, StateHolder051.First);
 			// halfType and halfOption are only used when isHalf is true.
-			if (isHalf) StateHolder100.Invoke(this, halfType, halfOption, StateHolder100.Current);
+			if (isHalf) HalfPlacement.Invoke(this, halfType, halfOption, HalfPlacement.View);
 
 			// Set last, so selection only refers to a tile whose setup has completed.
 			selection = this;

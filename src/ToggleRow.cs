@@ -94,7 +94,7 @@ namespace App.Ui
             // The label written here is the text combined with a second string through Holder0032.
             // The plain text is written separately a few steps later.
             Holder0142.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Gamma), Holder0032.Invoke(text, Strings.Invoke(8936, Strings.Instance01), Holder0032.Instance02), Holder0142.Instance01);
-            StateHolder135.Invoke(Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Gamma), TransformFactory.Primary), Strings.Invoke(6776, Strings.Instance01), Holder0092.Instance01), null, StateHolder135.Value);
+            ChildCleaner.Invoke(Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Gamma), TransformFactory.Primary), Strings.Invoke(6776, Strings.Instance01), Holder0092.Instance01), null, ChildCleaner.DestroyChildren);
             Holder0122.Invoke(this, Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Gamma), TransformFactory.Primary), Strings.Invoke(6776, Strings.Instance01), Holder0092.Instance01), Holder0122.Instance15);
             Holder0382.Invoke(this, Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Gamma), TransformFactory.Primary), Strings.Invoke(6740, Strings.Instance01), Holder0092.Instance01).GetComponent<TextMeshProUGUI>(), Holder0382.Instance03);
             SerializerToggle.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), true, SerializerToggle.Tertiary);
@@ -102,10 +102,10 @@ namespace App.Ui
             LabelGrid grid;
             // Passing true skips LabelGrid's sidebar panel, so only its footer copy is created.
             // Its grid keeps UpperCenter alignment until SetAnchor is called on it.
-            Holder0842.Invoke(this, grid = new LabelGrid(tab, string.Empty, true, TextAnchor.UpperCenter), Holder0842.Instance01);
+            AssignLabelGrid.Invoke(this, grid = new LabelGrid(tab, string.Empty, true, TextAnchor.UpperCenter), AssignLabelGrid.Row);
             StateHolder022.Invoke(this, ObjectFinder.Invoke(grid, ObjectFinder.Delta), StateHolder022.Item01);
             StateHolder022.Invoke(this, ObjectFinder.Invoke(Holder054.Invoke(this, Holder054.Instance), ObjectFinder.Alpha), StateHolder022.Item05);
-            StateHolder095.Invoke(this, new Action<bool>(ApplyChecked), StateHolder095.Third);
+            AssignOnChanged.Invoke(this, new Action<bool>(ApplyChecked), AssignOnChanged.Row);
             // The Toggle is looked up under the header copy using a string key through Holder0092.
             Toggle toggle = Holder0092.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Gamma), TransformFactory.Primary), Strings.Invoke(8986, Strings.Instance01), Holder0092.Instance01).GetComponent<Toggle>();
             SerializerToggle.Invoke(toggle, addPadding, SerializerToggle.Omega);
@@ -130,7 +130,7 @@ namespace App.Ui
         /// </summary>
         private void OnToggleChanged(bool value)
         {
-            Action<bool> handler = StateHolder088.Invoke(this, StateHolder088.Current);
+            Action<bool> handler = OnChangedOf.Invoke(this, OnChangedOf.Row);
             if (handler != null)
                 handler.Invoke(value);
         }

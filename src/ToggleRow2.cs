@@ -28,8 +28,8 @@ namespace App.Ui {
 			// Supplied tooltips are used as given. Otherwise a default is made from text, after a
 			// helper call with a looked-up string and string.Empty, combined with a prefix that
 			// differs for off and on.
-			if (tooltipOff == null) tooltipOff = Holder0032.Invoke(Holder0562.Invoke(8654, Holder0562.Instance01), StateHolder053.Invoke(text, Holder0562.Invoke(8674, Holder0562.Instance01), string.Empty, StateHolder053.Current), Holder0032.Instance02);
-			if (tooltipOn == null) tooltipOn = Holder0032.Invoke(Holder0562.Invoke(8680, Holder0562.Instance01), StateHolder053.Invoke(text, Holder0562.Invoke(8674, Holder0562.Instance01), string.Empty, StateHolder053.Current), Holder0032.Instance02);
+			if (tooltipOff == null) tooltipOff = Holder0032.Invoke(Holder0562.Invoke(8654, Holder0562.Instance01), Replace.Invoke(text, Holder0562.Invoke(8674, Holder0562.Instance01), string.Empty, Replace.Text), Holder0032.Instance02);
+			if (tooltipOn == null) tooltipOn = Holder0032.Invoke(Holder0562.Invoke(8680, Holder0562.Instance01), Replace.Invoke(text, Holder0562.Invoke(8674, Holder0562.Instance01), string.Empty, Replace.Text), Holder0032.Instance02);
 
 			if (Holder117.Invoke(template, null, Holder117.Equality)) {
 				// The base tile gets an empty tooltip and a no-op click handler. Its own
@@ -63,7 +63,7 @@ namespace App.Ui {
 			Holder0142.Invoke(Holder089.Invoke(this, Holder089.Default), text, Holder0142.Instance01);
 
 			// Returns the Toggle cloned from the template, or adds one if the root lacks it.
-			StateHolder057.Invoke(this, MenuCache.GetOrAddComponent<Toggle>(Holder110.Invoke(this, Holder110.Zeta)), StateHolder057.Second); //Toggle component
+			AssignToggle.Invoke(this, MenuCache.GetOrAddComponent<Toggle>(Holder110.Invoke(this, Holder110.Zeta)), AssignToggle.View); //Toggle component
 			Holder0382.Invoke(this, ((Component)Holder110.Invoke(this, Holder110.Zeta)).GetComponentInChildren<TMPro.TextMeshProUGUI>(), Holder0382.Instance03);
 			Holder0142.Invoke(this, text, Holder0142.Instance07); //set Button Text
 			Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), text, Holder0142.Instance05); //Set label
@@ -79,7 +79,7 @@ namespace App.Ui {
 			Holder010.Invoke(this, onValueChanged, Holder010.Instance);
 
 			Holder095.Invoke(this, isOn, Holder095.Primary); //MISC
-			StateHolder003.Invoke(this, true, icon, altIcon, StateHolder003.Current);	
+			DefaultSprites.Invoke(this, true, icon, altIcon, DefaultSprites.View);	
 			// The tooltip is chosen once from isOn. For example, isOn = false shows tooltipOff.
 			StateHolder051.Invoke(this, isOn ? tooltipOn : tooltipOff, StateHolder051.First);
 			// With adjustSize, a helper call passes 24f for this row.

@@ -158,7 +158,7 @@ namespace App.Ui
 			Holder009.Invoke(((Component)Holder0092.Invoke(Holder110.Invoke(Holder089.Invoke(this, Holder089.Default), Holder110.Primary), Holder0562.Invoke(5888, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<RectTransform>(), new Vector2(0f, -80f), Holder009.Instance);
 			// Combines the current handler with UpdateStateImages and casts the result back to the
 			// two-argument handler type.
-			Holder010.Invoke(this, (Action<bool, ToggleRow2>)StateHolder112.Invoke(StateHolder042.Invoke(this, StateHolder042.Current), new Action<bool, ToggleRow2>(UpdateStateImages), StateHolder112.Instance), Holder010.Instance);
+			Holder010.Invoke(this, (Action<bool, ToggleRow2>)Delegates.Invoke(HandlerOf.Invoke(this, HandlerOf.View), new Action<bool, ToggleRow2>(UpdateStateImages), Delegates.Combine), Holder010.Instance);
 		}
 
 		/// <summary>
@@ -173,9 +173,9 @@ namespace App.Ui
 		private void OnToggleValueChanged(bool a)
 		{
 			System.Action<ToggleRow2, bool> action;
-			// InvokeValueChanged is not called directly; it is passed with a to Holder0072
-			// together with the StateHolder086 value.
-			Holder0072.Invoke(a, new Action<bool>(InvokeValueChanged), StateHolder086.Invoke(this, StateHolder086.Item08), Holder0072.Instance01);
+			// InvokeValueChanged is not called directly; it is passed with a to SafeCall
+			// together with the ValueExtractor value.
+			SafeCall.Invoke(a, new Action<bool>(InvokeValueChanged), ValueExtractor.Invoke(this, ValueExtractor.Item08), SafeCall.WithValue);
 			// Copying the event to a local before the null check lets the toggle work with no
 			// ItemToggled subscriber.
 			action = MenuBinder.ToggleEvents.ItemToggled;
@@ -199,7 +199,7 @@ namespace App.Ui
 		/// </summary>
 		private void InvokeValueChanged(bool a)
 		{
-			StateHolder042.Invoke(this, StateHolder042.Current).Invoke(a, itemData);
+			HandlerOf.Invoke(this, HandlerOf.View).Invoke(a, itemData);
 		}
 
 		/// <summary>

@@ -62,14 +62,14 @@ namespace App.Ui
 
             // When this check fails the constructor throws before anything is instantiated, so a
             // failed construction leaves no cloned object behind.
-            if (!StateHolder065.Invoke(StateHolder065.RV2phhrenE))
+            if (!StateHolder065.Invoke(StateHolder065.Ready))
                 throw new Exception(Strings.Invoke(9046, Strings.Instance01));
 
-            InstanceHolder07.Invoke(this, onClicked, InstanceHolder07.Secondary);
+            AssignTargetPage.Invoke(this, onClicked, AssignTargetPage.Toolbar);
 
             // Parent is compared against null, its default, and only in that case is it replaced
             // by a transform looked up from a fixed string.
-            if (ObjectValidator.Invoke(parent, null, ObjectValidator.q9w8oPOSV))
+            if (ObjectValidator.Invoke(parent, null, ObjectValidator.Equality))
                 parent = TransformFactory.Invoke(
                     VectorFactory.Invoke(Strings.Invoke(9084, Strings.Instance01), VectorFactory.Instance01),
                     TransformFactory.Primary);
@@ -128,7 +128,7 @@ namespace App.Ui
                 // clone's ToolTip component.
                 ToolTip toolTip = ObjectFinder.Invoke(this, ObjectFinder.Default).GetComponent<ToolTip>();
                 Holder087.Invoke(toolTip,
-                    LocalizationHelper.Invoke(tooltip, null, null, null, LocalizationHelper.o5xA38Kkde),
+                    LocalizationHelper.Invoke(tooltip, null, null, null, LocalizationHelper.Localize),
                     Holder087.Instance);
             }
 
@@ -143,11 +143,11 @@ namespace App.Ui
         /// </summary>
         private void OnClick()
         {
-            var page = StateHolder089.Invoke(this, StateHolder089.First);
+            var page = TargetPageOf.Invoke(this, TargetPageOf.Toolbar);
             if (page != null)
-                DisposableHelper.Invoke(page, DisposableHelper.Instance10);
+                DisposableHelper.Invoke(page, DisposableHelper.RefreshPages);
 
-            Action callback = Holder1052.Invoke(this, Holder1052.rUnjWddry5);
+            Action callback = ClickActionOf.Invoke(this, ClickActionOf.View);
             if (callback != null)
                 callback();
         }

@@ -25,8 +25,8 @@ namespace App.Ui
       Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), text, Holder0142.Instance05);
       SerializerToggle.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), true, SerializerToggle.Tertiary);
       SerializerToggle.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), false, SerializerToggle.Kappa);
-      Holder087.Invoke(transform.GetComponent<ToolTip>(), LocalizationHelper.Invoke(tooltip, null, null, null, LocalizationHelper.Instance01), Holder087.Instance);
-      Holder1032.Invoke(transform.GetComponent<UnityEngine.UI.Button>(), Holder1032.Instance01);
+      Holder087.Invoke(transform.GetComponent<ToolTip>(), LocalizationHelper.Invoke(tooltip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
+      AssignTooltipButton.Invoke(transform.GetComponent<UnityEngine.UI.Button>(), AssignTooltipButton.Button);
       // Assigning a new ButtonClickedEvent drops the listeners that were already on that event, so
       // the wrapped onClick added next is the only one attached.
       StateHolder039.Invoke(StateHolder039.Current).onClick = new UnityEngine.UI.Button.ButtonClickedEvent();

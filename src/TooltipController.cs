@@ -113,12 +113,12 @@ namespace App.Ui
 			Holder071.Invoke(ref val, Strings.Invoke(5930, Strings.Instance01), Holder071.Instance);
 			Holder071.Invoke(ref val, ValueExtractor.Invoke(this, ValueExtractor.Item08), Holder071.Shared);
 			Holder071.Invoke(ref val, Strings.Invoke(5936, Strings.Instance01), Holder071.Instance);
-			Holder0142.Invoke(obj, Formatter.Invoke(ref val, Formatter.Instance01), Holder0142.Instance05);
+			Holder0142.Invoke(obj, Formatter.Invoke(ref val, Formatter.ToStringAndClear), Holder0142.Instance05);
 		}
 
 		public void SetPosition(Vector3 a)
 		{
-			InstanceHolder01.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), StateHolder001.Invoke(a, StateHolder001.Current), InstanceHolder01.Primary);
+			InstanceHolder01.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Quaternions.Invoke(a, Quaternions.Euler), InstanceHolder01.Primary);
 		}
 
 		public void SetScale(Vector3 a)
@@ -159,7 +159,7 @@ namespace App.Ui
 					if (!flag)
 					{
 						flag = true;
-						Holder087.Invoke(ptr, LocalizationHelper.Invoke(a, null, null, null, LocalizationHelper.Instance), Holder087.Instance);
+						Holder087.Invoke(ptr, LocalizationHelper.Invoke(a, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 						// The first tooltip's toggle is the negation of a check made on the input
 						// string.
 						SerializerToggle.Invoke(ptr, !InstanceHolder08.Invoke(a, InstanceHolder08.Third), SerializerToggle.Beta);
@@ -177,7 +177,7 @@ namespace App.Ui
 				// throws.
 				if (val != null)
 				{
-					DisposableHelper.Invoke(val, DisposableHelper.Instance04);
+					DisposableHelper.Invoke(val, DisposableHelper.Dispose);
 				}
 			}
 			// The input string is returned as given, not the localized text that was set on the

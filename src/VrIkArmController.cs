@@ -32,13 +32,13 @@ namespace App.Ui
 
 		private void Update()
 		{
-			if (WRhArrClHDFXyWAvO6s.Ph2YmjqdmQ)
+			if (RuntimeGuard.Halted)
 			{
 				return;
 			}
 			// Skips the frame when suspension is off or the cached transform fails the Holder117
 			// check against null, such as after a release.
-			if (!IkSuspended || Holder117.Invoke(_armTransform, null, Holder117.q9w8oPOSV))
+			if (!IkSuspended || Holder117.Invoke(_armTransform, null, Holder117.Equality))
 			{
 				return;
 			}
@@ -46,24 +46,24 @@ namespace App.Ui
 			// all three flags together turn the bone three times per frame.
 			if (AutoCalibrate)
 			{
-				StateHolder068.Invoke(_armTransform, Holder047.Invoke(Holder047.Default), MaxAngle * StateHolder060.Invoke(StateHolder060.Item02), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Right), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.Second);
 			}
 			if (RightArmEnabled)
 			{
-				StateHolder068.Invoke(_armTransform, Holder047.Invoke(Holder047.Alpha), MaxAngle * StateHolder060.Invoke(StateHolder060.Item02), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Up), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.Second);
 			}
 			if (HandTrackingPaused)
 			{
-				StateHolder068.Invoke(_armTransform, Holder047.Invoke(Holder047.Tertiary), MaxAngle * StateHolder060.Invoke(StateHolder060.Item02), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Forward), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.Second);
 			}
 		}
 
 		public static void InitializeIkController()
 		{
-			VRC.Player player = Holder068.Invoke(Holder068.Shared);
+			VRC.Player player = GameObjectRef.Invoke(GameObjectRef.Shared);
 			_ikController = ((Component)Holder0092.Invoke(Holder110.Invoke(player, Holder110.Secondary), Holder0562.Invoke(665218, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<VRCVrIkController>();
 			_armTransform = Holder0092.Invoke(Holder110.Invoke(player, Holder110.Secondary), Holder0562.Invoke(665288, Holder0562.Instance01), Holder0092.Instance01);
-			_originalRotation = Holder0502.Invoke(_armTransform, Holder0502.Instance01);
+			_originalRotation = RotationOf.Invoke(_armTransform, RotationOf.Transform);
 			// Passing false here and true on release switches the controller off and back on.
 			Holder086.Invoke(_ikController, false, Holder086.Beta);
 			IkSuspended = true;

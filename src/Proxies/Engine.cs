@@ -68,7 +68,6 @@ namespace App.Ui
     {
         public static Func<UnityEngine.Object, UnityEngine.Object, bool> Instance = (a, b) => a != b;
         public static Func<UnityEngine.Object, UnityEngine.Object, bool> Equality = (a, b) => a == b;
-        public static Func<UnityEngine.Object, UnityEngine.Object, bool> q9w8oPOSV = (a, b) => a == b;
         public static Func<UnityEngine.Object, UnityEngine.Object, bool> Alternate = (a, b) => a == b;
     }
 
@@ -88,22 +87,22 @@ namespace App.Ui
 
     internal class KeyInputs : Holder038 { }
 
-    internal class Holder0132 : Proxy
+    internal class ObjectMethods : Proxy
     {
-        public static Action<object> Instance04 = o => ((IDisposable)o).Dispose();
-        public static Action<object> Instance07 = o => ((OptionMenu)o).SelectPrevious();
-        public static Action<object> Instance08 = o => ((OptionMenu)o).SelectNext();
-        public static Action<object> Instance09 = o => ((MenuItemView)o).ResetPosition();
-        public static Action<object> Alternate = o => ((AudioSource)o).Stop();
-        public static Action<object> Instance10 = o => ((MenuButtonPage)o).RefreshPages();
+        public static Action<object> Dispose = o => ((IDisposable)o).Dispose();
+        public static Action<object> SelectPrevious = o => ((OptionMenu)o).SelectPrevious();
+        public static Action<object> SelectNext = o => ((OptionMenu)o).SelectNext();
+        public static Action<object> ResetPosition = o => ((MenuItemView)o).ResetPosition();
+        public static Action<object> StopAudio = o => ((AudioSource)o).Stop();
+        public static Action<object> RefreshPages = o => ((MenuButtonPage)o).RefreshPages();
         public static Action<object> Instance11 = o => ((Process)o).Kill();
-        public static Action<object> Instance15 = o => ((AudioSource)o).Play();
-        public static Action<object> Instance17 = o => DebugGui.Buttons.Add((DebugGui.DebugButton)o);
-        public static Action<object> Instance18 = o => DebugGui.Toggles.Add((DebugGui.DebugToggle)o);
-        public static Action<object> Instance19 = o => DebugGui.Sliders.Add((DebugGui.DebugSlider)o);
+        public static Action<object> PlayAudio = o => ((AudioSource)o).Play();
+        public static Action<object> AddDebugButton = o => DebugGui.Buttons.Add((DebugGui.DebugButton)o);
+        public static Action<object> AddDebugToggle = o => DebugGui.Toggles.Add((DebugGui.DebugToggle)o);
+        public static Action<object> AddDebugSlider = o => DebugGui.Sliders.Add((DebugGui.DebugSlider)o);
     }
 
-    internal class DisposableHelper : Holder0132 { }
+    internal class DisposableHelper : ObjectMethods { }
 
     internal class Holder0882 : Proxy
     {
@@ -126,8 +125,6 @@ namespace App.Ui
         public static Func<Transform, Vector3> Instance03 = t => t.localScale;
         public static Func<Transform, Vector3> Instance04 = t => t.forward;
     }
-
-    internal class Holder0592 : PositionQuery { }
 
     internal class Holder0092 : Proxy
     {
@@ -192,9 +189,9 @@ namespace App.Ui
         public static Action<object, Sprite> Instance04 = (o, s) => ((MenuItemView)o).ShowSprite(s);
     }
 
-    internal class Holder033 : Proxy
+    internal class SpriteOf : Proxy
     {
-        public static Func<Image, Sprite> Instance = img => img.sprite;
+        public static Func<Image, Sprite> Image = img => img.sprite;
     }
 
     internal class PlayerStateSetter : Proxy
@@ -213,9 +210,9 @@ namespace App.Ui
         public static Action<object, float> Item05 = (s, v) => ((Slider)s).value = v;
     }
 
-    internal class Holder0822 : Proxy
+    internal class SetOverflow : Proxy
     {
-        public static Action<object, TextOverflowModes> Instance01 = (t, m) => ((TMP_Text)t).overflowMode = m;
+        public static Action<object, TextOverflowModes> Text = (t, m) => ((TMP_Text)t).overflowMode = m;
     }
 
     internal class StateHolder102 : Proxy
@@ -233,14 +230,14 @@ namespace App.Ui
         public static Func<Action, UnityAction> Instance01 = a => a;
     }
 
-    internal class Holder043 : Proxy
+    internal class SetSliderEvent : Proxy
     {
-        public static Action<object, object> Instance = (s, v) => ((SnapSliderExtendedCallbacks)s).field_Private_UnityEvent_0 = (UnityEvent)v;
+        public static Action<object, object> Callbacks = (s, v) => ((SnapSliderExtendedCallbacks)s).field_Private_UnityEvent_0 = (UnityEvent)v;
     }
 
-    internal class Holder0502 : Proxy
+    internal class RotationOf : Proxy
     {
-        public static Func<Transform, Quaternion> Instance01 = t => t.rotation;
+        public static Func<Transform, Quaternion> Transform = t => t.rotation;
     }
 
     internal class InstanceHolder01 : Proxy
@@ -249,14 +246,14 @@ namespace App.Ui
         public static Action<Transform, Quaternion> Primary = (t, q) => t.localRotation = q;
     }
 
-    internal class StateHolder001 : Proxy
+    internal class Quaternions : Proxy
     {
-        public static Func<Vector3, Quaternion> Current = Quaternion.Euler;
+        public static Func<Vector3, Quaternion> Euler = Quaternion.Euler;
     }
 
-    internal class Holder065 : Proxy
+    internal class Turn : Proxy
     {
-        public static Action<Transform, float, float, float> Instance = (t, x, y, z) => t.Rotate(x, y, z);
+        public static Action<Transform, float, float, float> ByAngles = (t, x, y, z) => t.Rotate(x, y, z);
     }
 
     internal class StateHolder068 : Proxy
@@ -265,12 +262,12 @@ namespace App.Ui
         public static Action<object, Vector3, float> Second = (t, axis, angle) => ((Transform)t).Rotate(axis, angle);
     }
 
-    internal class Holder047 : Proxy
+    internal class UnitVectors : Proxy
     {
-        public static Func<Vector3> Shared = () => Vector3.one;
-        public static Func<Vector3> Default = () => Vector3.right;
-        public static Func<Vector3> Alpha = () => Vector3.up;
-        public static Func<Vector3> Tertiary = () => Vector3.forward;
+        public static Func<Vector3> One = () => Vector3.one;
+        public static Func<Vector3> Right = () => Vector3.right;
+        public static Func<Vector3> Up = () => Vector3.up;
+        public static Func<Vector3> Forward = () => Vector3.forward;
     }
 
     internal class Holder0632 : Proxy
@@ -284,9 +281,9 @@ namespace App.Ui
         public static Func<Vector3, Vector3, Vector3> Instance02 = (a, b) => a + b;
     }
 
-    internal class StateHolder098 : Proxy
+    internal class Negate : Proxy
     {
-        public static Func<Vector3, Vector3> Current = v => -v;
+        public static Func<Vector3, Vector3> Vector = v => -v;
     }
 
     internal class StateHolder018 : Proxy
@@ -295,9 +292,9 @@ namespace App.Ui
         public static Action<UnityEngine.Object> Second = o => UnityEngine.Object.DestroyImmediate(o is Transform t ? t.gameObject : o);
     }
 
-    internal class StateHolder067 : Proxy
+    internal class HideFlagsOf : Proxy
     {
-        public static Func<object, HideFlags> Current = o => ((UnityEngine.Object)o).hideFlags;
+        public static Func<object, HideFlags> Object = o => ((UnityEngine.Object)o).hideFlags;
     }
 
     internal class StateHolder104 : Proxy
@@ -305,9 +302,9 @@ namespace App.Ui
         public static Action<UnityEngine.Object, HideFlags> Current = (o, f) => o.hideFlags = f;
     }
 
-    internal class Holder035 : Proxy
+    internal class Primitives : Proxy
     {
-        public static Func<PrimitiveType, GameObject> Instance = GameObject.CreatePrimitive;
+        public static Func<PrimitiveType, GameObject> Create = GameObject.CreatePrimitive;
     }
 
     internal class Holder095 : Proxy
@@ -325,42 +322,34 @@ namespace App.Ui
         public static Action<object, bool> Iota = (o, b) => ((GUIStyle)o).richText = b;
     }
 
-    internal class Holder116 : Proxy
+    internal class SetColliderEnabled : Proxy
     {
-        public static Action<object, bool> Instance = (c, b) => ((Collider)c).enabled = b;
+        public static Action<object, bool> Collider = (c, b) => ((Collider)c).enabled = b;
     }
 
-    internal class InstanceHolder02 : Proxy
+    internal class SetClip : Proxy
     {
-        public static Action<object, AudioClip> Instance = (s, c) => ((AudioSource)s).clip = c;
+        public static Action<object, AudioClip> AudioSource = (s, c) => ((AudioSource)s).clip = c;
     }
 
-    internal class Holder017 : Proxy
+    internal class WebRequests : Proxy
     {
-        public static Action<UnityWebRequest> Instance = w => w.SendWebRequest();
+        public static Func<string, UnityWebRequest> Get = UnityWebRequest.Get;
+        public static Action<UnityWebRequest> Send = w => w.SendWebRequest();
+        public static Func<UnityWebRequest, DownloadHandler> Handler = w => w.downloadHandler;
     }
 
-    internal class StateHolder049 : Proxy
+    internal class AudioClips : Proxy
     {
-        public static Func<string, UnityWebRequest> Current = UnityWebRequest.Get;
-    }
-
-    internal class StateHolder099 : Proxy
-    {
-        public static Func<UnityWebRequest, DownloadHandler> Current = w => w.downloadHandler;
-    }
-
-    internal class StateHolder062 : Proxy
-    {
-        public static Func<object, string, bool, bool, AudioType, AudioClip> Current = (dh, url, stream, compressed, type)
+        public static Func<object, string, bool, bool, AudioType, AudioClip> FromDownload = (dh, url, stream, compressed, type)
             => WebRequestWWW.InternalCreateAudioClipUsingDH((DownloadHandler)dh, url, stream, compressed, type);
     }
 
-    internal class StateHolder130 : Proxy
+    internal class FlagOf : Proxy
     {
-        public static Func<object, bool> Current = w => ((UnityWebRequest)w).isDone;
-        public static Func<object, bool> First = u => ((VRC.Core.APIUser)u).isFriend;
-        public static Func<object, bool> Second = p => ((VRC.SDKBase.VRCPlayerApi)p).isMaster;
+        public static Func<object, bool> RequestDone = w => ((UnityWebRequest)w).isDone;
+        public static Func<object, bool> Friend = u => ((VRC.Core.APIUser)u).isFriend;
+        public static Func<object, bool> Master = p => ((VRC.SDKBase.VRCPlayerApi)p).isMaster;
     }
 
     internal class VectorFactory : Proxy
@@ -368,80 +357,74 @@ namespace App.Ui
         public static Func<string, GameObject> Instance01 = GameObject.Find;
     }
 
-    internal class ButtonQuery : Proxy
+    internal class Exists : Proxy
     {
-        public static Func<GameObject, bool> Instance = go => go;
+        public static Func<GameObject, bool> GameObject = go => go;
     }
 
-    internal class Holder036 : Proxy
+    internal class Sprites : Proxy
     {
-        public static Func<Texture2D, Rect, Vector2, float, uint, SpriteMeshType, Vector4, bool, Sprite> Instance = Sprite.Create;
+        public static Func<Texture2D, Rect, Vector2, float, uint, SpriteMeshType, Vector4, bool, Sprite> Create = Sprite.Create;
     }
 
-    internal class Holder0542 : Proxy
+    internal class SpriteBorder : Proxy
     {
-        public static Func<Vector4> Instance01 = () => Vector4.zero;
+        public static Func<Vector4> None = () => Vector4.zero;
     }
 
-    internal class InstanceHolder18 : Proxy
+    internal class Images : Proxy
     {
-        public static Func<Texture2D, Il2CppStructArray<byte>, bool> Instance = ImageConversion.LoadImage;
+        public static Func<Texture2D, Il2CppStructArray<byte>, bool> Load = ImageConversion.LoadImage;
     }
 
-    internal class Holder079 : Proxy
+    internal class SizeOf : Proxy
     {
-        public static Func<object, int> Instance = t => ((Texture)t).width;
-        public static Func<object, int> Shared = t => ((Texture)t).height;
-        public static Func<object, int> Zeta = c => ((VRC.Player[])c).Length;
+        public static Func<object, int> TextureWidth = t => ((Texture)t).width;
+        public static Func<object, int> TextureHeight = t => ((Texture)t).height;
+        public static Func<object, int> PlayerCount = c => ((VRC.Player[])c).Length;
     }
 
-    internal class Holder0172 : Proxy
+    internal class MeshOf : Proxy
     {
-        public static Func<object, Mesh> Instance01 = r => ((SkinnedMeshRenderer)r).sharedMesh;
-        public static Func<object, Mesh> Instance02 = f => ((MeshFilter)f).sharedMesh;
+        public static Func<object, Mesh> SkinnedRenderer = r => ((SkinnedMeshRenderer)r).sharedMesh;
+        public static Func<object, Mesh> Filter = f => ((MeshFilter)f).sharedMesh;
     }
 
-    internal class StateHolder076 : Proxy
+    internal class TrianglesOf : Proxy
     {
-        public static Func<object, Il2CppStructArray<int>> Current = m => ((Mesh)m).triangles;
+        public static Func<object, Il2CppStructArray<int>> Mesh = m => ((Mesh)m).triangles;
     }
 
-    internal class StateHolder083 : Proxy
+    internal class MaterialsOf : Proxy
     {
-        public static Func<object, Il2CppReferenceArray<Material>> Current = r => ((Renderer)r).sharedMaterials;
+        public static Func<object, Il2CppReferenceArray<Material>> Renderer = r => ((Renderer)r).sharedMaterials;
     }
 
-    internal class Holder0372 : Proxy
+    internal class ShaderOf : Proxy
     {
-        public static Func<Material, Shader> Instance01 = m => m.shader;
+        public static Func<Material, Shader> Material = m => m.shader;
     }
 
-    internal class Holder112 : Proxy
+    internal class BoneOf : Proxy
     {
-        public static Func<Animator, HumanBodyBones, Transform> Instance = (a, bone) => a.GetBoneTransform(bone);
+        public static Func<Animator, HumanBodyBones, Transform> Animator = (a, bone) => a.GetBoneTransform(bone);
     }
 
-    internal class RangeConfig : Proxy
+    internal class FrameTime : Proxy
     {
-        public static Func<float> Item01 = () => Time.unscaledDeltaTime;
-        public static Func<float> Item02 = () => Time.deltaTime;
+        public static Func<float> Unscaled = () => Time.unscaledDeltaTime;
+        public static Func<float> Scaled = () => Time.deltaTime;
     }
 
-    internal class StateHolder060 : RangeConfig { }
-
-    internal class StateHolder027 : Proxy
+    internal class Inputs : Proxy
     {
-        public static Func<string, float> Current = Input.GetAxis;
+        public static Func<string, float> Axis = Input.GetAxis;
+        public static Func<int, bool> MouseButtonDown = Input.GetMouseButtonDown;
     }
 
-    internal class StateHolder117 : Proxy
+    internal class MainCamera : Proxy
     {
-        public static Func<int, bool> Current = Input.GetMouseButtonDown;
-    }
-
-    internal class StateHolder029 : Proxy
-    {
-        public static Func<Component> First = () => Camera.main;
+        public static Func<Component> Get = () => Camera.main;
     }
 
     internal class Holder0572 : Proxy
@@ -454,44 +437,32 @@ namespace App.Ui
         public static Func<Color> Instance06 = () => Color.red;
     }
 
-    internal class Holder0532 : Proxy
+    internal class GuiColors : Proxy
     {
-        public static Action<Color> Instance01 = c => GUI.backgroundColor = c;
-        public static Action<Color> Instance02 = c => GUI.contentColor = c;
+        public static Action<Color> Background = c => GUI.backgroundColor = c;
+        public static Action<Color> Content = c => GUI.contentColor = c;
     }
 
-    internal class Holder014 : Proxy
+    internal class GuiControls : Proxy
     {
-        public static Func<Rect, string, bool> Instance = GUI.Button;
+        public static Func<Rect, string, bool> Button = GUI.Button;
+        public static Action<Rect, string> Label = GUI.Label;
+        public static Func<Rect, float, float, float, float> HorizontalSlider = GUI.HorizontalSlider;
+        public static Func<GUIContent> NoContent = () => GUIContent.none;
     }
 
-    internal class Holder076 : Proxy
+    internal class MathOps : Proxy
     {
-        public static Action<Rect, string> Instance = GUI.Label;
+        public static Func<float, float> Abs = Mathf.Abs;
     }
 
-    internal class StateHolder105 : Proxy
+    internal class WhiteTexture : Proxy
     {
-        public static Func<Rect, float, float, float, float> Current = GUI.HorizontalSlider;
+        public static Func<Texture2D> Get = () => Texture2D.whiteTexture;
     }
 
-    internal class Holder052 : Proxy
+    internal class SetBackground : Proxy
     {
-        public static Func<float, float> Instance = Mathf.Abs;
-    }
-
-    internal class Holder028 : Proxy
-    {
-        public static Func<Texture2D> Instance = () => Texture2D.whiteTexture;
-    }
-
-    internal class Holder099 : Proxy
-    {
-        public static Func<GUIContent> Instance = () => GUIContent.none;
-    }
-
-    internal class Holder1172 : Proxy
-    {
-        public static Action<GUIStyleState, Texture2D> Instance01 = (s, t) => s.background = t;
+        public static Action<GUIStyleState, Texture2D> StyleState = (s, t) => s.background = t;
     }
 }

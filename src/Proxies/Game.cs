@@ -1,6 +1,6 @@
 /*
  * Proxies for the game's players and world, the setup routines and steps, the avatar limiter's
- * helpers, the start of coroutines, and the obfuscator's constructor hooks.
+ * helpers, the start of coroutines, and the hooks at the start of constructors.
  */
 using System;
 using System.Collections;
@@ -47,8 +47,8 @@ namespace App.Ui
 
     internal class Tracer : Proxy
     {
-        public static Action Instance01 = PlayerHighlighter.ClearAll;
-        public static Action Instance02 = PlayerHighlighter.HighlightAll;
+        public static Action ClearAll = PlayerHighlighter.ClearAll;
+        public static Action HighlightAll = PlayerHighlighter.HighlightAll;
     }
 
     internal class StateHolder079 : Proxy
@@ -58,19 +58,19 @@ namespace App.Ui
         public static Action<object> Third = ComponentStripper.Kill;
     }
 
-    internal class Holder0152 : Proxy
+    internal class MaterialCheck : Proxy
     {
-        public static Func<object, bool> Instance01 = ComponentStripper.UsesProtectedMaterial;
+        public static Func<object, bool> UsesProtectedMaterial = ComponentStripper.UsesProtectedMaterial;
     }
 
-    internal class Holder0622 : Proxy
+    internal class TriangleCount : Proxy
     {
-        public static Func<object, int> Instance01 = ComponentStripper.CountTriangles;
+        public static Func<object, int> OfAvatar = ComponentStripper.CountTriangles;
     }
 
-    internal class Holder030 : Proxy
+    internal class ClipSwap : Proxy
     {
-        public static Action<object, object> Instance = MusicFader.ApplyClip;
+        public static Action<object, object> Apply = MusicFader.ApplyClip;
     }
 
     internal class StateHolder020 : Proxy
@@ -78,9 +78,9 @@ namespace App.Ui
         public static Func<APIUser> Current = () => APIUser.CurrentUser;
     }
 
-    internal class StateHolder021 : Proxy
+    internal class ApiUserOf : Proxy
     {
-        public static Func<object, APIUser> Third = p => ((Player)p).prop_APIUser_0;
+        public static Func<object, APIUser> Player = p => ((Player)p).prop_APIUser_0;
     }
 
     internal class ComponentTarget : Proxy
@@ -94,74 +94,64 @@ namespace App.Ui
         public static Func<Player> Shared = () => Player.prop_Player_0;
     }
 
-    internal class Holder068 : GameObjectRef { }
-
-    internal class InstanceResolver : Proxy
+    internal class VrcPlayerOf : Proxy
     {
-        public static Func<object, VRCPlayer> Instance04 = p => ((Player)p).prop_VRCPlayer_0;
-        public static Func<object, VRCPlayer> Instance05 = p => ((Player)p).prop_VRCPlayer_0;
+        public static Func<object, VRCPlayer> Player = p => ((Player)p).prop_VRCPlayer_0;
     }
 
-    internal class Holder1112 : InstanceResolver { }
-
-    internal class Holder0752 : Proxy
+    internal class NameplateOf : Proxy
     {
-        public static Func<object, PlayerNameplate> Instance01 = v => ((VRCPlayer)v).field_Public_PlayerNameplate_0;
+        public static Func<object, PlayerNameplate> VrcPlayer = v => ((VRCPlayer)v).field_Public_PlayerNameplate_0;
     }
 
-    internal class Holder0272 : Proxy
+    internal class PlayerOf : Proxy
     {
-        public static Func<VRCPlayer, Player> Instance01 = p => p.prop_Player_0;
+        public static Func<object, Player> VrcPlayer = v => ((VRCPlayer)v).prop_Player_0;
     }
 
-    internal class Holder083 : Proxy
+    internal class DisplayNameOf : Proxy
     {
-        public static Func<object, Player> Shared = v => ((VRCPlayer)v).prop_Player_0;
+        public static Func<object, string> VrcPlayer = p => ((VRCPlayer)p).prop_Player_0?.prop_APIUser_0?.displayName;
     }
 
-    internal class Holder1062 : Proxy
+    internal class AvatarManagerOf : Proxy
     {
-        public static Func<object, string> Instance01 = p => ((VRCPlayer)p).prop_Player_0?.prop_APIUser_0?.displayName;
+        public static Func<object, object> VrcPlayer = p => ((VRCPlayer)p).prop_VRCAvatarManager_0;
     }
 
-    internal class StateHolder048 : Proxy
+    internal class RankColorOf : Proxy
     {
-        public static Func<object, object> Current = p => ((VRCPlayer)p).prop_VRCAvatarManager_0;
+        public static Func<object, object> Player = p => ((Player)p).prop_APIUser_0.rankColor;
     }
 
-    internal class StateHolder073 : Proxy
+    internal class HtmlColor : Proxy
     {
-        public static Func<object, object> Current = p => ((Player)p).prop_APIUser_0.rankColor;
+        public static Func<object, string> Rgb = c => ColorUtility.ToHtmlStringRGB((Color)c);
     }
 
-    internal class Holder0362 : Proxy
+    internal class PingOf : Proxy
     {
-        public static Func<object, string> Instance02 = c => ColorUtility.ToHtmlStringRGB((Color)c);
+        public static Func<Player, string> Player = p => p.prop_PlayerNet_0.ping.ToString();
     }
 
-    internal class Holder039 : Proxy
+    internal class IsInVr : Proxy
     {
-        public static Func<Player, string> Default = p => p.prop_PlayerNet_0.ping.ToString();
+        public static Func<object, bool> VrcPlayer = v => ((VRCPlayer)v).prop_VRCPlayerApi_0.IsUserInVR();
     }
 
-    internal class Holder080 : Proxy
+    internal class CurrentPlayerManager : Proxy
     {
-        public static Func<object, bool> Instance = v => ((VRCPlayer)v).prop_VRCPlayerApi_0.IsUserInVR();
+        public static Func<object> Get = () => PlayerManager.prop_PlayerManager_0;
     }
 
-    internal class StateHolder121 : Proxy
+    internal class PlayerListOf : Proxy
     {
-        public static Func<object> Current = () => PlayerManager.prop_PlayerManager_0;
+        public static Func<object, object> Manager = m => ((PlayerManager)m).field_Private_List_1_Player_0;
     }
 
-    internal class Holder1162 : Proxy
+    internal class PlayerArrayOf : Proxy
     {
-        public static Func<object, object> Instance01 = m => ((PlayerManager)m).field_Private_List_1_Player_0;
-    }
-
-    internal class StateHolder038 : Proxy
-    {
-        public static Func<object, object> Current = l => ((Il2CppSystem.Collections.Generic.List<Player>)l).ToArray();
+        public static Func<object, object> List = l => ((Il2CppSystem.Collections.Generic.List<Player>)l).ToArray();
     }
 
     internal class StateHolder070 : Proxy
@@ -169,29 +159,29 @@ namespace App.Ui
         public static Func<object, bool> Current = AuthServer.IsAuthorized;
     }
 
-    internal class Holder0052 : Proxy
+    internal class CurrentWorld : Proxy
     {
-        public static Func<object> Instance01 = () => RoomManager.field_Internal_Static_ApiWorld_0;
+        public static Func<object> Get = () => RoomManager.field_Internal_Static_ApiWorld_0;
     }
 
-    internal class Holder0772 : Proxy
+    internal class SymbolTableOf : Proxy
     {
-        public static Func<VRC.Udon.UdonBehaviour, Il2CppSystem.Collections.Generic.Dictionary<string, Il2CppSystem.Collections.Generic.List<uint>>> Instance01
+        public static Func<VRC.Udon.UdonBehaviour, Il2CppSystem.Collections.Generic.Dictionary<string, Il2CppSystem.Collections.Generic.List<uint>>> Udon
             = b => b.field_Private_Dictionary_2_String_List_1_UInt32_0;
     }
 
-    /// <summary>The obfuscator's hooks at the start of constructors: they make sure its runtime classes are set up.</summary>
+    /// <summary>Hooks at the start of constructors: they make sure the string table and the runtime guard are set up.</summary>
     internal class Bootstrap : Proxy
     {
         public static Action Instance01 = () => RuntimeHelpers.RunClassConstructor(typeof(Strings).TypeHandle);
-        public static Action Instance02 = () => RuntimeHelpers.RunClassConstructor(typeof(WRhArrClHDFXyWAvO6s).TypeHandle);
+        public static Action Instance02 = () => RuntimeHelpers.RunClassConstructor(typeof(RuntimeGuard).TypeHandle);
     }
 
     internal class Holder0712 : Bootstrap { }
 
-    /// <summary>The obfuscator's runtime flag; while it is set, the arm IK leaves its frame at once.</summary>
-    internal static class WRhArrClHDFXyWAvO6s
+    /// <summary>A runtime flag; while it is set, the arm IK leaves its frame at once.</summary>
+    internal static class RuntimeGuard
     {
-        internal static bool Ph2YmjqdmQ;
+        internal static bool Halted;
     }
 }

@@ -24,14 +24,12 @@ namespace App.Ui
     {
         public delegate string FormatHandler(ref DefaultInterpolatedStringHandler handler);
 
-        public static FormatHandler Instance01 = (ref DefaultInterpolatedStringHandler h) => h.ToStringAndClear();
+        public static FormatHandler ToStringAndClear = (ref DefaultInterpolatedStringHandler h) => h.ToStringAndClear();
 
         public static string Format(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
 
         public static string Invoke(ref DefaultInterpolatedStringHandler h, FormatHandler f) => f(ref h);
     }
-
-    internal class Holder0952 : Formatter { }
 
     internal class Holder071 : Proxy
     {
@@ -43,20 +41,20 @@ namespace App.Ui
         public static void Invoke(ref DefaultInterpolatedStringHandler h, string s, HandlerAppend f) => f(ref h, s);
     }
 
-    internal class StateHolder120 : Proxy
+    internal class FloatText : Proxy
     {
         public delegate string RefFloatFormat(ref float value, string format);
 
-        public static RefFloatFormat Current = (ref float v, string f) => v.ToString(f);
+        public static RefFloatFormat Format = (ref float v, string f) => v.ToString(f);
 
         public static string Invoke(ref float v, string format, RefFloatFormat f) => f(ref v, format);
     }
 
-    internal class StateHolder090 : Proxy
+    internal class CharText : Proxy
     {
         public delegate string RefCharToString(ref char c);
 
-        public static RefCharToString Current = (ref char c) => c.ToString();
+        public static RefCharToString Convert = (ref char c) => c.ToString();
 
         public static string Invoke(ref char c, RefCharToString f) => f(ref c);
     }
@@ -76,24 +74,20 @@ namespace App.Ui
         public static Func<string, string, string> Instance02 = string.Concat;
     }
 
-    internal class StateHolder035 : Proxy
+    internal class Concat : Proxy
     {
-        public static Func<string, string, string, string> Current = string.Concat;
+        public static Func<string, string, string, string> OfThree = string.Concat;
+        public static Func<string, string, string, string, string> OfFour = string.Concat;
     }
 
-    internal class uOXpre1P5PmyWYAlXgt : Proxy
+    internal class Replace : Proxy
     {
-        public static Func<string, string, string, string, string> Instance01 = string.Concat;
+        public static Func<object, string, string, string> Text = (s, a, b) => ((string)s).Replace(a, b);
     }
 
-    internal class StateHolder053 : Proxy
+    internal class TextMatch : Proxy
     {
-        public static Func<object, string, string, string> Current = (s, a, b) => ((string)s).Replace(a, b);
-    }
-
-    internal class StateHolder136 : Proxy
-    {
-        public static Func<string, string, bool> Fourth = (s, p) => s.StartsWith(p);
+        public static Func<string, string, bool> StartsWith = (s, p) => s.StartsWith(p);
     }
 
     internal class BoolParser : Proxy
@@ -122,8 +116,6 @@ namespace App.Ui
         public static Func<object, string> Item19 = u => ((VRC.Core.APIUser)u).rank;
     }
 
-    internal class StateHolder086 : ValueExtractor { }
-
     internal class Holder1042 : Proxy
     {
         public static Func<byte[], string> Instance01 = System.Text.Encoding.UTF8.GetString;
@@ -135,39 +127,31 @@ namespace App.Ui
         public static Func<string, bool> Fifth = ComponentStripper.ContainsProtectedName;
     }
 
-    internal class StateHolder019 : Proxy
+    internal class FileNames : Proxy
     {
-        public static Func<string, string> Fourth = LogExporter.SanitizeFileName;
+        public static Func<string, string> Sanitize = LogExporter.SanitizeFileName;
+        public static Func<char[]> InvalidChars = Path.GetInvalidFileNameChars;
     }
 
-    internal class Holder034 : Proxy
+    internal class Clock : Proxy
     {
-        public static Func<char[]> Instance = Path.GetInvalidFileNameChars;
+        public static Func<DateTime> Now = () => DateTime.Now;
     }
 
-    internal class StateHolder008 : Proxy
+    internal class Files : Proxy
     {
-        public static Func<DateTime> Current = () => DateTime.Now;
+        public static Func<string, byte[]> ReadBytes = path => File.Exists(path) ? File.ReadAllBytes(path) : null;
+        public static Action<string, List<string>> WriteLines = File.WriteAllLines;
     }
 
-    internal class StateHolder054 : Proxy
+    internal class HierarchyPathOf : Proxy
     {
-        public static Func<string, byte[]> Current = path => File.Exists(path) ? File.ReadAllBytes(path) : null;
-    }
-
-    internal class InstanceHolder11 : Proxy
-    {
-        public static Action<string, List<string>> Instance = File.WriteAllLines;
-    }
-
-    internal class InstanceHolder17 : Proxy
-    {
-        public static Func<object, string> Instance = LogExporter.GetHierarchyPath;
+        public static Func<object, string> Object = LogExporter.GetHierarchyPath;
     }
 
     internal class ConfigLoader : Proxy
     {
-        public static Func<LogChannel> Instance01 = LogChannel.Load;
+        public static Func<LogChannel> Channel = LogChannel.Load;
     }
 
     internal class FieldLookup : Proxy
@@ -175,17 +159,15 @@ namespace App.Ui
         public static Func<LogChannel, string, string> Fourth = (h, k) => h.Read(k);
     }
 
-    internal class ChatSender : Proxy
+    internal class SettingWriter : Proxy
     {
-        public static Action<LogChannel, string, string> Instance01 = (h, k, v) => h.Write(k, v);
+        public static Action<LogChannel, string, string> Channel = (h, k, v) => h.Write(k, v);
     }
 
     internal class ChatWriter : Proxy
     {
         public static Action<string, string, float> Instance01 = Notifier.Show;
     }
-
-    internal class Holder1102 : ChatWriter { }
 
     internal class StateHolder024 : Proxy
     {

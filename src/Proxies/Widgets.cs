@@ -41,14 +41,14 @@ namespace App.Ui
         public static Action<ToggleView, Action<bool, ToggleRow2>> Instance = (v, h) => v.ValueChangedHandler = h;
     }
 
-    internal class StateHolder042 : Proxy
+    internal class HandlerOf : Proxy
     {
-        public static Func<object, Action<bool, ToggleRow2>> Current = o => ((ToggleView)o).ValueChangedHandler;
+        public static Func<object, Action<bool, ToggleRow2>> View = o => ((ToggleView)o).ValueChangedHandler;
     }
 
-    internal class StateHolder112 : Proxy
+    internal class Delegates : Proxy
     {
-        public static Func<Delegate, Delegate, Delegate> Instance = Delegate.Combine;
+        public static Func<Delegate, Delegate, Delegate> Combine = Delegate.Combine;
     }
 
     internal class Holder0862 : Proxy
@@ -56,9 +56,9 @@ namespace App.Ui
         public static Func<object, Toggle> Instance01 = o => ((ToggleView)o).Toggle;
     }
 
-    internal class StateHolder057 : Proxy
+    internal class AssignToggle : Proxy
     {
-        public static Action<object, Toggle> Second = (o, t) => ((ToggleView)o).Toggle = t;
+        public static Action<object, Toggle> View = (o, t) => ((ToggleView)o).Toggle = t;
     }
 
     internal class Holder0382 : Proxy
@@ -110,9 +110,9 @@ namespace App.Ui
         public static Func<object, Transform> Instance = d => ((ChoiceDialog)d).RootTransform();
     }
 
-    internal class StateHolder100 : Proxy
+    internal class HalfPlacement : Proxy
     {
-        public static Action<object, MenuItemView.HalfType, bool> Current = (v, h, s) => ((MenuItemView)v).PlaceHalf(h, s);
+        public static Action<object, MenuItemView.HalfType, bool> View = (v, h, s) => ((MenuItemView)v).PlaceHalf(h, s);
     }
 
     internal class StateHolder051 : Proxy
@@ -135,9 +135,9 @@ namespace App.Ui
         }
     }
 
-    internal class StateHolder003 : Proxy
+    internal class DefaultSprites : Proxy
     {
-        public static Func<object, bool, Sprite, Sprite, ValueTuple<Sprite, Sprite>> Current = (v, a, on, off) => ((ToggleView)v).SetDefaultSprites(a, on, off);
+        public static Func<object, bool, Sprite, Sprite, ValueTuple<Sprite, Sprite>> View = (v, a, on, off) => ((ToggleView)v).SetDefaultSprites(a, on, off);
     }
 
     internal class StateHolder007 : Proxy
@@ -151,11 +151,10 @@ namespace App.Ui
         public static Action<object, Action> Second = (i, a) => ((OptionMenu.MenuItem)i).Callback = a;
     }
 
-    internal class Holder1052 : Proxy
+    internal class ClickActionOf : Proxy
     {
-        public static Func<object, Action> Instance01 = o => ((MenuItemView)o).GetClicked();
-        public static Func<object, Action> rUnjWddry5 = o => ((MenuItemView)o).GetClicked();
-        public static Func<object, Action> Instance02 = o => ((OptionMenu.MenuItem)o).Callback;
+        public static Func<object, Action> View = o => ((MenuItemView)o).GetClicked();
+        public static Func<object, Action> MenuItem = o => ((OptionMenu.MenuItem)o).Callback;
     }
 
     internal class StateHolder111 : Proxy
@@ -170,15 +169,15 @@ namespace App.Ui
         public static Action<object, Button> Instance04 = (o, b) => ((ToolbarButton)o).Button = b;
     }
 
-    internal class Holder0552 : Proxy
+    internal class SelectOption : Proxy
     {
-        public static Action<object, int> Instance02 = (o, i) => ((OptionMenu)o).Select(i);
+        public static Action<object, int> Index = (o, i) => ((OptionMenu)o).Select(i);
     }
 
-    internal class Holder1152 : Proxy
+    internal class AssignTip : Proxy
     {
-        public static Action<object, ToolTip> Instance01 = (o, t) => ((OptionMenu)o).PrimaryTip = t;
-        public static Action<object, ToolTip> Instance02 = (o, t) => ((OptionMenu)o).SecondaryTip = t;
+        public static Action<object, ToolTip> Primary = (o, t) => ((OptionMenu)o).PrimaryTip = t;
+        public static Action<object, ToolTip> Secondary = (o, t) => ((OptionMenu)o).SecondaryTip = t;
     }
 
     internal class Holder087 : Proxy
@@ -186,23 +185,19 @@ namespace App.Ui
         public static Action<ToolTip, LocalizableString> Instance = (t, s) => t.localizableString = s;
     }
 
-    internal class Holder051 : Proxy
+    internal class LocalizationHelper : Proxy
     {
-        public static Func<string, Il2CppSystem.Object, Il2CppSystem.Object, Il2CppSystem.Object, LocalizableString> Instance = LocalizableStringExtensions.Localize;
-        public static Func<string, Il2CppSystem.Object, Il2CppSystem.Object, Il2CppSystem.Object, LocalizableString> Instance01 = LocalizableStringExtensions.Localize;
-        public static Func<string, Il2CppSystem.Object, Il2CppSystem.Object, Il2CppSystem.Object, LocalizableString> o5xA38Kkde = LocalizableStringExtensions.Localize;
+        public static Func<string, Il2CppSystem.Object, Il2CppSystem.Object, Il2CppSystem.Object, LocalizableString> Localize = LocalizableStringExtensions.Localize;
     }
-
-    internal class LocalizationHelper : Holder051 { }
 
     internal class StateHolder085 : Proxy
     {
         public static Action<object, RectMask2D> Current = (o, m) => ((DialogBuilder)o).ContentMask = m;
     }
 
-    internal class Holder0842 : Proxy
+    internal class AssignLabelGrid : Proxy
     {
-        public static Action<object, LabelGrid> Instance01 = (o, g) => ((ToggleRow)o).SetLabelGrid(g);
+        public static Action<object, LabelGrid> Row = (o, g) => ((ToggleRow)o).SetLabelGrid(g);
     }
 
     internal class Holder054 : Proxy
@@ -210,14 +205,14 @@ namespace App.Ui
         public static Func<object, LabelGrid> Instance = o => ((ToggleRow)o).LabelGrid();
     }
 
-    internal class StateHolder088 : Proxy
+    internal class OnChangedOf : Proxy
     {
-        public static Func<object, Action<bool>> Current = o => ((ToggleRow)o).OnChanged();
+        public static Func<object, Action<bool>> Row = o => ((ToggleRow)o).OnChanged();
     }
 
-    internal class StateHolder095 : Proxy
+    internal class AssignOnChanged : Proxy
     {
-        public static Action<object, Action<bool>> Third = (r, a) => ((ToggleRow)r).SetOnChanged(a);
+        public static Action<object, Action<bool>> Row = (r, a) => ((ToggleRow)r).SetOnChanged(a);
     }
 
     internal class StateHolder014 : Proxy
@@ -225,19 +220,19 @@ namespace App.Ui
         public static Func<object, SnapSliderExtendedCallbacks> First = w => ((SliderWidget)w).SliderCallbacks();
     }
 
-    internal class Holder027 : Proxy
+    internal class AssignSliderCallbacks : Proxy
     {
-        public static Action<object, SnapSliderExtendedCallbacks> Instance = (w, c) => ((SliderWidget)w).SetSliderCallbacks(c);
+        public static Action<object, SnapSliderExtendedCallbacks> Widget = (w, c) => ((SliderWidget)w).SetSliderCallbacks(c);
     }
 
-    internal class Holder0972 : Proxy
+    internal class AddSliderButton : Proxy
     {
-        public static Func<object, Action<SliderWidget>, string, Sprite, SliderWidget> Instance = (w, cb, tip, icon) => ((SliderWidget)w).Button(cb, tip, icon);
+        public static Func<object, Action<SliderWidget>, string, Sprite, SliderWidget> Widget = (w, cb, tip, icon) => ((SliderWidget)w).Button(cb, tip, icon);
     }
 
-    internal class Holder1032 : Proxy
+    internal class AssignTooltipButton : Proxy
     {
-        public static Action<Button> Instance01 = TooltipButton.SetButton;
+        public static Action<Button> Button = TooltipButton.SetButton;
     }
 
     internal class StateHolder039 : Proxy
@@ -245,40 +240,32 @@ namespace App.Ui
         public static Func<Button> Current = TooltipButton.Button;
     }
 
-    internal class InstanceHolder07 : Proxy
+    internal class AssignTargetPage : Proxy
     {
-        public static Action<object, MenuButtonPage> Secondary = (a, p) => ((ToolbarButton)a).SetTarget(p);
+        public static Action<object, MenuButtonPage> Toolbar = (a, p) => ((ToolbarButton)a).SetTarget(p);
     }
 
-    internal class StateHolder089 : Proxy
+    internal class TargetPageOf : Proxy
     {
-        public static Func<object, MenuButtonPage> First = o => ((ToolbarButton)o).GetTarget();
+        public static Func<object, MenuButtonPage> Toolbar = o => ((ToolbarButton)o).GetTarget();
     }
 
-    internal class StateHolder124 : Proxy
+    internal class SafeCall : Proxy
     {
-        public static Action<Action, string> Current = ActionHelper.SafeInvoke;
-    }
-
-    internal class Holder0072 : Proxy
-    {
-        public static Action<bool, Action<bool>, string> Instance01 = ActionHelper.SafeInvoke;
+        public static Action<Action, string> Plain = ActionHelper.SafeInvoke;
+        public static Action<bool, Action<bool>, string> WithValue = ActionHelper.SafeInvoke;
     }
 
     internal class StateHolder065 : Proxy
     {
         public static Func<bool> Ready = () => MenuBinder.IsReady;
         public static Func<bool> Instance01 = () => MenuBinder.IsReady;
-        public static Func<bool> RV2phhrenE = () => MenuBinder.IsReady;
         public static Func<bool> Instance = () => MenuBinder.IsInitialized;
         public static Func<bool> Second = OverlayController.isAllowed;
     }
 
-    internal class StateHolder135 : Proxy
+    internal class ChildCleaner : Proxy
     {
-        public static Action<Transform, Func<Transform, bool>> Handler = MenuCache.DestroyChildren;
-        public static Action<Transform, Func<Transform, bool>> Value = MenuCache.DestroyChildren;
-        public static Action<Transform, Func<Transform, bool>> Instance01 = MenuCache.DestroyChildren;
-        public static Action<Transform, Func<Transform, bool>> qmOAIG7BJg = MenuCache.DestroyChildren;
+        public static Action<Transform, Func<Transform, bool>> DestroyChildren = MenuCache.DestroyChildren;
     }
 }
