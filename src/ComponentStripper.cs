@@ -229,13 +229,13 @@ namespace App.Ui
         public static void ProcessAvatar(object avatar, object apiAvatar, object player)
         {
             // Leaves before any work when ObjectValidator reports true for the avatar against null
-            // with the q9w8oPOSV selector.
+            // with the Equality selector.
             if (ObjectValidator.Invoke((UnityEngine.Object)avatar, null, ObjectValidator.Equality))
                 return;
 
             // A second early exit, decided by a KeyInputs check on a value built from the player
             // when one is given, so such players' avatars are neither trimmed nor logged.
-            if (player != null && KeyInputs.Invoke(ComponentTarget.Invoke(PlayerOf.Invoke((VRCPlayer)player, PlayerOf.VrcPlayer), ComponentTarget.Shared), KeyInputs.Zeta))
+            if (player != null && KeyInputs.Invoke(ComponentTarget.Invoke(PlayerOf.Invoke((VRCPlayer)player, PlayerOf.VrcPlayer), ComponentTarget.Shared), KeyInputs.Friend))
                 return;
 
             // Falls back to a fixed string both when apiAvatar is null and when its name is null,
@@ -298,7 +298,7 @@ namespace App.Ui
                 // The first check is skipped entirely when SkipMeshFilterCheck is false, so the
                 // decision then rests only on the second branch.
                 bool matchesFilter = SkipMeshFilterCheck
-                    && InstanceHolder08.Invoke(ValueExtractor.Invoke(child, ValueExtractor.Item02), InstanceHolder08.Fifth);
+                    && InstanceHolder08.Invoke(ValueExtractor.Invoke(child, ValueExtractor.Name), InstanceHolder08.ProtectedName);
 
                 // Both branches make the same StateHolder079 call with Third; they differ only in
                 // which check selects the child, and the second is tried only when the first did
@@ -332,7 +332,7 @@ namespace App.Ui
         /// </summary>
         internal static bool ContainsProtectedName(object target)
         {
-            string name = Holder0312.Invoke(target, Holder0312.Instance01);
+            string name = Holder0312.Invoke(target, Holder0312.ToLower);
             foreach (string entry in ProtectedObjectNames)
             {
                 if (BoolParser.Invoke(name, entry, BoolParser.Second))
@@ -374,7 +374,7 @@ namespace App.Ui
                             || ObjectValidator.Invoke(ShaderOf.Invoke(material, ShaderOf.Material), null, ObjectValidator.Equality))
                             continue;
 
-                        string shaderName = Holder0312.Invoke(ValueExtractor.Invoke(ShaderOf.Invoke(material, ShaderOf.Material), ValueExtractor.Item02), Holder0312.Instance01);
+                        string shaderName = Holder0312.Invoke(ValueExtractor.Invoke(ShaderOf.Invoke(material, ShaderOf.Material), ValueExtractor.Name), Holder0312.ToLower);
 
                         foreach (string entry in ProtectedMaterialNames)
                         {

@@ -102,8 +102,8 @@ namespace App.Ui
 				bool enabled = getState();
 
 				Color color = enabled
-					? Holder0572.Invoke(Holder0572.Instance05)
-					: Holder0572.Invoke(Holder0572.Instance04);
+					? Holder0572.Invoke(Holder0572.Green)
+					: Holder0572.Invoke(Holder0572.Red);
 				GuiColors.Invoke(color, GuiColors.Background);
 				GuiColors.Invoke(Holder0572.Invoke(Holder0572.Instance02), GuiColors.Content);
 

@@ -63,11 +63,11 @@ internal class LogExporter
     /// </summary>
     internal static string GetHierarchyPath(object target)
     {
-        string path = ValueExtractor.Invoke(target, ValueExtractor.Item02);
+        string path = ValueExtractor.Invoke(target, ValueExtractor.Name);
         UnityEngine.Transform parent = Holder110.Invoke(target, Holder110.Default);
         while (Holder117.Invoke(parent, null, Holder117.Instance))
         {
-            path = Concat.Invoke(ValueExtractor.Invoke(parent, ValueExtractor.Item02), Holder0562.Invoke(676434, Holder0562.Instance01), path, Concat.OfThree);
+            path = Concat.Invoke(ValueExtractor.Invoke(parent, ValueExtractor.Name), Holder0562.Invoke(676434, Holder0562.Instance01), path, Concat.OfThree);
             parent = Holder110.Invoke(parent, Holder110.Default);
         }
 
@@ -100,11 +100,11 @@ internal class LogExporter
         string worldName = Holder0562.Invoke(684238, Holder0562.Instance01);
         if ((object)CurrentWorld.Invoke(CurrentWorld.Get) != null)
         {
-            worldName = Holder0312.Invoke(CurrentWorld.Invoke(CurrentWorld.Get), Holder0312.Instance09);
+            worldName = Holder0312.Invoke(CurrentWorld.Invoke(CurrentWorld.Get), Holder0312.WorldName);
             worldName = FileNames.Invoke(worldName, FileNames.Sanitize);
         }
 
-        logFilePath = Holder0032.Invoke(Obsatia.Main.logFolderPath, Concat.Invoke(Holder0562.Invoke(684266, Holder0562.Instance01), worldName, Holder0562.Invoke(684286, Holder0562.Instance01), Concat.OfThree), Holder0032.Instance01);
+        logFilePath = Holder0032.Invoke(Obsatia.Main.logFolderPath, Concat.Invoke(Holder0562.Invoke(684266, Holder0562.Instance01), worldName, Holder0562.Invoke(684286, Holder0562.Instance01), Concat.OfThree), Holder0032.Combine);
 
         System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
         lines.Add(BuildHeader());

@@ -171,7 +171,7 @@ namespace App.Ui
             Transform child = Holder0092.Invoke(Holder110.Invoke(Holder089.Invoke(this, Holder089.Default), Holder110.Primary), Holder0562.Invoke(5860, Holder0562.Instance01), Holder0092.Instance01);
             // The new position is relative to the current one, so each call lowers y by another
             // 34. For example, y moves from 10 to -24, and a second call takes it to -58.
-            StateHolder107.Invoke(child, new Vector3(PositionQuery.Invoke(child, PositionQuery.Instance01).x, PositionQuery.Invoke(child, PositionQuery.Instance01).y - 34f, PositionQuery.Invoke(child, PositionQuery.Instance01).z), StateHolder107.Item02);
+            StateHolder107.Invoke(child, new Vector3(PositionQuery.Invoke(child, PositionQuery.LocalPosition).x, PositionQuery.Invoke(child, PositionQuery.LocalPosition).y - 34f, PositionQuery.Invoke(child, PositionQuery.LocalPosition).z), StateHolder107.Item02);
 
             // When shifted is true, the 5888 child's RectTransform gets -115 instead of -80, which
             // places it 35 units lower.

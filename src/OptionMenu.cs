@@ -109,9 +109,9 @@ namespace App.Ui
         public void AddItem(string title, string description, Action callback)
         {
             MenuItem item = new MenuItem();
-            Holder0142.Invoke(item, title, Holder0142.Instance08);
-            Holder0142.Invoke(item, description, Holder0142.Instance09);
-            StateHolder132.Invoke(item, callback, StateHolder132.Second);
+            Holder0142.Invoke(item, title, Holder0142.ItemTitle);
+            Holder0142.Invoke(item, description, Holder0142.ItemDescription);
+            StateHolder132.Invoke(item, callback, StateHolder132.MenuItem);
             items.Add(item);
 
             // Only the first added item triggers this call with index 0, so adding later items
@@ -155,12 +155,12 @@ namespace App.Ui
         {
             MenuItem item = items[index];
 
-            Holder0382.Invoke(this, ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7212, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.Instance04);
-            Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.Fourth), ValueExtractor.Invoke(item, ValueExtractor.Item09), Holder0142.Instance05);
+            Holder0382.Invoke(this, ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7212, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.OptionCaption);
+            Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.OptionCaption), ValueExtractor.Invoke(item, ValueExtractor.ItemTitle), Holder0142.Instance05);
 
             ToolTip tip;
             AssignTip.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7312, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), AssignTip.Secondary);
-            Holder087.Invoke(tip, LocalizationHelper.Invoke(ValueExtractor.Invoke(item, ValueExtractor.Item10), null, null, null, LocalizationHelper.Localize), Holder087.Instance);
+            Holder087.Invoke(tip, LocalizationHelper.Invoke(ValueExtractor.Invoke(item, ValueExtractor.ItemDescription), null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 
             Action callback = ClickActionOf.Invoke(item, ClickActionOf.MenuItem);
             // The null check lets entries be added without an action.

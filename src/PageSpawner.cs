@@ -20,7 +20,7 @@ internal class PageSpawner
     public static void SpawnPage(object source)
     {
         var spawned = UnityEngine.Object.Instantiate<GameObject>(
-            ObjectFinder.Invoke(AvatarManagerOf.Invoke(source, AvatarManagerOf.VrcPlayer), ObjectFinder.Epsilon));
+            ObjectFinder.Invoke(AvatarManagerOf.Invoke(source, AvatarManagerOf.VrcPlayer), ObjectFinder.AvatarManager));
         var animator = spawned.GetComponent<Animator>();
         // The head step below runs only when both checks on the animator pass, so a clone without
         // a usable Animator skips it.

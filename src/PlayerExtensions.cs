@@ -157,7 +157,7 @@ internal static class PlayerExtensions
             // below guard each one with "is not null".
             var user = ApiUserOf.Invoke(GetPlayer(), ApiUserOf.Player);
             var vrcPlayer = VrcPlayerOf.Invoke(GetPlayer(), VrcPlayerOf.Player);
-            var playerApi = ComponentTarget.Invoke(GetPlayer(), ComponentTarget.Primary);
+            var playerApi = ComponentTarget.Invoke(GetPlayer(), ComponentTarget.PlayerApi);
 
             // Random.Range with ints excludes the upper bound, so each pass draws a fresh
             // threshold from 15 to 44; a rebuild therefore happens after 16 to 45 working passes,
@@ -173,12 +173,12 @@ internal static class PlayerExtensions
             var stats = HtmlColor.Invoke(RankColorOf.Invoke(GetPlayer(), RankColorOf.Player), HtmlColor.Rgb);
 
             // A null user or a false KeyInputs check falls through to the second string.
-            var platform = user is not null && KeyInputs.Invoke(user, KeyInputs.Omicron)
+            var platform = user is not null && KeyInputs.Invoke(user, KeyInputs.OnMobile)
                 ? Strings.Invoke(676810, Strings.Instance01)
                 : Strings.Invoke(676746, Strings.Instance01);
 
             // Combines a base string chosen by the FlagOf.Friend check with an optional
-            // suffix from the Second check; a missing user or playerApi always selects the base
+            // suffix from the FlagOf.Master check; a missing user or playerApi always selects the base
             // string without the suffix.
             var rank = (user is not null && FlagOf.Invoke(user, FlagOf.Friend)
                            ? Strings.Invoke(676886, Strings.Instance01)

@@ -49,14 +49,14 @@ namespace App.Ui
             TransformSetter.Invoke(
                 TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
                 PositionQuery.Invoke(
-                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.Instance03),
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.LocalScale),
                 TransformSetter.Item01);
             // A Rigidbody is added and given true, then false, through Holder095 before the Camera
             // component is attached.
             var firstBody = firstCameraObject.AddComponent<Rigidbody>();
-            Holder095.Invoke(firstBody, true, Holder095.Sigma);
-            Holder095.Invoke(firstBody, false, Holder095.Omega);
-            Holder095.Invoke(firstCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
+            Holder095.Invoke(firstBody, true, Holder095.Kinematic);
+            Holder095.Invoke(firstBody, false, Holder095.UseGravity);
+            Holder095.Invoke(firstCameraObject.GetComponent<Renderer>(), false, Holder095.RendererEnabled);
             firstCameraObject.AddComponent<Camera>();
             Holder0122.Invoke(
                 TransformFactory.Invoke(firstCameraObject, TransformFactory.Primary),
@@ -88,7 +88,7 @@ namespace App.Ui
                             PositionQuery.Instance04), 2f,
                         Holder0632.Instance01), Holder0802.Instance01), TransformSetter.Item03);
             // Both cameras receive 60 through the same setter, so they stay matched.
-            PlayerStateSetter.Invoke(firstCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
+            PlayerStateSetter.Invoke(firstCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.FieldOfView);
 
             secondCameraObject = Primitives.Invoke(PrimitiveType.Cube, Primitives.Create);
             var second = secondCameraObject;
@@ -103,12 +103,12 @@ namespace App.Ui
             TransformSetter.Invoke(
                 TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
                 PositionQuery.Invoke(
-                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.Instance03),
+                    TransformFactory.Invoke(anchor, TransformFactory.Primary), PositionQuery.LocalScale),
                 TransformSetter.Item01);
             var secondBody = secondCameraObject.AddComponent<Rigidbody>();
-            Holder095.Invoke(secondBody, true, Holder095.Sigma);
-            Holder095.Invoke(secondBody, false, Holder095.Omega);
-            Holder095.Invoke(secondCameraObject.GetComponent<Renderer>(), false, Holder095.Omicron);
+            Holder095.Invoke(secondBody, true, Holder095.Kinematic);
+            Holder095.Invoke(secondBody, false, Holder095.UseGravity);
+            Holder095.Invoke(secondCameraObject.GetComponent<Renderer>(), false, Holder095.RendererEnabled);
             secondCameraObject.AddComponent<Camera>();
             SetColliderEnabled.Invoke(secondCameraObject.GetComponent<BoxCollider>(), false, SetColliderEnabled.Collider);
             Holder0122.Invoke(
@@ -142,7 +142,7 @@ namespace App.Ui
                                 TransformFactory.Invoke(secondCameraObject, TransformFactory.Primary),
                                 PositionQuery.Instance04), Negate.Vector), 2f,
                         Holder0632.Instance01), Holder0802.Instance02), TransformSetter.Item03);
-            PlayerStateSetter.Invoke(secondCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.Item13);
+            PlayerStateSetter.Invoke(secondCameraObject.GetComponent<Camera>(), 60f, PlayerStateSetter.FieldOfView);
 
             // Both cameras end disabled to match mode 0, so the normal view stays until CycleState
             // advances and Update enables one.
@@ -160,7 +160,7 @@ namespace App.Ui
             // the cameras were never built.
             if (Inputs.Invoke(2, Inputs.MouseButtonDown))
             {
-                EventLogger.Invoke(EventLogger.Instance02);
+                EventLogger.Invoke(EventLogger.CycleState);
             }
 
             // If either object compares equal to null through ObjectValidator, the rest of the

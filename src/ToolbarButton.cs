@@ -84,7 +84,7 @@ namespace App.Ui
                 StateHolder022.Item01);
 
             Holder0142.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), Holder0032.Invoke(
-                    ValueExtractor.Invoke(onClicked, ValueExtractor.Item03), Strings.Invoke(9340, Strings.Instance01), Holder0032.Instance02),
+                    ValueExtractor.Invoke(onClicked, ValueExtractor.PageTitle), Strings.Invoke(9340, Strings.Instance01), Holder0032.Instance02),
                 Holder0142.Instance01);
 
             // The StyleElement is kept in a field because the next step passes it to another call
@@ -101,7 +101,7 @@ namespace App.Ui
                     Strings.Invoke(5194, Strings.Instance01), Holder0092.Instance01)).GetComponent<Image>(),
                 Holder094.Secondary);
 
-            Holder0652.Invoke(Holder048.Invoke(this, Holder048.Beta), sprite, Holder0652.Instance01);
+            Holder0652.Invoke(Holder048.Invoke(this, Holder048.ToolbarIcon), sprite, Holder0652.Instance01);
 
             _ = Holder0092.Invoke(
                 TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary),
@@ -118,9 +118,9 @@ namespace App.Ui
             // A cloned Button keeps the template's onClick listeners, so assigning a fresh
             // ButtonClickedEvent drops them; without this, a click would also run the template's
             // original action.
-            StateHolder111.Invoke(this, StateHolder111.Fourth).onClick = new Button.ButtonClickedEvent();
+            StateHolder111.Invoke(this, StateHolder111.Toolbar).onClick = new Button.ButtonClickedEvent();
             // After the reset, OnClick is the only listener added here.
-            Holder0252.Invoke(StateHolder111.Invoke(this, StateHolder111.Fourth).onClick,
+            Holder0252.Invoke(StateHolder111.Invoke(this, StateHolder111.Toolbar).onClick,
                 Holder118.Invoke(new Action(OnClick), Holder118.Instance01), Holder0252.Instance01);
 
             {

@@ -118,7 +118,7 @@ namespace App.Ui
 
 		public void SetPosition(Vector3 a)
 		{
-			InstanceHolder01.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Quaternions.Invoke(a, Quaternions.Euler), InstanceHolder01.Primary);
+			InstanceHolder01.Invoke(TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary), Quaternions.Invoke(a, Quaternions.Euler), InstanceHolder01.Local);
 		}
 
 		public void SetScale(Vector3 a)

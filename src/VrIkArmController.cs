@@ -46,15 +46,15 @@ namespace App.Ui
 			// all three flags together turn the bone three times per frame.
 			if (AutoCalibrate)
 			{
-				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Right), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Right), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.AxisAngle);
 			}
 			if (RightArmEnabled)
 			{
-				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Up), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Up), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.AxisAngle);
 			}
 			if (HandTrackingPaused)
 			{
-				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Forward), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.Second);
+				StateHolder068.Invoke(_armTransform, UnitVectors.Invoke(UnitVectors.Forward), MaxAngle * FrameTime.Invoke(FrameTime.Scaled), StateHolder068.AxisAngle);
 			}
 		}
 

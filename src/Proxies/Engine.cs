@@ -42,7 +42,7 @@ namespace App.Ui
         public static Func<object, GameObject> Gamma = r => ((ToggleRow)r).RowObject();
         public static Func<object, GameObject> Beta = g => ((DialogBuilder)g).Container;
         public static Func<object, GameObject> Alpha = g => ((DialogBuilder)g).Content;
-        public static Func<object, GameObject> Epsilon = m => ((VRCAvatarManager)m).prop_GameObject_0;
+        public static Func<object, GameObject> AvatarManager = m => ((VRCAvatarManager)m).prop_GameObject_0;
         public static Func<object, GameObject> Iota = go => ((GameObject)go).gameObject;
     }
 
@@ -80,8 +80,8 @@ namespace App.Ui
         public static Func<object, bool> Secondary = v => ((ToggleView)v).HasToggleState;
         public static Func<object, bool> Shared = e => ((IEnumerator)e).MoveNext();
         public static Func<object, bool> Theta = a => ((Animator)a).isHuman;
-        public static Func<object, bool> Omicron = u => ((VRC.Core.APIUser)u).IsOnMobile;
-        public static Func<object, bool> Zeta = u => ((VRC.Core.APIUser)u).isFriend;
+        public static Func<object, bool> OnMobile = u => ((VRC.Core.APIUser)u).IsOnMobile;
+        public static Func<object, bool> Friend = u => ((VRC.Core.APIUser)u).isFriend;
         public static Func<object, bool> Beta = o => ((GameObject)o).activeInHierarchy;
     }
 
@@ -120,9 +120,9 @@ namespace App.Ui
 
     internal class PositionQuery : Proxy
     {
-        public static Func<Transform, Vector3> Instance01 = t => t.localPosition;
+        public static Func<Transform, Vector3> LocalPosition = t => t.localPosition;
         public static Func<Transform, Vector3> Instance02 = t => t.position;
-        public static Func<Transform, Vector3> Instance03 = t => t.localScale;
+        public static Func<Transform, Vector3> LocalScale = t => t.localScale;
         public static Func<Transform, Vector3> Instance04 = t => t.forward;
     }
 
@@ -149,8 +149,8 @@ namespace App.Ui
         public static Action<object, string> Instance05 = (t, s) => ((TMP_Text)t).text = s;
         public static Action<object, string> Instance06 = (o, s) => ((MenuItemView)o).SetLabel(s);
         public static Action<object, string> Instance07 = (o, s) => ((TooltipController)o).SetMessage(s);
-        public static Action<object, string> Instance08 = (o, s) => ((OptionMenu.MenuItem)o).Title = s;
-        public static Action<object, string> Instance09 = (o, s) => ((OptionMenu.MenuItem)o).Description = s;
+        public static Action<object, string> ItemTitle = (o, s) => ((OptionMenu.MenuItem)o).Title = s;
+        public static Action<object, string> ItemDescription = (o, s) => ((OptionMenu.MenuItem)o).Description = s;
         public static Action<object, string> Instance15 = (t, s) => ((TMP_Text)t).SetText(s);
     }
 
@@ -198,7 +198,7 @@ namespace App.Ui
     {
         public static Action<object, float> Item11 = (i, v) => ((Image)i).pixelsPerUnitMultiplier = v;
         public static Action<object, float> Item12 = (s, v) => ((AudioSource)s).volume = v;
-        public static Action<object, float> Item13 = (c, v) => ((Camera)c).fieldOfView = v;
+        public static Action<object, float> FieldOfView = (c, v) => ((Camera)c).fieldOfView = v;
     }
 
     internal class StateHolder017 : Proxy
@@ -243,7 +243,7 @@ namespace App.Ui
     internal class InstanceHolder01 : Proxy
     {
         public static Action<Transform, Quaternion> Secondary = (t, q) => t.rotation = q;
-        public static Action<Transform, Quaternion> Primary = (t, q) => t.localRotation = q;
+        public static Action<Transform, Quaternion> Local = (t, q) => t.localRotation = q;
     }
 
     internal class Quaternions : Proxy
@@ -259,7 +259,7 @@ namespace App.Ui
     internal class StateHolder068 : Proxy
     {
         public static Action<object, Vector3, float> First = (o, v, w) => ((ToggleView)o).PlaceTooltip(v, w);
-        public static Action<object, Vector3, float> Second = (t, axis, angle) => ((Transform)t).Rotate(axis, angle);
+        public static Action<object, Vector3, float> AxisAngle = (t, axis, angle) => ((Transform)t).Rotate(axis, angle);
     }
 
     internal class UnitVectors : Proxy
@@ -314,9 +314,9 @@ namespace App.Ui
         public static Action<object, bool> Secondary = (o, b) => ((ToggleView)o).HasToggleState = b;
         public static Action<object, bool> Alpha = (o, b) => ((ToggleRow)o).SetChecked(b);
         public static Action<object, bool> Tertiary = (o, b) => ((DialogBuilder)o).IsOpen = b;
-        public static Action<object, bool> Sigma = (o, b) => ((Rigidbody)o).isKinematic = b;
-        public static Action<object, bool> Omega = (o, b) => ((Rigidbody)o).useGravity = b;
-        public static Action<object, bool> Omicron = (o, b) => ((Renderer)o).enabled = b;
+        public static Action<object, bool> Kinematic = (o, b) => ((Rigidbody)o).isKinematic = b;
+        public static Action<object, bool> UseGravity = (o, b) => ((Rigidbody)o).useGravity = b;
+        public static Action<object, bool> RendererEnabled = (o, b) => ((Renderer)o).enabled = b;
         public static Action<object, bool> Kappa = (o, b) => ((AudioSource)o).loop = b;
         public static Action<object, bool> Lambda = (o, b) => ((AudioSource)o).playOnAwake = b;
         public static Action<object, bool> Iota = (o, b) => ((GUIStyle)o).richText = b;
@@ -432,8 +432,8 @@ namespace App.Ui
         public static Func<Color> Instance01 = () => Color.white;
         public static Func<Color> Instance02 = () => Color.black;
         public static Func<Color> Instance03 = () => GUI.color;
-        public static Func<Color> Instance04 = () => Color.red;
-        public static Func<Color> Instance05 = () => Color.green;
+        public static Func<Color> Red = () => Color.red;
+        public static Func<Color> Green = () => Color.green;
         public static Func<Color> Instance06 = () => Color.red;
     }
 

@@ -31,7 +31,7 @@ namespace App.Ui
     internal class EventLogger : Proxy
     {
         public static Action BeforeSetup = OverlayController.CheckVersion;
-        public static Action Instance02 = SceneBuilder.CycleState;
+        public static Action CycleState = SceneBuilder.CycleState;
         public static Action Instance08 = OverlayController.MenuLogoPatch;
         public static Action Instance10 = OverlayController.ShutDown;
         public static Action Instance11 = OverlayMenu.BuildMenu;
@@ -85,7 +85,7 @@ namespace App.Ui
 
     internal class ComponentTarget : Proxy
     {
-        public static Func<object, object> Primary = p => ((Player)p).prop_VRCPlayerApi_0;
+        public static Func<object, object> PlayerApi = p => ((Player)p).prop_VRCPlayerApi_0;
         public static Func<object, object> Shared = p => ((Player)p).prop_APIUser_0;
     }
 

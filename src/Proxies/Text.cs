@@ -70,7 +70,7 @@ namespace App.Ui
 
     internal class Holder0032 : Proxy
     {
-        public static Func<string, string, string> Instance01 = Path.Combine;
+        public static Func<string, string, string> Combine = Path.Combine;
         public static Func<string, string, string> Instance02 = string.Concat;
     }
 
@@ -97,21 +97,21 @@ namespace App.Ui
 
     internal class Holder0312 : Proxy
     {
-        public static Func<object, string> Instance01 = s => ((string)s).ToLower();
+        public static Func<object, string> ToLower = s => ((string)s).ToLower();
         public static Func<object, string> Instance02 = s => ((string)s).Trim();
         public static Func<object, string> Instance03 = e => e.ToString();
         public static Func<object, string> Instance08 = w => ((UnityEngine.Networking.UnityWebRequest)w).url;
-        public static Func<object, string> Instance09 = w => ((VRC.Core.ApiWorld)w).name;
+        public static Func<object, string> WorldName = w => ((VRC.Core.ApiWorld)w).name;
     }
 
     internal class ValueExtractor : Proxy
     {
         public static Func<object, string> Item01 = o => o.ToString();
-        public static Func<object, string> Item02 = o => ((UnityEngine.Object)o).name;
-        public static Func<object, string> Item03 = p => ((PageHost)p).Title();
+        public static Func<object, string> Name = o => ((UnityEngine.Object)o).name;
+        public static Func<object, string> PageTitle = p => ((PageHost)p).Title();
         public static Func<object, string> Item08 = c => ((TooltipController)c).Message();
-        public static Func<object, string> Item09 = i => ((OptionMenu.MenuItem)i).Title;
-        public static Func<object, string> Item10 = i => ((OptionMenu.MenuItem)i).Description;
+        public static Func<object, string> ItemTitle = i => ((OptionMenu.MenuItem)i).Title;
+        public static Func<object, string> ItemDescription = i => ((OptionMenu.MenuItem)i).Description;
         public static Func<object, string> Item18 = u => ((VRC.Core.APIUser)u).id;
         public static Func<object, string> Item19 = u => ((VRC.Core.APIUser)u).rank;
     }
@@ -124,7 +124,7 @@ namespace App.Ui
     internal class InstanceHolder08 : Proxy
     {
         public static Func<string, bool> Third = string.IsNullOrEmpty;
-        public static Func<string, bool> Fifth = ComponentStripper.ContainsProtectedName;
+        public static Func<string, bool> ProtectedName = ComponentStripper.ContainsProtectedName;
     }
 
     internal class FileNames : Proxy

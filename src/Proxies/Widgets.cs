@@ -20,7 +20,7 @@ namespace App.Ui
         public static Func<object, Image> Tertiary = v => ((ToggleView)v).HighlightImage;
         public static Func<object, Image> Shared = v => ((MenuItemView)v).GetIcon();
         public static Func<object, Image> Alpha = v => ((MenuItemView)v).GetIcon();
-        public static Func<object, Image> Beta = b => ((ToolbarButton)b).Icon;
+        public static Func<object, Image> ToolbarIcon = b => ((ToolbarButton)b).Icon;
     }
 
     internal class Holder094 : Proxy
@@ -64,7 +64,7 @@ namespace App.Ui
     internal class Holder0382 : Proxy
     {
         public static Action<object, TextMeshProUGUI> Instance03 = (w, t) => ((TooltipController)w).SetCaption(t);
-        public static Action<object, TextMeshProUGUI> Instance04 = (w, t) => ((OptionMenu)w).Caption = t;
+        public static Action<object, TextMeshProUGUI> OptionCaption = (w, t) => ((OptionMenu)w).Caption = t;
         public static Action<object, TextMeshProUGUI> Instance = (w, t) => ((SliderWidget)w).SetLabel(t);
     }
 
@@ -73,7 +73,7 @@ namespace App.Ui
         public static Func<object, TextMeshProUGUI> First = o => ((TooltipController)o).Caption();
         public static Func<object, TextMeshProUGUI> Third = o => ((TooltipController)o).Caption();
         public static Func<object, TextMeshProUGUI> Second = o => ((SliderWidget)o).Label();
-        public static Func<object, TextMeshProUGUI> Fourth = o => ((OptionMenu)o).Caption;
+        public static Func<object, TextMeshProUGUI> OptionCaption = o => ((OptionMenu)o).Caption;
     }
 
     internal class StateHolder022 : Proxy
@@ -148,7 +148,7 @@ namespace App.Ui
     internal class StateHolder132 : Proxy
     {
         public static Action<object, Action> First = (v, a) => ((MenuItemView)v).SetClicked(a);
-        public static Action<object, Action> Second = (i, a) => ((OptionMenu.MenuItem)i).Callback = a;
+        public static Action<object, Action> MenuItem = (i, a) => ((OptionMenu.MenuItem)i).Callback = a;
     }
 
     internal class ClickActionOf : Proxy
@@ -160,7 +160,7 @@ namespace App.Ui
     internal class StateHolder111 : Proxy
     {
         public static Func<object, Button> Second = v => ((MenuItemView)v).GetTargetButton();
-        public static Func<object, Button> Fourth = b => ((ToolbarButton)b).Button;
+        public static Func<object, Button> Toolbar = b => ((ToolbarButton)b).Button;
     }
 
     internal class Holder1142 : Proxy
