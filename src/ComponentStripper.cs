@@ -361,7 +361,7 @@ namespace App.Ui
 
                 // The enumerator is created per renderer, so each one is disposed in the finally
                 // block before the next renderer is taken.
-                IEnumerator<Material> materials = ((Il2CppArrayBase<Material>)MaterialsOf.Invoke(renderer, MaterialsOf.Renderer)).GetEnumerator();
+                IEnumerator<Material> materials = MaterialsOf.Invoke(renderer, MaterialsOf.Renderer).GetEnumerator();
                 try
                 {
                     while (KeyInputs.Invoke(materials, KeyInputs.Shared))
@@ -411,7 +411,7 @@ namespace App.Ui
             // 20 send indices 20 to 24, five components.
             for (int i = limit; i < components.Length; i++)
             {
-                StateHolder018.Invoke((UnityEngine.Object)components[i], StateHolder018.Third);
+                StateHolder018.Invoke(components[i], StateHolder018.Third);
             }
         }
 
@@ -468,7 +468,7 @@ namespace App.Ui
             {
                 // Integer division of the index array length by three, so 36 entries give 12
                 // triangles and a stray remainder is dropped.
-                triangles += ((Il2CppArrayBase<int>)TrianglesOf.Invoke(MeshOf.Invoke(skinned, MeshOf.SkinnedRenderer), TrianglesOf.Mesh)).Length / 3;
+                triangles += TrianglesOf.Invoke(MeshOf.Invoke(skinned, MeshOf.SkinnedRenderer), TrianglesOf.Mesh).Length / 3;
             }
             else if (renderer is MeshRenderer)
             {
@@ -479,7 +479,7 @@ namespace App.Ui
                 if (ObjectValidator.Invoke(filter, null, ObjectValidator.Instance)
                     && ObjectValidator.Invoke(MeshOf.Invoke(filter, MeshOf.Filter), null, ObjectValidator.Instance))
                 {
-                    triangles += ((Il2CppArrayBase<int>)TrianglesOf.Invoke(MeshOf.Invoke(filter, MeshOf.Filter), TrianglesOf.Mesh)).Length / 3;
+                    triangles += TrianglesOf.Invoke(MeshOf.Invoke(filter, MeshOf.Filter), TrianglesOf.Mesh).Length / 3;
                 }
             }
 

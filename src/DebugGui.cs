@@ -58,7 +58,7 @@ namespace App.Ui
 				GuiColors.Invoke(Holder0572.Invoke(Holder0572.Instance01), GuiColors.Background);
 				GuiColors.Invoke(Holder0572.Invoke(Holder0572.Instance02), GuiColors.Content);
 
-				bool pressed = GuiControls.Invoke(new Rect(20f, (float)y, 200f, 25f), label, GuiControls.Button);
+				bool pressed = GuiControls.Invoke(new Rect(20f, y, 200f, 25f), label, GuiControls.Button);
 				if (!pressed)
 					return;
 
@@ -115,7 +115,7 @@ namespace App.Ui
 						: Strings.Invoke(677046, Strings.Instance01),
 					Holder0032.Instance02);
 
-				bool pressed = GuiControls.Invoke(new Rect(20f, (float)y, 200f, 25f), text, GuiControls.Button);
+				bool pressed = GuiControls.Invoke(new Rect(20f, y, 200f, 25f), text, GuiControls.Button);
 				if (!pressed)
 					return;
 
@@ -176,7 +176,7 @@ namespace App.Ui
 				handler.AppendFormatted<float>(value, Strings.Invoke(7410, Strings.Instance01));
 				GuiControls.Invoke(labelRect, Formatter.Invoke(ref handler, Formatter.ToStringAndClear), GuiControls.Label);
 
-				float newValue = GuiControls.Invoke(new Rect(20f, (float)(y + 20), 200f, 20f), value, min, max,
+				float newValue = GuiControls.Invoke(new Rect(20f, y + 20, 200f, 20f), value, min, max,
 					GuiControls.HorizontalSlider);
 
 				// A change is accepted only above 0.001; for example, with value 0.5 and newValue

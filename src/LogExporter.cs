@@ -98,7 +98,7 @@ internal class LogExporter
     {
         // Fallback world name, kept when the check below yields null.
         string worldName = Holder0562.Invoke(684238, Holder0562.Instance01);
-        if ((object)CurrentWorld.Invoke(CurrentWorld.Get) != null)
+        if (CurrentWorld.Invoke(CurrentWorld.Get) != null)
         {
             worldName = Holder0312.Invoke(CurrentWorld.Invoke(CurrentWorld.Get), Holder0312.WorldName);
             worldName = FileNames.Invoke(worldName, FileNames.Sanitize);

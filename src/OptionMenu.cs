@@ -81,7 +81,7 @@ namespace App.Ui
             StateHolder022.Invoke(this, UnityEngine.Object.Instantiate<GameObject>(MenuBinder.ToggleButton, parent), StateHolder022.Item01);
             Holder0122.Invoke(this, Holder110.Invoke(Holder089.Invoke(this, Holder089.Default), Holder110.Primary), Holder0122.Instance05);
             Holder0142.Invoke(Holder089.Invoke(this, Holder089.Default), text, Holder0142.Instance01);
-            Holder0382.Invoke(this, ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6486, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.Instance03);
+            Holder0382.Invoke(this, Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6486, Holder0562.Instance01), Holder0092.Instance01).GetComponent<TextMeshProUGUI>(), Holder0382.Instance03);
             Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), text, Holder0142.Instance05);
             Holder086.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.First), true, Holder086.Tertiary);
             Holder0142.Invoke(this, text, Holder0142.Instance07);
@@ -94,15 +94,15 @@ namespace App.Ui
             }
 
             ToolTip tip;
-            AssignTip.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6926, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), AssignTip.Primary);
+            AssignTip.Invoke(this, tip = Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(6926, Holder0562.Instance01), Holder0092.Instance01).GetComponent<ToolTip>(), AssignTip.Primary);
             Holder087.Invoke(tip, LocalizationHelper.Invoke(tooltip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 
             // The previous and next buttons are found by the same lookup chain with different
             // names; each onClick gets a delegate bound to this instance.
-            Button previousButton = ((Component)Holder110.Invoke(Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7086, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary)).GetComponent<Button>();
+            Button previousButton = Holder110.Invoke(Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7086, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary).GetComponent<Button>();
             Holder0252.Invoke(previousButton.onClick, Holder118.Invoke(new Action(OnPreviousClick), Holder118.Instance01), Holder0252.Instance01);
 
-            Button nextButton = ((Component)Holder110.Invoke(Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7148, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary)).GetComponent<Button>();
+            Button nextButton = Holder110.Invoke(Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7148, Holder0562.Instance01), Holder0092.Instance01), Holder110.Secondary).GetComponent<Button>();
             Holder0252.Invoke(nextButton.onClick, Holder118.Invoke(new Action(OnNextClick), Holder118.Instance01), Holder0252.Instance01);
         }
 
@@ -155,11 +155,11 @@ namespace App.Ui
         {
             MenuItem item = items[index];
 
-            Holder0382.Invoke(this, ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7212, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<TextMeshProUGUI>(), Holder0382.OptionCaption);
+            Holder0382.Invoke(this, Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7212, Holder0562.Instance01), Holder0092.Instance01).GetComponent<TextMeshProUGUI>(), Holder0382.OptionCaption);
             Holder0142.Invoke(InstanceHolder05.Invoke(this, InstanceHolder05.OptionCaption), ValueExtractor.Invoke(item, ValueExtractor.ItemTitle), Holder0142.Instance05);
 
             ToolTip tip;
-            AssignTip.Invoke(this, tip = ((Component)Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7312, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<ToolTip>(), AssignTip.Secondary);
+            AssignTip.Invoke(this, tip = Holder0092.Invoke(Holder110.Invoke(this, Holder110.Zeta), Holder0562.Invoke(7312, Holder0562.Instance01), Holder0092.Instance01).GetComponent<ToolTip>(), AssignTip.Secondary);
             Holder087.Invoke(tip, LocalizationHelper.Invoke(ValueExtractor.Invoke(item, ValueExtractor.ItemDescription), null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 
             Action callback = ClickActionOf.Invoke(item, ClickActionOf.MenuItem);

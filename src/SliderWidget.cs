@@ -112,8 +112,8 @@ namespace App.Ui
 			// The tooltip child is located the same way, and its ToolTip component receives a
 			// value built from toolTip.
 			Holder0122.Invoke(this, toolTipTransform = Holder0092.Invoke(Holder110.Invoke(Holder089.Invoke(this, Holder089.Tertiary), Holder110.Primary), Holder0562.Invoke(6536, Holder0562.Instance01), Holder0092.Instance01), Holder0122.Instance04);
-			Holder087.Invoke(((Component)toolTipTransform).GetComponent<ToolTip>(), LocalizationHelper.Invoke(toolTip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
-			AssignSliderCallbacks.Invoke(this, ((Component)Holder110.Invoke(this, Holder110.Gamma)).GetComponent<SnapSliderExtendedCallbacks>(), AssignSliderCallbacks.Widget);
+			Holder087.Invoke(toolTipTransform.GetComponent<ToolTip>(), LocalizationHelper.Invoke(toolTip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
+			AssignSliderCallbacks.Invoke(this, Holder110.Invoke(this, Holder110.Gamma).GetComponent<SnapSliderExtendedCallbacks>(), AssignSliderCallbacks.Widget);
 			// Replacing onValueChanged with a new SliderEvent discards any listeners the cloned
 			// template carried, so only listeners added by this class fire.
 			SetSliderEvent.Invoke(StateHolder014.Invoke(this, StateHolder014.First), null, SetSliderEvent.Callbacks);
@@ -164,7 +164,7 @@ namespace App.Ui
 			// The button child is found under the same container that the value label and the
 			// confirm toggle use.
 			Transform transform = Holder0092.Invoke(Holder110.Invoke(Holder110.Invoke(this, Holder110.Gamma), Holder110.Default), Holder0562.Invoke(6614, Holder0562.Instance01), Holder0092.Instance01);
-			Holder087.Invoke(((Component)transform).GetComponent<ToolTip>(), LocalizationHelper.Invoke(toolTip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
+			Holder087.Invoke(transform.GetComponent<ToolTip>(), LocalizationHelper.Invoke(toolTip, null, null, null, LocalizationHelper.Localize), Holder087.Instance);
 			// onClick is reset before the new listener is added, so calling Button again replaces
 			// the earlier callback instead of stacking another one.
 			Holder0252.Invoke(((Component)transform).GetComponent<UnityEngine.UI.Button>().onClick = new UnityEngine.UI.Button.ButtonClickedEvent(), Holder118.Invoke(new Action(obj.InvokeWithOwner), Holder118.Instance01), Holder0252.Instance01);

@@ -55,7 +55,7 @@ namespace App.Ui
                 {
                     // The rect spans the whole texture from its origin, with its size read back
                     // through SizeOf and a centred pivot.
-                    sprite = Sprites.Invoke(texture, new Rect(0f, 0f, (float)SizeOf.Invoke(texture, SizeOf.TextureWidth), (float)SizeOf.Invoke(texture, SizeOf.TextureHeight)), new Vector2(0.5f, 0.5f), 100000f, 1000u, SpriteMeshType.FullRect, SpriteBorder.Invoke(SpriteBorder.None), false, Sprites.Create);
+                    sprite = Sprites.Invoke(texture, new Rect(0f, 0f, SizeOf.Invoke(texture, SizeOf.TextureWidth), SizeOf.Invoke(texture, SizeOf.TextureHeight)), new Vector2(0.5f, 0.5f), 100000f, 1000u, SpriteMeshType.FullRect, SpriteBorder.Invoke(SpriteBorder.None), false, Sprites.Create);
                     // OR-ing in DontUnloadUnusedAsset keeps every flag the sprite already has.
                     StateHolder104.Invoke(sprite, HideFlagsOf.Invoke(sprite, HideFlagsOf.Object) | HideFlags.DontUnloadUnusedAsset, StateHolder104.Current);
                     result = sprite;

@@ -96,9 +96,9 @@ namespace App.Ui
             // The Image comes from a child of the clone found by name, not from the clone's root
             // object.
             Holder094.Invoke(this,
-                ((Component)Holder0092.Invoke(
+                Holder0092.Invoke(
                     TransformFactory.Invoke(ObjectFinder.Invoke(this, ObjectFinder.Default), TransformFactory.Primary),
-                    Strings.Invoke(5194, Strings.Instance01), Holder0092.Instance01)).GetComponent<Image>(),
+                    Strings.Invoke(5194, Strings.Instance01), Holder0092.Instance01).GetComponent<Image>(),
                 Holder094.Secondary);
 
             Holder0652.Invoke(Holder048.Invoke(this, Holder048.ToolbarIcon), sprite, Holder0652.Instance01);

@@ -61,7 +61,7 @@ namespace App.Ui
 		public static void InitializeIkController()
 		{
 			VRC.Player player = GameObjectRef.Invoke(GameObjectRef.Shared);
-			_ikController = ((Component)Holder0092.Invoke(Holder110.Invoke(player, Holder110.Secondary), Holder0562.Invoke(665218, Holder0562.Instance01), Holder0092.Instance01)).GetComponent<VRCVrIkController>();
+			_ikController = Holder0092.Invoke(Holder110.Invoke(player, Holder110.Secondary), Holder0562.Invoke(665218, Holder0562.Instance01), Holder0092.Instance01).GetComponent<VRCVrIkController>();
 			_armTransform = Holder0092.Invoke(Holder110.Invoke(player, Holder110.Secondary), Holder0562.Invoke(665288, Holder0562.Instance01), Holder0092.Instance01);
 			_originalRotation = RotationOf.Invoke(_armTransform, RotationOf.Transform);
 			// Passing false here and true on release switches the controller off and back on.
